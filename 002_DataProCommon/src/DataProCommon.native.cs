@@ -1,0 +1,51 @@
+using DataProCommon.Texts;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
+using System.Resources;
+using System.Runtime.CompilerServices;
+
+namespace DataProCommon.Properties {
+    [DebuggerNonUserCode]
+    [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
+    internal class Resources {
+        private static global::System.Resources.ResourceManager resourceMan;
+        private static CultureInfo resourceCulture;
+        internal Resources() {
+        }
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager text = new global::System.Resources.ResourceManager("궞.궞", typeof(Resources).Assembly);
+                    resourceMan = text;
+                }
+                return resourceMan;
+            }
+        }
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        internal static CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        internal static byte[] DataResource1 {
+            get {
+                object textExpression = ResourceManager.GetObject(Strings.ResourceKey1(), resourceCulture);
+                byte[] byteExpression = (byte[])textExpression;
+                return byteExpression;
+            }
+        }
+        internal static byte[] DataResource2 {
+            get {
+                object textExpression = ResourceManager.GetObject(Strings.ResourceKey2(), resourceCulture);
+                byte[] byteExpression = (byte[])textExpression;
+                return byteExpression;
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace DataProCommon.Entities {
+    public class ProExcelDataArray {
+        private object[,] heads;
+        private object[,] content;
+
+
+        public virtual object[,] Heads {
+            get => this.heads;
+            set => this.heads = value;
+        }
+        public virtual object[,] Content {
+            get => this.content;
+            set => this.content = value;
+        }
+    }
+}

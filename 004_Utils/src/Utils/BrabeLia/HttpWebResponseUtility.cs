@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using Flurl.Http;
+using System.Net.Http;
+using Newtonsoft.Json;
+
+namespace BrabeLia
+{
+    public class HttpWebResponseUtility
+    {
+        public static void PostHttpsReq<TResult>(
+            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool isService=false, bool hasHeaher = false)
+        {
+            var task = urlStr.WithTimeout(30).PostUrlEncodedAsync(parameter).ReceiveString();
+            task.Wait();
+            var resStr = task.Result;
+
+            if (string.IsNullOrEmpty(resStr))
+            {
+                return;
+            }
+            callback(JsonConvert.DeserializeObject<TResult>(resStr));
+
+           
+        }
+
+        public static void GetHttpsReq<TResult>(
+            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool hasHeaher = false)
+        {
+            var task = urlStr.SetQueryParams(parameter)
+                .WithTimeout(30).GetAsync().ReceiveString();
+            task.Wait();
+
+            var resStr = task.Result;
+            if (!string.IsNullOrEmpty(resStr))
+            {
+                callback(JsonConvert.DeserializeObject<TResult>(resStr));
+            }
+        }
+    }
+}

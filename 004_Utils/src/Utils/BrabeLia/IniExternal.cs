@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+
+namespace BrabeLia
+{
+    public class IniExternal
+    {
+        [DllImport("kernel32")]
+        public static extern long WritePrivateProfileString(string section, string key, string val, string filePath);
+        [DllImport("kernel32")]
+        public static extern long GetPrivateProfileString(string section, string key, string def, System.Text.StringBuilder retVal, int size, string filePath);
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+
+namespace BrabeLia
+{
+    public class IniHelper
+    {
+        public static string AppData
+        {
+            get
+            {
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "SimuMMISPro");
+            }
+        }
+
+        /// <summary>
+        /// Section 하위 key 읽기
+        /// </summary>
+        public static string ReadIniData(string Section, string Key)
+        {            
+            return ReadIniData(Section, Key, "");
+        }
+        /// <summary>
+        /// Section 하위 key 읽기
+        /// </summary>
+        public static string ReadIniData(string Section, string Key, string noText)
+        {
+            IniOper oper = new IniOper(AppData);
+            return oper.ReadIniData(Section, Key, noText);
+        }
+        /// <summary>
+        /// addin current version
+        /// </summary>
+        public static string ReadAddInVer(string Key)
+        {
+            IniOper oper = new IniOper("", "addinver.ini");
+            return oper.ReadIniData("Version", Key);
+        }
+        /// <summary>
+        /// set section value
+        /// </summary>
+        public static bool WriteIniData(string Section, string Key, string Value)
+        {
+            IniOper oper = new IniOper(AppData);
+            return oper.WriteIniData(Section, Key, Value);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Security.Cryptography;
+using System.IO;
+using GalmeDor;
+
+namespace BrabeLia
+{
+    public class Md5Helper
+    {
+        public static string CreateMD5Hash(string input)
+        {
+            MD5 md5Hash = MD5.Create();
+            // 입력 문자열에서 해시 계산
+            byte[] data = Encoding.ASCII.GetBytes(input);
+            byte[] hashBytes = md5Hash.ComputeHash(data);
+            // 바이트 배열을 16진수 문자열로 환산
+            StringBuilder sBuilder = new StringBuilder();
+            for (int i = 0; i < hashBytes.Length; i++)
+            {
+                sBuilder.Append(hashBytes[i].ToString("x2"));
+            }
+            return sBuilder.ToString();
+        }
+
+        public static string GetMD5HashFromFile(string fileName)
+        {
+            try
+            {
+                FileStream file = new FileStream(fileName, FileMode.Open);
+                MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+                byte[] retVal = md5.ComputeHash(file);
+                file.Close();
+
+                StringBuilder sb = new StringBuilder();
+                for (int i = 0; i < retVal.Length; i++)
+                {
+                    sb.Append(retVal[i].ToString("x2"));
+                }
+                return sb.ToString();
+            }
+            catch (Exception e)
+            {
+                throw new Exception(StringLib._siege_Maher_ + e.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace BrabeLia
+{
+    public delegate int CompareCommDelegate<T>(T x, T y);
+    public delegate bool CompareDelegate<T>(T x, T y);
+}

@@ -1,0 +1,9 @@
+using System.ComponentModel;
+
+namespace BrabeLia
+{
+    public interface IBackWork
+    {
+        void run(BackgroundWorker bgworker);
+    }
+}

@@ -1,0 +1,4 @@
+namespace BrabeLia
+{
+    public delegate void MyProgressChangedEventHandler(object sender, MyProgressChangedEventArgs e);
+}
