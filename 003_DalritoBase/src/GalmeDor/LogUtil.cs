@@ -109,6 +109,10 @@ namespace GalmeDor
                 locker.ExitWriteLock();
             }
         }
+        public static void WriteLog(LogLevel level, string msg)
+        {
+            WriteLog(level.ToString(), msg);
+        }
         public static void WriteLog(string type, Exception ex)
         {
             WriteLog(type, "", ex);

@@ -2,7 +2,6 @@ using System.Collections.Concurrent;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Net.Mail;
-using ExcelApi;
 namespace GalmeDor
 {
     public delegate void AuthChangedEventHandler(string strErr);

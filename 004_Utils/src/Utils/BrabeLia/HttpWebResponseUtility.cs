@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Flurl;
 using Flurl.Http;
 using System.Net.Http;
 using Newtonsoft.Json;
@@ -12,7 +13,7 @@ namespace BrabeLia
             string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool isService=false, bool hasHeaher = false)
         {
             var task = urlStr.WithTimeout(30).PostUrlEncodedAsync(parameter).ReceiveString();
-            task.Wait();
+            task.GetAwaiter().GetResult();
             var resStr = task.Result;
 
             if (string.IsNullOrEmpty(resStr))
@@ -29,13 +30,19 @@ namespace BrabeLia
         {
             var task = urlStr.SetQueryParams(parameter)
                 .WithTimeout(30).GetAsync().ReceiveString();
-            task.Wait();
+            task.GetAwaiter().GetResult();
 
             var resStr = task.Result;
             if (!string.IsNullOrEmpty(resStr))
             {
                 callback(JsonConvert.DeserializeObject<TResult>(resStr));
             }
+        }
+
+        public static void GetHttpsReqNew<TResult>(
+            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool hasHeaher = false)
+        {
+            GetHttpsReq(urlStr, parameter, callback, hasHeaher);
         }
     }
 }

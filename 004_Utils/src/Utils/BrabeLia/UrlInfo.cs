@@ -11,6 +11,7 @@ namespace BrabeLia
         private string EN_TS_HOST = "https://service-en.example/";
 
         LangString hostType;
+        System.Collections.Specialized.NameValueCollection appSettings = new System.Collections.Specialized.NameValueCollection(ConfigurationManager.AppSettings); // 可写副本（AppSettings 运行时只读）
 
         public UrlInfo(LangString? lang)
         {
@@ -22,6 +23,10 @@ namespace BrabeLia
             {
                 this.hostType = default(LangString);
             }
+        }
+
+        public UrlInfo() : this((LangString?)null)
+        {
         }
 
         public UrlInfo(string host)
@@ -37,7 +42,7 @@ namespace BrabeLia
         string GetZhHost()
         {
             string key = StringLib.Language_Info_3799f45947fb44449c7dc19b2eceabcd;
-            string retStr = ConfigurationManager.AppSettings[key];
+            string retStr = appSettings[key];
             if(!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -48,14 +53,14 @@ namespace BrabeLia
         void SetZhHost(string host)
         {
             string key = StringLib.Language_Info_3799f45947fb44449c7dc19b2eceabcd;
-            ConfigurationManager.AppSettings[key] = host;
+            appSettings[key] = host;
             ZH_HOST = host;
         }
 
         string GetTsHost()
         {
             string key = StringLib.Language_Info_6ab4cf3f90dc440d802fa6b9b9ffe2b7;
-            string retStr = ConfigurationManager.AppSettings[key];
+            string retStr = appSettings[key];
             if (!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -66,14 +71,14 @@ namespace BrabeLia
         void SetTsHost(string host)
         {
             string key = StringLib.Language_Info_6ab4cf3f90dc440d802fa6b9b9ffe2b7;
-            ConfigurationManager.AppSettings[key] = host;
+            appSettings[key] = host;
             TS_HOST = host;
         }
 
         string GetEnHost()
         {
             string key = StringLib.Language_Info_e1d0c05154824041b3e5bde513799bd9;
-            string retStr = ConfigurationManager.AppSettings[key];
+            string retStr = appSettings[key];
             if (!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -84,14 +89,14 @@ namespace BrabeLia
         void SetEnHost(string host)
         {
             string key = StringLib.Language_Info_e1d0c05154824041b3e5bde513799bd9;
-            ConfigurationManager.AppSettings[key] = host;
+            appSettings[key] = host;
             EN_HOST = host;
         }
 
         string GetEnTsHost()
         {
             string key = "EnServiceHost";
-            string retStr = ConfigurationManager.AppSettings[key];
+            string retStr = appSettings[key];
             if (!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -102,7 +107,7 @@ namespace BrabeLia
         void SetEnTsHost(string host)
         {
             string key = "EnServiceHost";
-            ConfigurationManager.AppSettings[key] = host;
+            appSettings[key] = host;
             EN_TS_HOST = host;
         }
 

@@ -1,0 +1,100 @@
+namespace GalmeDor.Properties
+{
+    /// <summary>
+    /// 英文资源（LangMan 的英文表）
+    /// </summary>
+    internal static class Resources
+    {
+        internal static string ActionInterrupted_en => "The action was interrupted";
+        internal static string Add_en => "Add";
+        internal static string AddinCanUse_en => "Available add-ins";
+        internal static string AddinConfUrl_en => "Add-in configuration URL";
+        internal static string AddinConfigFileParseError_en => "Failed to parse the add-in configuration file";
+        internal static string AddinCounts_en => "Add-in count";
+        internal static string AddinDelExclude_en => "Add-ins excluded from deletion";
+        internal static string AddinDisabled_en => "Disabled add-ins";
+        internal static string AddinMethods_en => "Add-in methods";
+        internal static string AddinNotInstalledOrDisabled_en => "The add-in is not installed or is disabled";
+        internal static string AddinSettingNotFound_en => "Add-in settings not found";
+        internal static string AddinTargetVersion_en => "Add-in target version";
+        internal static string AddinUpdateError_en => "Add-in update error";
+        internal static string AddinsUpdated_en => "Add-ins updated";
+        internal static string AfterHandle_en => "After handling";
+        internal static string All_en => "All";
+        internal static string CallAssemblyMethodFailed_en => "Failed to call the assembly method";
+        internal static string CallToRunTaskFailed_en => "Failed to run the task";
+        internal static string Cancel_en => "Cancel";
+        internal static string ClassCounts_en => "Class count";
+        internal static string Cleared_en => "Cleared";
+        internal static string CommandDesignFailed_en => "Command design failed";
+        internal static string Copy_en => "Copy";
+        internal static string CopyRight_en => "Copyright";
+        internal static string CreateAddinDelegateFailed_en => "Failed to create the add-in delegate";
+        internal static string CreateAddinInstanceFailed_en => "Failed to create the add-in instance";
+        internal static string CreatePluginDelegateFailed_en => "Failed to create the plugin delegate";
+        internal static string CreateScheduledJobFailed_en => "Failed to create the scheduled job";
+        internal static string Cut_en => "Cut";
+        internal static string DataSyncError_en => "Data synchronisation error";
+        internal static string Delegation_en => "Delegation";
+        internal static string Delete_en => "Delete";
+        internal static string DeleteAddinFailed_en => "Failed to delete the add-in";
+        internal static string DeleteAddinSuccess_en => "Add-in deleted";
+        internal static string DeletedPath_en => "Deleted path";
+        internal static string Details_en => "Details";
+        internal static string DirServerAddress_en => "Directory server address";
+        internal static string DownloadAddinFailed_en => "Failed to download the add-in";
+        internal static string DownloadingAddin_en => "Downloading the add-in";
+        internal static string EditorLanguage_en => "Editor language";
+        internal static string ErrorLevel_en => "Error level";
+        internal static string EvrivoAddin_en => "Evrivo add-in";
+        internal static string EvrivoAddinVersion_en => "Evrivo add-in version";
+        internal static string EvrivoAddins_en => "Evrivo add-ins";
+        internal static string EvrivoCompatible_en => "Evrivo compatibility";
+        internal static string EvrivoLangPack_en => "Evrivo language pack";
+        internal static string EvrivoVersionCompatible_en => "The Evrivo version is compatible";
+        internal static string EvrivoVersionNotCompatible_en => "The Evrivo version is not compatible";
+        internal static string ExportAddinFailed_en => "Failed to export the add-in";
+        internal static string FormView_en => "Form view";
+        internal static string FullCounts_en => "Full count";
+        internal static string HandleMyComment_en => "Handle my comments";
+        internal static string HandleWithoutModify_en => "Handle without modifying";
+        internal static string IncCounts_en => "Incremental count";
+        internal static string InvalidAssemblyFilePath_en => "Invalid assembly file path";
+        internal static string InvalidEditClass_en => "Invalid edit class";
+        internal static string InvalidSetting_en => "Invalid setting";
+        internal static string LoadAddinAssemblyFailed_en => "Failed to load the add-in assembly";
+        internal static string LoadAddinMethodFailed_en => "Failed to load the add-in method";
+        internal static string Log_en => "Log";
+        internal static string LogCounts_en => "Log count";
+        internal static string LogLocation_en => "Log location";
+        internal static string MainFlowChartUrlIntercepted_en => "The main flow chart URL was intercepted";
+        internal static string MethodArgument_en => "Method argument";
+        internal static string ModifyHandleResult_en => "Modify the handling result";
+        internal static string ModifyMyComment_en => "Modify my comment";
+        internal static string NetAddinCounts_en => ".NET add-in count";
+        internal static string NetAddins_en => ".NET add-ins";
+        internal static string Ok_en => "OK";
+        internal static string Paste_en => "Paste";
+        internal static string PressAnyKey_en => "Press any key to continue";
+        internal static string PressCtrlC_en => "Press Ctrl+C to copy";
+        internal static string PressEsc_en => "Press Esc to quit";
+        internal static string RestartToTryToEffect_en => "Restart Excel for the change to take effect";
+        internal static string SchedulingTypeNotSetCorrectly_en => "The scheduling type is not set correctly";
+        internal static string ServerError_en => "Server error";
+        internal static string Setting_en => "Settings";
+        internal static string SettingFileNameNotCorrect_en => "The settings file name is not correct";
+        internal static string StartProcFailed_en => "Failed to start the process";
+        internal static string TargetAuthor_en => "Target author";
+        internal static string TargetPath_en => "Target path";
+        internal static string Tips_en => "Tips";
+        internal static string TreeNodeOrTempNodeNull_en => "The tree node or temporary node is empty";
+        internal static string UpToDate_en => "Already up to date";
+        internal static string UpdateAddinFailed_en => "Failed to update the add-in";
+        internal static string UpdateAddins_en => "Update add-ins";
+        internal static string UserConfigProbablyNotValid_en => "The user configuration is probably not valid";
+        internal static string VersionCompareNotCorrect_en => "The version comparison is not correct";
+        internal static string WantToContinue_en => "Do you want to continue?";
+        internal static string WantToExport_en => "Do you want to export?";
+        internal static string WellcomeToUseEvrivoAddins_en => "Welcome to Evrivo add-ins";
+    }
+}

@@ -1,0 +1,23 @@
+using System.Text;
+
+namespace BrabeLia
+{
+    public class EncodeCheck
+    {
+        /// <summary>
+        /// 字节是否为合法的 UTF-8 文本
+        /// </summary>
+        public static bool IsTextUTF8(ref byte[] inputStream)
+        {
+            try
+            {
+                new UTF8Encoding(false, true).GetString(inputStream);
+                return true;
+            }
+            catch (DecoderFallbackException)
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using GalmeDor;
+using Xunit;
+
+namespace DataPro.Tests
+{
+    public class LangManTests
+    {
+        [Fact]
+        public void English_translates_a_chinese_source_text()
+        {
+            Assert.Equal("Cancel", new LangMan(LangString.en_US).TransText(Strings23.Cancel));
+            Assert.Equal("", new LangMan(LangString.En).TransText(Strings23.Warning)); // the English table maps Warning to ""
+        }
+
+        [Fact]
+        public void Chinese_leaves_the_source_text_as_it_is()
+        {
+            Assert.Equal(Strings23.Cancel, new LangMan().TransText(Strings23.Cancel));
+            Assert.Equal("不在表中的文字", new LangMan(LangString.chs).TransText("不在表中的文字"));
+        }
+    }
+}
