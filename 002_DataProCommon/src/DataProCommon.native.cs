@@ -47,5 +47,7 @@ namespace DataProCommon.Properties {
                 return byteExpression;
             }
         }
+        // 缓存库模板：内嵌的空 SQLite 文件
+        internal static byte[] dataStore => global::DataProCommon.Resource.Read("dataStore.db");
     }
 }

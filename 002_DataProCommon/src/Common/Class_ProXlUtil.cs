@@ -197,7 +197,7 @@ namespace DataProCommon
                 string alike = ProXlUtils.OneExcelColumnAlike(column);
 
 
-                Range colum = sh.Range[alike];
+                Range colum = sh.Range(alike);
                 switch (vType)
                 {
                     case ProValueType.datetime:
@@ -220,6 +220,7 @@ namespace DataProCommon
                                 string stmp = "".PadLeft(iPre, '0');
                                 string formats = "#,##0.";
                                 string format= formats + stmp + ";[Red](" + formats + stmp + ")";
+                                colum.NumberFormatLocal = format;
                             }
                             else if ((int)precision == 0)
                             {
@@ -259,7 +260,7 @@ namespace DataProCommon
                     }
 
                     var alikeHead = ProXlUtils.OneExcelUsedColumnAlike(iHeadStartRow, iHeadEndRow, column + 1);
-                    Range columHead = sh.Range[alikeHead];
+                    Range columHead = sh.Range(alikeHead);
 
                     columHead.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                     columHead.VerticalAlignment = XlVAlign.xlVAlignCenter;
@@ -268,7 +269,7 @@ namespace DataProCommon
                     if (iDataEndRow != 0)
                     {
                         var alike = ProXlUtils.OneExcelUsedColumnAlike(iDataStartRow, iDataEndRow, column + 1);
-                        Range colum = sh.Range[alike];
+                        Range colum = sh.Range(alike);
                         colum.NumberFormatLocal = sdt;
                         colum.HorizontalAlignment = XlHAlign.xlHAlignCenter;
                         colum.VerticalAlignment = XlVAlign.xlVAlignCenter;
@@ -624,7 +625,7 @@ namespace DataProCommon
                     DataType = item.ReferType,
                     MyIndex = item.myIndex,
                     ReferInfo = item.referInfo,
-                    
+                    Precision = item.precision,
                 });
             }
             return retVal;
@@ -1058,7 +1059,7 @@ namespace DataProCommon
 
                 pf = pf2;
 
-                return (pf, ExcelErrCode.Success.ToString());
+                return (pf, ProXlUtils.ErrCode(ExcelErrCode.Success));
             }
             catch (Exception ex)
             {
@@ -1521,12 +1522,12 @@ namespace DataProCommon
         private static readonly int funcParam_min = 2;
         private static string Sysinfo_Key = "SYSINFO_KEY";
         private static readonly string SysinfoE_Key = "SYSINFO_E_KEY";
-        private static readonly string SysinfoKey = "SYSINFO_CH_KEY";
-        private static readonly string SysinfoEn_Key = "SYSINFO_EN_KEY";
-        private static readonly string Cust_Key = "CUST_KEY";
-        private static readonly string CustE_Key = "CUST_E_KEY";
-        private static readonly string Probase_Key_Simp = "PROBASE_KEY_SIMP";
-        private static readonly string SysinfoSignAlt = "SYSINFO_SIGN_ALT";
+        private static readonly string SysinfoKey = "PROBASE_SYSCH";
+        private static readonly string SysinfoEn_Key = "PROBASE_SYSEN";
+        private static readonly string Cust_Key = "PROBASE_CUSCH";
+        private static readonly string CustE_Key = "PROBASE_CUSEN";
+        private static readonly string Probase_Key_Simp = "PROBASE_";
+        private static readonly string SysinfoSignAlt = "SYSINFO_ALT";
         private const int ProbaseKeyLength = 13;
         #endregion
     }

@@ -184,6 +184,20 @@ namespace DataProCommon
             }
         }
 
+        /// <summary>
+        /// 写入缓存：全部、分类树、明细、无上级明细
+        /// </summary>
+        public void CacheQuotaInfo<T>(List<T> all, List<T> types, List<T> details, List<T> undefined = null)
+        {
+            WriteFileListQuotaTreeTemp(all, _allQuotaTreeInfoFile);
+            WriteFileListTypeTreeTemp(types, _allTypeTreeInfoFile);
+            WriteFileListTypeTreeTemp(details, _allDetailTreeInfoFile);
+            if (undefined != null)
+            {
+                WriteFileListTypeTreeTemp(undefined, _undefinedModeDetailFile);
+            }
+        }
+
 
         /// <summary>
         /// 导出json缓存文件，定额树

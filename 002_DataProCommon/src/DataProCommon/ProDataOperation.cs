@@ -194,14 +194,14 @@ namespace DataProCommon
                                 Basis.IsOnceErr = true;
                                 Basis.OnceErrMsg = ret.Msg;
                                 Basis.TokenSource = string.Empty;
-                                Basis.AuthCode = @" 用户授权出错 :" + ret.Msg;
+                                Basis.AuthCode = "10003_" + @" 用户授权出错 :" + ret.Msg;
                                 msgCodeToUse = 10003;
                                 msgToUse = ret.Msg;
                                 break;
                             case 10066:
                                 Basis.TokenSource = string.Empty;
                                 Basis.OnceErrMsg = ret.Msg;
-                                Basis.AuthCode = "需要注册TOKEN :" + ret.Msg;
+                                Basis.AuthCode = "10066_" + "需要注册TOKEN :" + ret.Msg;
                                 msgCodeToUse = 10066;
                                 msgToUse = ret.Msg;
 
@@ -266,7 +266,7 @@ namespace DataProCommon
 
             string ret = sb.ToString();
             if (ret.Length > 1)
-                return ret.Substring(1);
+                return ret.TrimEnd(',');
             return CommonStr.EmptyStr;
         }
 
@@ -379,7 +379,7 @@ namespace DataProCommon
             return new ProMtdDataType
             {
                 MtdDataItems = lstMtdItems,
-                MtdDataInfos = lstMtdItems.Where(m => m.isQuota == 1).ToList()
+                MtdDataInfos = GetLocalEntTreeList()
             };
         }
 

@@ -90,6 +90,12 @@ namespace  DataProCommon
         }
         
 
+        //缓存指标信息（指标信息或自定义组指标），同一指标的旧记录先删除
+        public void CacheQuotaInfo<T>(List<T> lChoice)
+        {
+            BulkInsertFull(lChoice, false);
+        }
+
         //Sqlite 获取指标分类信息
         public List<ProRespQuotaType> GetCacheQuotaInfo(LangString lang)
         {
@@ -366,7 +372,7 @@ namespace  DataProCommon
         //上层接口.GetCacheQuotaInfo(Count:true,IsCustom:false)
         private List<ProRespQuotaType> InnerGetCacheQuotaInfo(bool Count, bool IsCustom, LangString lang)
         {
-            if (DbIsEmpty() is false)
+            if (DbIsEmpty())
             {                
                 return null;
             }
@@ -444,7 +450,7 @@ namespace  DataProCommon
         //判断类型数据库是否为空
         private bool DbIsEmpty()
         {
-            return !File.Exists(AppDomain.CurrentDomain.BaseDirectory+SqlitePath+"/"+DbFileName);
+            return !File.Exists(Path.Combine(GalmeDor.Basis.BaseDir, SqlitePath, DbFileName));
         }
 
         //删除配置表数据

@@ -141,7 +141,7 @@ namespace EvrivoBaseHelper
 
                 this.panControls.Controls.Clear();
 
-                if (!s.StartsWith(this.DK))
+                if (!s.StartsWith(this.DK) || s.StartsWith(this.PK))
                 {
                     return;
                 }
@@ -182,6 +182,7 @@ namespace EvrivoBaseHelper
                     comboBox.SelectedValueChanged += new EventHandler(this.CombolistName_SelectedIndexChanged);
                     comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 
+                    comboBox.BindingContext = this.BindingContext;
                     comboBox.SelectedValue = modelSetKey1.Data;
                     
                     this.panControls.Controls.Add(comboBox);

@@ -1,0 +1,32 @@
+namespace zenvorix.office.data
+{
+    /// <summary>
+    /// 本地数据库位置
+    /// </summary>
+    public static class ConstAddinMacro
+    {
+        // 与 ProCache 的 DataStore/quotaInfo.db 为同一文件
+        public const string PngRemoteFolder = "DataStore";
+        public const string PngDBName = "quotaInfo.db";
+    }
+}
+
+namespace zenvorix.office.data.Entity
+{
+}
+
+namespace DataAccess
+{
+    /// <summary>
+    /// 本地 SQLite 数据库常量
+    /// </summary>
+    public static class ConstDataPro
+    {
+        public const string DbCreatedLog = "创建本地数据库";
+        public const string DbGlidIotAddress = "数据库文件不存在，由模板生成";
+        public const string DbCreatErr = "创建本地数据库失败";
+        public const string DbOpErr = "打开本地数据库失败";
+        public const string SqlLitePrefix = "Data Source=";
+        public const string EVRIVOMngDBName = "EvrivoClient.db";
+    }
+}

@@ -1,0 +1,165 @@
+// Issue 6: the sheet jobs of 002_DataProCommon (ProXlOperation, ProXlUtils, ProSheetUpdate, ProDefUpgrade, ProUpgrade) on the in-memory Excel stand-in.
+using System.Collections.Generic;
+using System.Linq;
+using DataProCommon;
+using GalmeDor;
+using NetOffice.ExcelApi;
+using Xunit;
+
+namespace DataPro.Tests
+{
+    // Basis.TokenSource is shared: other classes clear it (token refused), so these run alone
+    [CollectionDefinition("SignedInSheets", DisableParallelization = true)]
+    public class SignedInSheetsCollection
+    {
+    }
+
+    [Collection("SignedInSheets")]
+    public class ExcelSheetTests
+    {
+        static readonly LangMan Ch = new LangMan(LangString.Ch);
+        readonly string _token;
+
+        public ExcelSheetTests()
+        {
+            TestBaseDir.Ensure();
+            Basis.TokenSource = _token = ServerFixture.Login();
+        }
+
+        static Worksheet NewSheet() => (Worksheet)new Application().Workbooks.Add().Worksheets[1];
+
+        static ProDefine StdDefine() => new ProDefine
+        {
+            uniqueName = "std1", dataVersion = "1.3.0", lang = LangString.Ch, SrcType = DataSrcType.SYS,
+            timeType = TimeCondType.tcPeriod, startDate = "2023-01-01", endDate = "2023-12-31", dataSort = SortType.Down,
+            titles = ProUtils.GetTitles(LangString.Ch),
+            quotaInfo = new List<proDefineDetail> { new proDefineDetail { quotaId = "M0001" }, new proDefineDetail { quotaId = "M0002" } },
+        };
+
+        // 写入 B3 起的指标库数据块，返回服务器的数据
+        proRespQuotaData WriteStd(Worksheet sh, ProDefine def)
+        {
+            var (data, msg, code) = new ProDataOperation(_token, Ch).RefreshStdData(def);
+            Assert.Equal(200, code);
+            new ProXlOperation(sh, Ch).VWriteToXlStd(def, data, new EVRIVOCfg(), 3, 2, false);
+            return data;
+        }
+
+        [Fact]
+        public void StdBlockIsReadBackFromItsComment()
+        {
+            var sh = NewSheet();
+            var def = StdDefine();
+            var data = WriteStd(sh, def);
+
+            // 4 个勾选的标题行，然后是数据（服务器顺序：最新在前），数值列按精度格式化
+            Assert.Equal("指标名称", sh.Cells[3, 2].Value);
+            Assert.Equal("GDP:不变价:当季同比", sh.Cells[3, 3].Value);
+            Assert.Equal(data.Content[0][0], sh.Cells[7, 2].Value);
+            Assert.Equal(data.Content[0][1], sh.Cells[7, 3].Value);
+            Assert.Equal("#,##0.0;[Red](#,##0.0)", sh.Cells[7, 3].NumberFormatLocal);
+
+            var all = ProXlUtils.ReadProBaseInfo(sh);
+            var (one, err) = ProXlUtils.ReadProBaseInfo(sh.Cells[3, 2]);
+            Assert.Equal("", err);
+            foreach (var back in new[] { Assert.Single(all), one })
+            {
+                // 第一列（日期）也记为一个 quotaId 为空的明细
+                Assert.Equal(new[] { "", "M0001", "M0002" }, back.quotaInfo.Select(q => q.quotaId));
+                Assert.Equal(new[] { 1, 1 }, back.quotaInfo.Skip(1).Select(q => q.precision));
+                Assert.Equal(("2023-01-01", "2023-12-31"), (back.startDate, back.endDate));
+                Assert.Equal(def.titles.Select(t => (t.titleId, t.checkState)), back.titles.Select(t => (t.titleId, t.checkState)));
+                Assert.Equal(DataSrcType.SYS, back.SrcType);
+                Assert.Equal((3, 2), (back.startPos.startRow, back.startPos.startCol));
+                Assert.Equal("D" + (6 + data.Content.Count), back.rowcol);
+            }
+            Assert.Equal(ProXlUtils.ErrCode(ExcelErrCode.NocommentInThisCell), ProXlUtils.ReadProBaseInfo(sh.Cells[7, 2]).Item2);
+        }
+
+        [Fact]
+        public void SheetUpdateWritesTheServersCurrentValues()
+        {
+            var sh = NewSheet();
+            var data = WriteStd(sh, StdDefine());
+            sh.Cells[7, 3].Value2 = "old";
+            sh.Cells[8, 4].Value2 = null;
+
+            var result = new ProSheetUpdate(new[] { sh }, Ch, _token).DataUpdateBackgroundWorker();
+
+            Assert.Equal(LangEvrivoProCommon.UpDataSucceed, result);
+            Assert.Equal(data.Content[0][1], sh.Cells[7, 3].Value);
+            Assert.Equal(data.Content[1][2], sh.Cells[8, 4].Value);
+        }
+
+        [Fact]
+        public void MtdBlockIsReadBackAndRefreshed()
+        {
+            var sh = NewSheet();
+            var (mtd, _, code) = new ProDataOperation(_token, Ch).RefreshMtdData("E0001", "2023-01-01", "2023-12-31");
+            var def = new ProDefine
+            {
+                uniqueName = "mtd1", lang = LangString.Ch, SrcType = DataSrcType.Meter, startDate = "2023-01-01", endDate = "2023-12-31",
+                titles = mtd.Heads.Select(h => new TitleInfo { titleId = h.columnName, titleName = h.columnShow, checkState = true }).ToList(),
+                quotaInfo = new List<proDefineDetail> { new proDefineDetail { quotaId = "E0001" } },
+            };
+            new ProXlOperation(sh, Ch).VWriteToXlMmd(def, mtd, 2, 1, false);
+            Assert.Equal("报告期", sh.Cells[2, 1].Value);
+            Assert.Equal(mtd.Content[0][1], sh.Cells[3, 2].Value);
+
+            var back = Assert.Single(ProXlUtils.ReadProBaseInfo(sh));
+            Assert.Equal(DataSrcType.Meter, back.SrcType);
+            Assert.Equal("E0001", back.quotaInfo.Single().quotaId);
+
+            sh.Cells[3, 3].Value2 = "old";
+            Assert.StartsWith(LangEvrivoProCommon.UpDataSucceed, new ProSheetUpdate(new[] { sh }, Ch, _token).DataUpdateBackgroundWorker());
+            Assert.Equal(mtd.Content[0][2], sh.Cells[3, 3].Value);
+        }
+
+        [Theory]
+        [InlineData(NullType.ShowLine, NullAs.nil, SortType.Down, "--")]
+        [InlineData(NullType.CustomContent, NullAs.nil, SortType.Down, "n/a")]
+        [InlineData(NullType.Original, NullAs.FillUp, SortType.Down, "1")]
+        [InlineData(NullType.Original, NullAs.nil, SortType.Up, "")]
+        public void StdDataArrayAppliesNullOptionsAndSort(NullType nil, NullAs fill, SortType sort, string shownForNull)
+        {
+            var def = StdDefine();
+            (def.nilSet, def.splmntWay, def.custContent, def.dataSort) = ((int)nil, (int)fill, "n/a", sort);
+            var data = new proRespQuotaData
+            {
+                Heads = new List<ProQuotaDataHead> { new ProQuotaDataHead { QuotaId = "" }, new ProQuotaDataHead { QuotaId = "M0001" } },
+                // 服务器顺序：最新在前；2023-02 没有值
+                Content = new List<List<string>> { new List<string> { "2023-03", "3" }, new List<string> { "2023-02", null }, new List<string> { "2023-01", "1" } },
+            };
+
+            var content = new ProXlOperation(Ch).GenerateStdDataArray(def, data, new EVRIVOCfg()).Content;
+
+            int first = sort == SortType.Up ? 1 : 3;
+            Assert.Equal(new object[] { "2023-0" + first, first.ToString() }, new[] { content[0, 0], content[0, 1] });
+            Assert.Equal(shownForNull, content[1, 1]);
+        }
+
+        [Fact]
+        public void DefUpgradeChecksOnlyOldDefinitions()
+        {
+            var up = new ProDefUpgrade("1.3.0");
+            var old = StdDefine();
+            old.dataVersion = "1.2.0";
+            var current = StdDefine();
+            current.quotaInfo[0].checkState = false;
+
+            Assert.True(up.upgrade(old));
+            Assert.True(up.upgrade(current));
+
+            Assert.Equal("1.3.0", old.dataVersion);
+            Assert.All(old.quotaInfo, q => Assert.True(q.checkState));
+            Assert.False(current.quotaInfo[0].checkState);
+        }
+
+        [Fact]
+        public void UpgradeCheckAsksTheServer()
+        {
+            var info = new ProUpgrade(LangString.Ch).CheckUpgradeAndResponse(_token, "1.0.0.0", "100", "", "");
+            Assert.Equal(new[] { "1.1.0.0" }, info.release.Select(r => r.version));
+        }
+    }
+}
