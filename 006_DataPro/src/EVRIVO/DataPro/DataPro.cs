@@ -162,7 +162,7 @@ namespace DataProExcelFunc
 		Basis.AddinCfg.ReminderOnlydata = true;
 	    }
 
-	    AppBaseEvents.Register();
+	    AppBaseEvents.Register(this);
 	}
 
 	void NetOffice.Tools.IDTExtensibility2.OnAddInsUpdate(ref Array custom) { }
@@ -572,6 +572,8 @@ namespace DataProExcelFunc
 		RibbonControlStates[StringTable.ConstButtonRegAccountMenu()].Visible = true;
 		RibbonControlStates[StringTable.ConstButtonRegUserNm()].Label = GetLang(StringTable.EVRIVOLoginStateLogin()) + StringTable.ConstColonChr() + logininfo.account;
 		RibbonControlStates[StringTable.ConstButtonRegAccount()].Label = GetLang(StringTable.Account()) + StringTable.ConstColonChr();
+		RibbonControlStates[StringTable.ConstButtonRegCopyToken()].Label = GetLang(StringTable.ConstTokenLabel()) + StringTable.ConstColonChr() + logininfo.token;
+		RibbonControlStates[StringTable.ConstButtonRegUpgradePrompt()].Visible = new ProUpgrade(langobj.GetLang()).CheckUpgradeAndResponse(logininfo.token, XlQuotaRes.AddInVersion, StringTable.ConstBlank(), StringTable.ConstBlank(), StringTable.ConstBlank())?.release?.Count > 0;
 	    }
 	    else
 	    {
