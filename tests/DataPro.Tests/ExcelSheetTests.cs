@@ -46,7 +46,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void StdBlockIsReadBackFromItsComment()
+        public void Std_block_is_read_back_from_its_comment()
         {
             var sh = NewSheet();
             var def = StdDefine();
@@ -77,7 +77,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void SheetUpdateWritesTheServersCurrentValues()
+        public void Sheet_update_writes_the_servers_current_values()
         {
             var sh = NewSheet();
             var data = WriteStd(sh, StdDefine());
@@ -92,7 +92,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void MtdBlockIsReadBackAndRefreshed()
+        public void Mtd_block_is_read_back_and_refreshed()
         {
             var sh = NewSheet();
             var (mtd, _, code) = new ProDataOperation(_token, Ch).RefreshMtdData("E0001", "2023-01-01", "2023-12-31");
@@ -120,7 +120,7 @@ namespace DataPro.Tests
         [InlineData(NullType.CustomContent, NullAs.nil, SortType.Down, "n/a")]
         [InlineData(NullType.Original, NullAs.FillUp, SortType.Down, "1")]
         [InlineData(NullType.Original, NullAs.nil, SortType.Up, "")]
-        public void StdDataArrayAppliesNullOptionsAndSort(NullType nil, NullAs fill, SortType sort, string shownForNull)
+        public void Std_data_array_applies_null_options_and_sort(NullType nil, NullAs fill, SortType sort, string shownForNull)
         {
             var def = StdDefine();
             (def.nilSet, def.splmntWay, def.custContent, def.dataSort) = ((int)nil, (int)fill, "n/a", sort);
@@ -139,7 +139,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void DefUpgradeChecksOnlyOldDefinitions()
+        public void Def_upgrade_checks_only_old_definitions()
         {
             var up = new ProDefUpgrade("1.3.0");
             var old = StdDefine();
@@ -156,7 +156,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void UpgradeCheckAsksTheServer()
+        public void Upgrade_check_asks_the_server()
         {
             var info = new ProUpgrade(LangString.Ch).CheckUpgradeAndResponse(_token, "1.0.0.0", "100", "", "");
             Assert.Equal(new[] { "1.1.0.0" }, info.release.Select(r => r.version));

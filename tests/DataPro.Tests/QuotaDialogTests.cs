@@ -34,7 +34,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void QuotaDataWritesTwoQuotasAndTheSingleCellPathRewritesTheBlock()
+        public void Quota_data_writes_two_quotas_and_the_single_cell_path_rewrites_the_block()
         {
             var sh = WriteBlock();
             var def = Assert.Single(ProXlUtils.ReadProBaseInfo(sh));
@@ -55,7 +55,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void QuotaEditAppliesAChangedTimeRange()
+        public void Quota_edit_applies_a_changed_time_range()
         {
             var sh = WriteBlock();
             var edit = new EvrivoQuotaEdit(Ch, _token);
@@ -71,7 +71,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void AGroupIsCreatedAndDeletedThroughTheDialog()
+        public void A_group_is_created_and_deleted_through_the_dialog()
         {
             var dlg = new EvrivoQuotaData(Ch, _token, null, null, false);
             dlg.GroupName.Text = "对话框的组";

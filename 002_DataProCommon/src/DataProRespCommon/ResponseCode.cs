@@ -7,7 +7,7 @@ namespace DataProRespCommon
     {
         GetDefSuccess = 0,
         Successful = 200,
-        HttpRequestTimeOut = 408,
+        HttpRequestTimeOut = 100404,   // ProDataOperation 超时时的码
         HttpResponseFailed = 500,
         RefreshDefTokenTimeOut = 10003,
         RefreshDefTokenTimeOutOrLogonElseWhere = 10066,
