@@ -116,11 +116,24 @@ namespace DataPro.Tests
                 host.Click(StringTable.ConstButtonRegSheet());
             Assert.Equal(before, sh.Range("B7").Value);
 
-            // the selection event enables the single-cell query on the definition cell only
+            // the selection event enables the single-cell query on the definition cell only, not on a user's own comment
             sh.Range("A3").Select();
             Assert.True(host.Enabled(StringTable.ConstButtonRegSingle()));
             sh.Range("B7").Select();
             Assert.False(host.Enabled(StringTable.ConstButtonRegSingle()));
+            sh.Range("A1").AddComment("remember to check this");
+            sh.Range("A1").Select();
+            Assert.False(host.Enabled(StringTable.ConstButtonRegSingle()));
+        }
+
+        [Fact]
+        public void Sign_out_hides_the_account_menu_and_the_upgrade_prompt()
+        {
+            var host = Start(true, out _);
+            Assert.True(host.Visible(StringTable.ConstButtonRegAccountMenu()) && host.Visible(StringTable.ConstButtonRegUpgradePrompt()));
+            host.Click(StringTable.ConstButtonRegLogout());
+            Assert.Equal((false, true, false), (host.Visible(StringTable.ConstButtonRegAccountMenu()), host.Visible(StringTable.ConstButtonRegError()),
+                host.Visible(StringTable.ConstButtonRegUpgradePrompt())));
         }
 
         [Fact]
@@ -133,6 +146,8 @@ namespace DataPro.Tests
             def["tit"] = new JArray(def["tit"].Take(2));
             def["tit"][0]["tnm"] = "x";
             comment = sh.Range("A3").Comment.Text(key + Convert.ToBase64String(Encoding.UTF8.GetBytes(def.ToString())));
+            object note = sh.Range("A1").Value;
+            sh.Range("A1").AddComment("remember to check this"); // a user's own comment: neither button touches its cell
             using (new Dialogs(DialogResult.No))
                 host.Click(StringTable.ConstButtonRegClearData());
             Assert.Equal(comment, sh.Range("A3").Comment.Text());
@@ -145,6 +160,7 @@ namespace DataPro.Tests
             host.Click(StringTable.ConstButtonRegClearFormula());
             Assert.Equal(StringTable.ErrMainErrorKey(), sh.Range("A3").Value); // the constant under the definition comment
             Assert.Equal("M0002", sh.Range("B4").Value);                         // cells without a comment stay
+            Assert.Equal((note, "remember to check this"), (sh.Range("A1").Value, sh.Range("A1").Comment.Text()));
         }
 
         [Fact]

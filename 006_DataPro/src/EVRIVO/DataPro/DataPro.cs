@@ -579,6 +579,7 @@ namespace DataProExcelFunc
 	    {
 		RibbonControlStates[StringTable.ConstButtonRegError()].Visible = true;
 		RibbonControlStates[StringTable.ConstButtonRegAccountMenu()].Visible = false;
+		RibbonControlStates[StringTable.ConstButtonRegUpgradePrompt()].Visible = false;
 	    }
 	}
 

@@ -171,7 +171,7 @@ namespace App.Strings
         public static string ConstApiDictionarInfo() => "dictionary";
 
         // 单元格批注标志（13 位键）
-        public static string ErKeyRegion() => "r";
+        public static string ErKeyRegion() => "ROWCOL_SIGN";
         public static string ErKeyData() => "PROBASE_";
         public static string ErColString() => "WPS ";
         public static string ErrDefDateKey() => "D";
