@@ -3,6 +3,7 @@
 # then the stand-in Excel (stubs/ExcelHost) with the DataPro add-in under Mono (under Xvfb when there is no display).
 # Usage: ./start.sh [workbook.json]    (default: a copy of the sample workbook next to ExcelHost.exe)
 set -e
+export MONO_IOMAP=all   # Mono's Windows-path mode: the add-in joins paths with "\\"
 cd "$(dirname "$0")"
 port=18470   # the port of stubs/ExcelHost/App.config
 dotnet build stubs/DataProServer/DataProServer.csproj -nologo -v q

@@ -119,6 +119,14 @@ static long copy_out(const char *value, char *ret, int size)
     return (long)len;
 }
 
+/* Windows takes "\\" as a path separator as well as "/": so does this stand-in */
+static char *unix_path(const char *path)
+{
+    char *p = strdup(path);
+    for (char *c = p; *c; c++) if (*c == '\\') *c = '/';
+    return p;
+}
+
 long GetPrivateProfileString(const char *section, const char *key, const char *def,
                              char *ret, int size, const char *path)
 {
@@ -129,7 +137,9 @@ long GetPrivateProfileString(const char *section, const char *key, const char *d
     if (!section || !key || !path) return copy_out(defbuf, ret, size);
 
     lines_t l;
-    read_lines(path, &l);
+    char *upath = unix_path(path);
+    read_lines(upath, &l);
+    free(upath);
     size_t end;
     long start = find_section(&l, section, &end);
     long n = -1;
@@ -155,7 +165,8 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
 {
     if (!section || !path) return 0;
     lines_t l;
-    read_lines(path, &l);
+    char *upath = unix_path(path);
+    read_lines(upath, &l);
     size_t end;
     long start = find_section(&l, section, &end);
     size_t nlines = l.n;
@@ -191,7 +202,8 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
         out[m++] = header;
         out[m++] = newline;
     }
-    FILE *f = fopen(path, "wb");
+    FILE *f = fopen(upath, "wb");
+    free(upath);
     if (f) {
         for (size_t i = 0; i < m; i++) fprintf(f, "%s\r\n", out[i]);
         fclose(f);
