@@ -1,4 +1,4 @@
-// Tests of 006_DataPro (the add-in), driven as the stand-in Excel (stubs/ExcelHost) drives it (issue 9).
+// Tests of 006_DataPro (the add-in), driven as the stand-in Excel (stubs/ExcelHost) drives it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -110,11 +110,15 @@ namespace DataPro.Tests
         {
             var host = Start(true, out var sh);
             Assert.Equal("已登录: demo ", host.Label(StringTable.ConstButtonRegUserNm()));
-            object before = sh.Range("B7").Value;
+            object before = sh.Range("B7").Value, cleared = sh.Range("C8").Value;
             sh.Range("B7").Value = "old";
+            sh.Range("C8").Value = null;
             using (var d = new Dialogs())
+            {
                 host.Click(StringTable.ConstButtonRegSheet());
-            Assert.Equal(before, sh.Range("B7").Value);
+                Assert.Contains(d.Texts, t => t.Contains(LangEvrivoProCommon.UpDataSucceed)); // the progress window's closing text
+            }
+            Assert.Equal((before, cleared), (sh.Range("B7").Value, sh.Range("C8").Value));
 
             // the selection event enables the single-cell query on the definition cell only, not on a user's own comment
             sh.Range("A3").Select();

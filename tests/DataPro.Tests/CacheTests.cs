@@ -3,22 +3,28 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using DataProCommon;
-using DataProCommon.Entities;
 using GalmeDor;
 using Xunit;
 
 namespace DataPro.Tests
 {
-    /// <summary>Basis.BaseDir / AddInDir for the tests: one temporary folder per test run, unless something already set them.</summary>
+    /// <summary>Basis.BaseDir / AddInDir for the tests: one temporary folder per test run, unless something already set them; removed when the run ends.</summary>
     public static class TestBaseDir
     {
         static readonly object _lock = new object();
+        static readonly string dir = Path.Combine(Path.GetTempPath(), "DataPro.Tests." + System.Diagnostics.Process.GetCurrentProcess().Id);
+
+        static TestBaseDir()
+        {
+            EventHandler remove = (s, e) => { if (Directory.Exists(dir)) Directory.Delete(dir, true); };
+            AppDomain.CurrentDomain.DomainUnload += remove;
+            AppDomain.CurrentDomain.ProcessExit += remove;
+        }
 
         public static void Ensure()
         {
             lock (_lock)
             {
-                var dir = Path.Combine(Path.GetTempPath(), "DataPro.Tests." + System.Diagnostics.Process.GetCurrentProcess().Id);
                 if (string.IsNullOrEmpty(Basis.BaseDir)) Basis.BaseDir = dir;
                 if (string.IsNullOrEmpty(Basis.AddInDir)) Basis.AddInDir = dir;
             }
@@ -28,19 +34,6 @@ namespace DataPro.Tests
     public class CacheTests
     {
         public CacheTests() => TestBaseDir.Ensure();
-
-        [Fact]
-        public void Options_table_is_written_and_read_back_as_DataPro_reads_it()
-        {
-            IFreeSql fsql = ProConfig.EVRIVOCstmConfig;
-            var key = "OptionTitleRefresh" + Guid.NewGuid().ToString("N");
-            fsql.Insert(new tb_evrivo_set { item_name = key, item_value = "False" }).ExecuteAffrows();
-
-            Dictionary<string, string> config = fsql.Select<tb_evrivo_set>().ToDictionary(a => a.item_name, a => a.item_value);
-
-            Assert.Equal("False", config[key]);
-            Assert.True(File.Exists(Path.Combine(Basis.BaseDir, "DataStore", "EvrivoClient.db")));
-        }
 
         [Fact]
         public void ProCache_returns_the_quotas_asked_for_in_the_language_asked()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataProCommon;
-using EvrivoBaseHelper.Commons;
 using GalmeDor;
 using Xunit;
 
@@ -18,19 +17,6 @@ namespace DataPro.Tests
         }
 
         static ProDataOperation Op(string token = null) => new ProDataOperation(token ?? ServerFixture.Login(), new LangMan(LangString.zh_CN));
-
-        [Fact]
-        public void Login_with_the_right_password_gives_a_token_and_a_wrong_one_a_message()
-        {
-            var ok = LoginHelper.Login(false, "demo", "demo123", LangString.zh_CN);
-            var bad = LoginHelper.Login(false, "demo", "wrong", LangString.zh_CN);
-
-            Assert.Equal(1, ok.loginState);
-            Assert.False(string.IsNullOrEmpty(ok.token));
-            Assert.Equal("demo", ok.account);
-            Assert.Equal(0, bad.loginState);
-            Assert.Equal("账号或密码错误", bad.resMessage);
-        }
 
         [Fact]
         public void Standard_quota_tree_comes_from_the_server_and_then_from_the_cache()

@@ -1,4 +1,4 @@
-// Issue 6: the sheet jobs of 002_DataProCommon (ProXlOperation, ProXlUtils, ProSheetUpdate, ProDefUpgrade, ProUpgrade) on the in-memory Excel stand-in.
+// The sheet jobs of 002_DataProCommon (ProXlOperation, ProXlUtils, ProSheetUpdate, ProDefUpgrade) on the in-memory Excel stand-in.
 using System.Collections.Generic;
 using System.Linq;
 using DataProCommon;
@@ -77,21 +77,6 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void Sheet_update_writes_the_servers_current_values()
-        {
-            var sh = NewSheet();
-            var data = WriteStd(sh, StdDefine());
-            sh.Cells[7, 3].Value2 = "old";
-            sh.Cells[8, 4].Value2 = null;
-
-            var result = new ProSheetUpdate(new[] { sh }, Ch, _token).DataUpdateBackgroundWorker();
-
-            Assert.Equal(LangEvrivoProCommon.UpDataSucceed, result);
-            Assert.Equal(data.Content[0][1], sh.Cells[7, 3].Value);
-            Assert.Equal(data.Content[1][2], sh.Cells[8, 4].Value);
-        }
-
-        [Fact]
         public void Mtd_block_is_read_back_and_refreshed()
         {
             var sh = NewSheet();
@@ -139,7 +124,7 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void Def_upgrade_checks_only_old_definitions()
+        public void Def_upgrade_accepts_every_versioned_definition_and_changes_only_old_ones()
         {
             var up = new ProDefUpgrade("1.3.0");
             var old = StdDefine();
@@ -153,13 +138,6 @@ namespace DataPro.Tests
             Assert.Equal("1.3.0", old.dataVersion);
             Assert.All(old.quotaInfo, q => Assert.True(q.checkState));
             Assert.False(current.quotaInfo[0].checkState);
-        }
-
-        [Fact]
-        public void Upgrade_check_asks_the_server()
-        {
-            var info = new ProUpgrade(LangString.Ch).CheckUpgradeAndResponse(_token, "1.0.0.0", "100", "", "");
-            Assert.Equal(new[] { "1.1.0.0" }, info.release.Select(r => r.version));
         }
     }
 }

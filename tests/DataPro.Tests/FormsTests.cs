@@ -1,6 +1,5 @@
-// Tests of 001_part's windows, driven through their controls under Xvfb (issue 7).
+// Tests of 001_part's windows, driven through their controls under Xvfb.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using BrabeLia;
@@ -10,7 +9,6 @@ using EvrivoBaseHelper.Commons;
 using EvrivoBaseHelper.Views;
 using GalmeDor;
 using Localization;
-using Worksheet = NetOffice.ExcelApi.Worksheet;
 using Xunit;
 
 namespace DataPro.Tests
@@ -45,26 +43,6 @@ namespace DataPro.Tests
         {
             public Exception Error;
             public void run(System.ComponentModel.BackgroundWorker bg) { bg.ReportProgress(50, "..."); throw Error; }
-        }
-
-        [Fact]
-        public void RunMyWork_runs_a_sheet_update_to_its_end()
-        {
-            TestBaseDir.Ensure();
-            string token = Basis.TokenSource = ServerFixture.Login();
-            var sh = (Worksheet)new NetOffice.ExcelApi.Application().Workbooks.Add().Worksheets[1];
-            var def = new ProDefine
-            {
-                uniqueName = "std1", dataVersion = "1.3.0", lang = LangString.Ch, SrcType = DataSrcType.SYS, timeType = TimeCondType.tcPeriod,
-                startDate = "2023-01-01", endDate = "2023-12-31", titles = ProUtils.GetTitles(LangString.Ch),
-                quotaInfo = new List<proDefineDetail> { new proDefineDetail { quotaId = "M0001" } },
-            };
-            var (data, _, _) = new ProDataOperation(token, Ch).RefreshStdData(def);
-            new ProXlOperation(sh, Ch).VWriteToXlStd(def, data, new EVRIVOCfg(), 3, 2, false);
-            sh.Cells[7, 3].Value2 = "old";
-
-            Assert.Equal(LangEvrivoProCommon.UpDataSucceed, RunAndClose(new ProSheetUpdate(new[] { sh }, Ch, token)));
-            Assert.Equal(data.Content[0][1], sh.Cells[7, 3].Value);
         }
 
         [Fact]
@@ -119,6 +97,7 @@ namespace DataPro.Tests
             Ok(f);
             Assert.Equal(DialogResult.OK, f.DialogResult);
             LoginInfo info = f.GetLogininfo();
+            Assert.Equal((1, "demo"), (info.loginState, info.account));
             Assert.False(string.IsNullOrEmpty(info.token));
             // DataPro's auto-login: Accessmode "1" (its ConstLangEng), then User and Password
             Assert.Equal("1", IniHelper.ReadIniData(StringTable.KeyLoginInfo(), StringTable.ConstKeyAccessmode()));
