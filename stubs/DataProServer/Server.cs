@@ -97,14 +97,12 @@ namespace DataProServer
         IEnumerable<JObject> Toks(JObject c) =>
             (CT(c) == 0 ? new[] { Id(c) } : Regex.Matches(S(K(c, "referInfo", "refer_info")), @"\w+").Cast<Match>().Select(m => m.Value)).Select(Q).Where(x => x != null);
 
-        // 请求里的指标串: JSON 数组, 或 GetRequestJs 拼出的 {..},{..}, (首尾可能缺 '{' 或多 ','), 或再 UrlEncode 过一次
+        // 请求里的指标串: GetRequestJs 拼出的 {..},{..}, 或 AddMyGroup 再 UrlEncode 过一次的 JSON 数组
         static List<JObject> Calcs(string s)
         {
-            s = s.Trim();
             if (s.StartsWith("%")) s = WebUtility.UrlDecode(s);
-            s = s.Trim().Trim(',');
             if (s == "") return new List<JObject>();
-            if (!s.StartsWith("[")) s = "[" + (s.StartsWith("{") ? "" : "{") + s + "]";
+            if (!s.StartsWith("[")) s = "[" + s + "]";
             return JArray.Parse(s).OfType<JObject>().ToList();
         }
 

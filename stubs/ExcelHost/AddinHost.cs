@@ -13,10 +13,8 @@ namespace ExcelHost
     /// <summary>The control passed to the ribbon callbacks.</summary>
     public class RibbonControl : IRibbonControl
     {
-        public RibbonControl(string id, string tag) { Id = id; Tag = tag; }
+        public RibbonControl(string id) { Id = id; }
         public string Id { get; }
-        public object Context => null;
-        public string Tag { get; }
     }
 
     /// <summary>
@@ -61,7 +59,7 @@ namespace ExcelHost
 
         public XElement Element(string id) => CustomUI.Descendants().FirstOrDefault(e => (string)e.Attribute("id") == id);
 
-        public RibbonControl Control(XElement e) => new RibbonControl((string)e.Attribute("id"), (string)e.Attribute("tag"));
+        public RibbonControl Control(XElement e) => new RibbonControl((string)e.Attribute("id"));
 
         /// <summary>Calls the callback named by the element's attribute (e.g. getLabel); null when the element has none.</summary>
         public object Callback(XElement e, string attribute)

@@ -42,8 +42,7 @@ namespace ExcelHost
 
             var menu = new MenuStrip();
             var fileMenu = new ToolStripMenuItem("File");
-            fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save", null, (s, e) => Save(false), Keys.Control | Keys.S));
-            fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save As...", null, (s, e) => Save(true)));
+            fileMenu.DropDownItems.Add(new ToolStripMenuItem("Save", null, (s, e) => Save(), Keys.Control | Keys.S));
             fileMenu.DropDownItems.Add(new ToolStripMenuItem("Exit", null, (s, e) => Close()));
             menu.Items.Add(fileMenu);
 
@@ -202,11 +201,11 @@ namespace ExcelHost
             e.Handled = true;
         }
 
-        private void Save(bool ask)
+        private void Save()
         {
-            if (ask || path == null)
+            if (path == null)
             {
-                using (var dlg = new SaveFileDialog { Filter = "Workbook (*.json)|*.json", FileName = path ?? "Book1.json" })
+                using (var dlg = new SaveFileDialog { Filter = "Workbook (*.json)|*.json", FileName = "Book1.json" })
                 {
                     if (dlg.ShowDialog(this) != DialogResult.OK) return;
                     path = dlg.FileName;

@@ -15,7 +15,6 @@ namespace FreeSql.DataAnnotations
         public string Name { get; set; }
         public bool IsPrimary { get; set; }
         public bool IsIdentity { get; set; }
-        public bool IsNullable { get; set; }
         public int StringLength { get; set; }
         public string DbType { get; set; }
     }

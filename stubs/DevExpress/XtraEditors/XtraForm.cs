@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-    public enum FormBorderEffect { Default, None, Shadow, Glow }
+    public enum FormBorderEffect { None }
 
     /// <summary>控件外观的提供者（LayoutControl 即是）</summary>
     public interface IStyleController { }
@@ -21,5 +21,5 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { True, Default }
 }

@@ -38,8 +38,6 @@ namespace NetOffice.ExcelApi
             _state = (comProxy as Application)?._state ?? new State();
         }
 
-        internal Application(State state) { _state = state; }
-
         public Workbooks Workbooks => _state.Workbooks;
         public Workbook ActiveWorkbook => _state.ActiveWorkbook;
         public Sheets Worksheets => _state.ActiveWorkbook?.Worksheets;

@@ -2,9 +2,9 @@
 namespace NetOffice.ExcelApi.Enums
 {
     public enum XlCellType { xlCellTypeComments, xlCellTypeConstants, xlCellTypeFormulas, xlCellTypeLastCell }
-    public enum XlDirection { xlDown, xlUp, xlToLeft, xlToRight }
-    public enum XlHAlign { xlHAlignGeneral, xlHAlignLeft, xlHAlignCenter, xlHAlignRight }
-    public enum XlVAlign { xlVAlignBottom, xlVAlignCenter, xlVAlignTop }
+    public enum XlDirection { xlDown, xlUp, xlToRight }
+    public enum XlHAlign { xlHAlignGeneral, xlHAlignCenter }
+    public enum XlVAlign { xlVAlignBottom, xlVAlignCenter }
     public enum XlInsertShiftDirection { xlShiftDown, xlShiftToRight }
-    public enum XlInsertFormatOrigin { xlFormatFromLeftOrAbove, xlFormatFromRightOrBelow }
+    public enum XlInsertFormatOrigin { xlFormatFromLeftOrAbove }
 }

@@ -87,7 +87,6 @@ namespace NetOffice.ExcelApi
 
         #region 位置与子区域
         public Worksheet Worksheet => _sheet;
-        public Application Application => _sheet._book?.Application;
         public int Row => _areas[0][0];
         public int Column => _areas[0][1];
         public Range Cells => new Range(_sheet, _areas, 0);
@@ -301,13 +300,8 @@ namespace NetOffice.ExcelApi
         {
             var cell = _sheet.GetOrAdd(Row, Column);
             if (cell.Comment != null) throw new COMException("The cell already has a comment.");
-            cell.Comment = new Comment(new Range(_sheet, Row, Column, Row, Column), Convert.ToString(Text) ?? "");
+            cell.Comment = new Comment(Convert.ToString(Text) ?? "");
             return cell.Comment;
-        }
-
-        public void ClearComments()
-        {
-            foreach (var kv in StoredCells()) kv.Value.Comment = null;
         }
         #endregion
 
@@ -383,7 +377,6 @@ namespace NetOffice.ExcelApi
                 _sheet._cells.TryRemove(k, out var cell);
                 int r = Worksheet.RowOf(k) + (right ? 0 : n), c = Worksheet.ColOf(k) + (right ? n : 0);
                 if (r > Worksheet.MaxRows || c > Worksheet.MaxCols) continue;
-                if (cell.Comment != null) cell.Comment = new Comment(new Range(_sheet, r, c, r, c), cell.Comment.Text());
                 _sheet._cells[Worksheet.Key(r, c)] = cell;
             }
             return true;

@@ -5,16 +5,13 @@ using System.Linq;
 
 namespace NetOffice.ExcelApi
 {
-    public partial class Workbooks : IEnumerable<Workbook>
+    public partial class Workbooks
     {
         internal readonly Application.State _app;
         internal readonly List<Workbook> _items = new List<Workbook>();
         internal Workbooks(Application.State app) { _app = app; }
 
         public int Count => _items.Count;
-        /// <summary>按序号（从1起）或名称</summary>
-        public Workbook this[object index] =>
-            index is string s ? _items.First(w => w.Name == s) : _items[System.Convert.ToInt32(index) - 1];
 
         /// <summary>新建一个含一张工作表的工作簿，并设为活动工作簿</summary>
         public Workbook Add(object Template = null)
@@ -25,9 +22,6 @@ namespace NetOffice.ExcelApi
             wb.Activate();
             return wb;
         }
-
-        public IEnumerator<Workbook> GetEnumerator() => _items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public partial class Workbook
@@ -42,9 +36,7 @@ namespace NetOffice.ExcelApi
 
         public string Name { get; set; }
         public Sheets Worksheets { get; }
-        public Sheets Sheets => Worksheets;
         public object ActiveSheet { get; internal set; }
-        public Application Application => new Application(_app);
 
         public void Activate() => _app.ActiveWorkbook = this;
     }
@@ -55,7 +47,6 @@ namespace NetOffice.ExcelApi
         internal readonly List<Worksheet> _items = new List<Worksheet>();
         internal Sheets(Workbook book) { _book = book; }
 
-        public int Count => _items.Count;
         /// <summary>按序号（从1起）或名称</summary>
         public object this[object index] =>
             index is string s ? _items.First(w => w.Name == s) : _items[System.Convert.ToInt32(index) - 1];

@@ -1,6 +1,5 @@
 // Stand-in for NetOffice.ExcelApi (the Excel object model): an in-memory Excel. Not the maker's code.
 using System;
-using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,14 +29,11 @@ namespace NetOffice.ExcelApi
         internal readonly ConcurrentDictionary<int, ColumnStyle> _columns = new ConcurrentDictionary<int, ColumnStyle>();
         internal Range _selection, _activeCell;
 
-        /// <summary>不属于任何工作簿的单张工作表</summary>
-        public Worksheet() : this(null, "Sheet1") { }
-
         internal Worksheet(Workbook book, string name)
         {
             _book = book;
             Name = name;
-            Names = new Names(this);
+            Names = new Names();
             Comments = new Comments(this);
             _activeCell = _selection = Cells[1, 1];
         }
@@ -50,7 +46,6 @@ namespace NetOffice.ExcelApi
         internal ColumnStyle Column(int col) => _columns.GetOrAdd(col, k => new ColumnStyle());
 
         public string Name { get; set; }
-        public Workbook Parent => _book;
         public bool EnableCalculation { get; set; } = true;
         public Names Names { get; }
         public Comments Comments { get; }
@@ -95,57 +90,42 @@ namespace NetOffice.ExcelApi
     }
 
     /// <summary>工作表级名称</summary>
-    public partial class Names : IEnumerable<Name>
+    public partial class Names
     {
-        internal readonly Worksheet _sheet;
         internal readonly List<Name> _items = new List<Name>();
-        internal Names(Worksheet sheet) { _sheet = sheet; }
+        internal Names() { }
 
-        public int Count => _items.Count;
-
-        /// <summary>加一个名称（同名则替换所指）</summary>
+        /// <summary>加一个名称（同名则返回已有的）</summary>
         public Name Add(object Name, object RefersTo)
         {
             string n = Convert.ToString(Name);
             var nm = _items.FirstOrDefault(x => x.NameLocal == n);
             if (nm == null) { nm = new Name { NameLocal = n }; _items.Add(nm); }
-            nm.RefersTo = Convert.ToString(RefersTo);
             return nm;
         }
-
-        public IEnumerator<Name> GetEnumerator() => _items.GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     public partial class Name
     {
         /// <summary>名称本身（C# 中类不能有同名成员）</summary>
         public string NameLocal { get; set; }
-        public string RefersTo { get; set; }
         public string Comment { get; set; }
     }
 
     /// <summary>工作表中的批注集合</summary>
-    public partial class Comments : IEnumerable<Comment>
+    public partial class Comments
     {
         internal readonly Worksheet _sheet;
         internal Comments(Worksheet sheet) { _sheet = sheet; }
 
         public int Count => _sheet._cells.Values.Count(c => c.Comment != null);
-
-        public IEnumerator<Comment> GetEnumerator() =>
-            _sheet._cells.OrderBy(kv => kv.Key).Select(kv => kv.Value.Comment).Where(c => c != null).GetEnumerator();
-        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     /// <summary>单元格批注</summary>
     public partial class Comment
     {
         private string _text;
-        internal Comment(Range parent, string text) { Parent = parent; _text = text; }
-
-        /// <summary>批注所在的单元格</summary>
-        public Range Parent { get; }
+        internal Comment(string text) { _text = text; }
 
         public string Text() => _text;
 
@@ -154,12 +134,6 @@ namespace NetOffice.ExcelApi
         {
             _text = Convert.ToString(Text);
             return _text;
-        }
-
-        public void Delete()
-        {
-            var cell = Parent._sheet.Get(Parent.Row, Parent.Column);
-            if (cell != null) cell.Comment = null;
         }
     }
 }

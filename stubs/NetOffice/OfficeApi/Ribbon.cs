@@ -12,8 +12,6 @@ namespace NetOffice.OfficeApi
     public partial interface IRibbonControl
     {
         string Id { get; }
-        object Context { get; }
-        string Tag { get; }
     }
 
     /// <summary>加载项实现：返回功能区 XML</summary>

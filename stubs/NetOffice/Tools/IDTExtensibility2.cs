@@ -3,8 +3,8 @@ using System;
 
 namespace NetOffice.Tools
 {
-    public enum ext_ConnectMode { ext_cm_AfterStartup, ext_cm_Startup, ext_cm_External, ext_cm_CommandLine }
-    public enum ext_DisconnectMode { ext_dm_HostShutdown, ext_dm_UserClosed }
+    public enum ext_ConnectMode { ext_cm_Startup }
+    public enum ext_DisconnectMode { ext_dm_HostShutdown }
 
     /// <summary>宿主按顺序调用：OnConnection、OnStartupComplete ……OnBeginShutdown、OnDisconnection</summary>
     public partial interface IDTExtensibility2

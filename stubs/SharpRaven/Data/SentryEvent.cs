@@ -13,13 +13,11 @@ namespace SharpRaven.Data
     {
         public SentryEvent(string message)
         {
-            Message = message;
             Level = ErrorLevel.Error;
             EventId = Guid.NewGuid().ToString("N");
         }
 
         public string EventId { get; }
-        public string Message { get; }
         public ErrorLevel Level { get; set; }
     }
 }
