@@ -37,6 +37,37 @@ namespace Localization
         // 进度
         public static string ProgressTitle() => "数据更新";
         public static string CloseText() => "关闭";
+        // 指标数据
+        public static string QuotaDataTitle() => "指标数据";
+        public static string ModeQuotaText() => "标准指标";
+        public static string ModeGroupText() => "我的分组";
+        public static string ModeEntText() => "企业指标";
+        public static string GroupAddText() => "新建分组";
+        public static string GroupRenameText() => "重命名";
+        public static string GroupFillText() => "放入所选";
+        public static string GroupDeleteText() => "删除分组";
+        public static string LangChineseText() => "中文";
+        public static string LangEnglishText() => "English";
+        public static string PosActiveCellText() => "当前工作表的活动单元格";
+        public static string PosNewSheetText() => "新工作表";
+        public static string QuotaCodeText() => "指标编码";
+        public static string UnitText() => "单位";
+        public static string FrequencyText() => "频率";
+        public static string SourceText() => "来源";
+        public static string TimeRangeText() => "时间范围";
+        public static string FetchFailed() => "取数失败";
+        // 时间范围、排序
+        public static string TimeAllText() => "全部时间";
+        public static string TimeBetweenText() => "起止日期";
+        public static string TimeStartText() => "开始日期至今";
+        public static string StartText() => "开始";
+        public static string EndText() => "结束";
+        public static string SortDownText() => "降序";
+        public static string SortUpText() => "升序";
+        // 编辑数据定义
+        public static string QuotaEditTitle() => "编辑数据定义";
+        public static string QuotaEditColumns() => "工作表,单元格,指标,时间范围";
+        public static string ApplyText() => "应用";
         // ini: [KeyLoginInfo] 自动登录信息
         public static string KeyLoginInfo() => "LoginInfo";
         public static string ConstKeyUser() => "User";
