@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataProCommon;
@@ -67,27 +66,6 @@ namespace DataPro.Tests
             Assert.Equal(new[] { "M0002", "X1" }, data.Heads.Skip(1).Select(h => h.QuotaId));
             Assert.Equal(new[] { "2023-04-30", "2023-03-31", "2023-02-28" }, data.Content.Select(r => r[0]));
             Assert.Equal(new[] { "0.1", "3.7" }, data.Content[0].Skip(1)); // 0.1 and 0.1-(-3.6)
-        }
-
-        [Fact]
-        public void A_group_is_added_renamed_given_quotas_and_deleted()
-        {
-            var op = Op();
-            var name = "组" + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Assert.Equal("", op.AddMyGroup(name));
-            var id = op.GetMyGroupList().Single(g => g.gName == name).groupId;
-
-            Assert.Equal("", op.UpdateMyGroup(id, name + "改"));
-            Assert.Equal("", op.UpdateMyGroup(id, name + "改", new List<proReqQuotaCalc>
-            {
-                new proReqQuotaCalc { quotaId = "M0003" }, new proReqQuotaCalc { quotaId = "F0001" }
-            }));
-            Assert.Equal(name + "改", op.GetMyGroupList().Single(g => g.groupId == id).gName);
-            Assert.Equal(new[] { "M0003", "F0001" }, op.GetMyGroupinfo(id).Select(q => q.Quotaid));
-
-            Assert.Equal("", op.DeleteMyGroup(id));
-            Assert.DoesNotContain(op.GetMyGroupList(), g => g.groupId == id);
-            Assert.NotEqual("", op.DeleteMyGroup(id)); // 已删除的组
         }
 
         [Fact]

@@ -1,8 +1,11 @@
-// Issue 8: the quota dialogs EvrivoQuotaData and EvrivoQuotaEdit, driven without a user, on the in-memory Excel against stubs/DataProServer.
+// The quota dialogs EvrivoQuotaData and EvrivoQuotaEdit, driven without a user, on the in-memory Excel against stubs/DataProServer.
 using System.Linq;
+using TreeNode = System.Windows.Forms.TreeNode;
 using DataProCommon;
+using DevExpress.XtraEditors;
 using EvrivoBaseHelper.Views;
 using GalmeDor;
+using Localization;
 using NetOffice.ExcelApi;
 using Xunit;
 
@@ -71,16 +74,28 @@ namespace DataPro.Tests
         }
 
         [Fact]
-        public void A_group_is_created_and_deleted_through_the_dialog()
+        public void A_group_is_created_renamed_filled_and_deleted_through_the_dialog()
         {
             var dlg = new EvrivoQuotaData(Ch, _token, null, null, false);
             dlg.GroupName.Text = "对话框的组";
             Assert.Equal("", dlg.AddGroup());
             var g = dlg.Groups.Single(x => x.gName == "对话框的组");
-            Assert.Contains(dlg.Tree.Nodes.Cast<System.Windows.Forms.TreeNode>(), n => n.Tag == g);
+            TreeNode Node() => dlg.Tree.Nodes.Cast<TreeNode>().Single(n => ((proMyGroupList)n.Tag).groupId == g.groupId);
+            void Click(string text) => dlg.Controls.OfType<SimpleButton>().Single(b => b.Text == text).PerformClick();
+
+            // the buttons act on the selected group: rename it, then fill it with the chosen quotas
+            dlg.Show();
+            dlg.Tree.SelectedNode = Node();
+            dlg.GroupName.Text = "改名的组";
+            Click(StringTable.GroupRenameText());
+            dlg.Tree.SelectedNode = Node();
+            dlg.Chosen.AddRange(new[] { "M0003", "F0001" });
+            Click(StringTable.GroupFillText());
+            Assert.Equal(("改名的组", "M0003,F0001"), (Node().Text, string.Join(",", Node().Nodes.Cast<TreeNode>().Select(n => n.Tag))));
 
             Assert.Equal("", dlg.DeleteGroup(g.groupId));
             Assert.DoesNotContain(dlg.Groups, x => x.groupId == g.groupId);
+            Assert.NotEqual("", dlg.DeleteGroup(g.groupId)); // a deleted group
         }
     }
 }
