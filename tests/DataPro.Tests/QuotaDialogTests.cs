@@ -58,6 +58,25 @@ namespace DataPro.Tests
         }
 
         [Fact]
+        public void The_enterprise_source_reloads_the_tree_and_needs_a_checked_quota()
+        {
+            Basis.ExcelApp = new Application();
+            var sh = (Worksheet)Basis.ExcelApp.Workbooks.Add().Worksheets[1];
+            sh.Range("E3").Select();
+            var dlg = new EvrivoQuotaData(Ch, _token, null, null, false);
+            dlg.Controls.OfType<System.Windows.Forms.ComboBox>().First().SelectedIndex = 2; // 企业指标, as with the keyboard
+            var ent = Assert.Single(dlg.Tree.Nodes.Cast<TreeNode>());
+            Assert.Equal("企业数据", ent.Text);
+
+            Assert.Equal(Ch.TransText(StringTable.FetchFailed()), dlg.Save());
+            Assert.Empty(ProXlUtils.ReadProBaseInfo(sh));
+            ent.Nodes.Cast<TreeNode>().Single(n => (string)n.Tag == "E0001").Checked = true;
+            Assert.Equal("", dlg.Save());
+            var def = Assert.Single(ProXlUtils.ReadProBaseInfo(sh));
+            Assert.Equal((DataSrcType.Meter, 3, 5), (def.SrcType, def.startPos.startRow, def.startPos.startCol));
+        }
+
+        [Fact]
         public void Quota_edit_applies_a_changed_time_range()
         {
             var sh = WriteBlock();

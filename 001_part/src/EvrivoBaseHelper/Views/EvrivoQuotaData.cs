@@ -77,11 +77,11 @@ namespace EvrivoBaseHelper.Views
                 if (e.Node.Tag is string id) ShowInfo(id);
                 else if (e.Node.Tag is proMyGroupList g) GroupName.Text = g.gName;
             };
-            cboMode.SelectionChangeCommitted += (s, e) => LoadTree((DataTypeMode)cboMode.SelectedIndex);
             Load += (s, e) => LoadTree((DataTypeMode)cboMode.SelectedIndex);
             ProDefine d = define ?? new ProDefine { lang = lang.GetLang(), titles = ProUtils.GetTitles(lang.GetLang()) };
             if (define != null) Chosen.AddRange(define.quotaInfo.Where(q => !string.IsNullOrEmpty(q.quotaId)).Select(q => q.quotaId));
             cboMode.SelectedIndex = d.SrcType == DataSrcType.Meter ? (int)DataTypeMode.myEntQuota : (int)DataTypeMode.myQuota;
+            cboMode.SelectedIndexChanged += (s, e) => LoadTree((DataTypeMode)cboMode.SelectedIndex);
             cboLang.SelectedIndex = d.lang == LangString.en_US ? 1 : 0;
             cboPos.Enabled = !single;
             Cond.Fill(d);
@@ -104,7 +104,6 @@ namespace EvrivoBaseHelper.Views
         /// <summary>按数据来源生成指标树</summary>
         private void LoadTree(DataTypeMode mode)
         {
-            cboMode.SelectedIndex = (int)mode;
             Tree.Nodes.Clear();
             bool en = langMan.GetLang() == LangString.en_US;
             var items = new List<(string code, string parent, string name, bool quota)>();
@@ -148,7 +147,8 @@ namespace EvrivoBaseHelper.Views
         public string DeleteGroup(string id) => Group(dataOperation.DeleteMyGroup(id));
         private string Group(string msg)
         {
-            LoadTree(DataTypeMode.myGroup);
+            if (cboMode.SelectedIndex == (int)DataTypeMode.myGroup) LoadTree(DataTypeMode.myGroup);
+            cboMode.SelectedIndex = (int)DataTypeMode.myGroup;
             return msg;
         }
 
@@ -181,7 +181,7 @@ namespace EvrivoBaseHelper.Views
                 if (d.SrcType == DataSrcType.Meter)
                 {
                     ProRespEntQuotaData m;
-                    (m, msg, code) = op.RefreshMtdData(ids[0].quotaId, d.startDate, d.endDate);
+                    (m, msg, code) = op.RefreshMtdData(ids.Select(q => q.quotaId).FirstOrDefault() ?? "", d.startDate, d.endDate);
                     if (code == 200)
                     {
                         if (!d.titles.Any(t => m.Heads.Any(h => h.columnName == t.titleId))) d.titles = m.Heads.Select(h => new TitleInfo { titleId = h.columnName, titleName = h.columnShow, checkState = true, showOrder = h.listOrder }).ToList();
