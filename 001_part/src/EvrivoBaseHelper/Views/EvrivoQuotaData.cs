@@ -163,7 +163,8 @@ namespace EvrivoBaseHelper.Views
             Cond.Keep(d);
             if (singleCell) return Write(accessToken, cellRange.Worksheet, d, cellRange.Row, cellRange.Column, Refused);
             if (d.dataExportTo == ExportPosition.NewSheet) return Write(accessToken, (Worksheet)Basis.ExcelApp.Worksheets.Add(), d, 1, 1, Refused);
-            return Write(accessToken, (Worksheet)Basis.ExcelApp.ActiveSheet, d, Basis.ExcelApp.ActiveCell.Row, Basis.ExcelApp.ActiveCell.Column, Refused);
+            Range cell = Basis.ExcelApp.ActiveCell;
+            return Write(accessToken, (Worksheet)Basis.ExcelApp.ActiveSheet, d, cell.Row, cell.Column, Refused);
         }
 
         /// <summary>取数并写入数据块及定义批注（原有数据块先清除），成功返回空串</summary>
@@ -238,8 +239,7 @@ namespace EvrivoBaseHelper.Views
             FormKit.Put(this, End, 50, 60, 150);
             cboSort = EvrivoQuotaData.Combo(this, 0, 90, 200, FormKit.Tr(lang, StringTable.SortDownText()), FormKit.Tr(lang, StringTable.SortUpText()));
             lstTitles = FormKit.Put(this, new CheckedListBox { CheckOnClick = true, Height = 220 }, 210, 0, 200);
-            Time.SelectedIndexChanged += (s, e) => Start.Enabled = Time.SelectedIndex > 0;
-            Time.SelectedIndexChanged += (s, e) => End.Enabled = Time.SelectedIndex == 1;
+            Time.SelectedIndexChanged += (s, e) => (Start.Enabled, End.Enabled) = (Time.SelectedIndex > 0, Time.SelectedIndex == 1);
         }
 
         /// <summary>显示定义的条件</summary>
