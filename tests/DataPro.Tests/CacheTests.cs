@@ -76,5 +76,13 @@ namespace DataPro.Tests
             Assert.Null(cache.QueryTypeTreeInfo<ProRespQuotaType>());
             Assert.Null(cache.QueryDetailTreeInfo<ProRespQuotaType>());
         }
+
+        [Fact]
+        public void Quota_types_of_the_same_order_and_name_are_one_to_the_comparer()
+        {
+            var a = new ProRespQuotaType { ListOrder = 1, TypeName = "钢铁", TypeCode = "C1" };
+            var b = new ProRespQuotaType { ListOrder = 1, TypeName = "钢铁", TypeCode = "C2" };
+            Assert.Single(new[] { a, b }.Distinct(new ProRespQuotaTypeComparer()));
+        }
     }
 }

@@ -9,7 +9,8 @@ namespace DataPro.Tests
         public void English_translates_a_chinese_source_text()
         {
             Assert.Equal("Cancel", new LangMan(LangString.en_US).TransText(Strings23.Cancel));
-            Assert.Equal("", new LangMan(LangString.En).TransText(Strings23.Warning)); // the English table maps Warning to ""
+            Assert.Equal(("Select", "Warning", "Error"), (new LangMan(LangString.En).TransText(Strings23.Select),
+                new LangMan(LangString.En).TransText(Strings23.Warning), new LangMan(LangString.En).TransText(Strings23.Error)));
         }
 
         [Fact]

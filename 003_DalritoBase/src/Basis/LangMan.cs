@@ -138,10 +138,10 @@ namespace GalmeDor
                     { Strings23.Cut, Resources.Cut_en },
                     { Strings23.Paste, Resources.Paste_en },
                     { Strings23.Add, Resources.Add_en },
-                    { Strings23.Select, "" },
+                    { Strings23.Select, Resources.Select_en },
                     { Strings23.ErrorLevel, Resources.ErrorLevel_en },
-                    { Strings23.Warning, "" },
-                    { Strings23.Error, "" },
+                    { Strings23.Warning, Resources.Warning_en },
+                    { Strings23.Error, Resources.Error_en },
                     { Strings23.CopyRight, Resources.CopyRight_en },
                     //系统错误日志
                     { Strings23.AddinMethods, Resources.AddinMethods_en },

@@ -149,7 +149,7 @@ namespace GalmeDor
 
         public int GetHashCode(ProRespQuotaType obj)
         {
-            return obj.TypeCode.GetHashCode();
+            return obj.ListOrder.GetHashCode() ^ (obj.TypeName ?? "").GetHashCode();
         }
     }
 

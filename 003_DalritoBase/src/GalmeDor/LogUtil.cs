@@ -11,9 +11,10 @@ namespace GalmeDor
             get { return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EvrivoAddin"); }
         }
         private static readonly string LogPath = Basis.AddInDir + "\\";
+        private static readonly System.Threading.ReaderWriterLockSlim LogLocker = new System.Threading.ReaderWriterLockSlim();
         public static void WriteLog(string type, string msg)
         {
-            var locker = new System.Threading.ReaderWriterLockSlim();
+            var locker = LogLocker;
             try
             {
                 locker.EnterWriteLock();
@@ -40,7 +41,7 @@ namespace GalmeDor
         }
         public static void WriteLog(SharpRaven.Data.ErrorLevel errLevel, string type, string msg)
         {
-            var locker = new System.Threading.ReaderWriterLockSlim();
+            var locker = LogLocker;
             try
             {
                 locker.EnterWriteLock();
@@ -80,7 +81,7 @@ namespace GalmeDor
         }
         public static void WriteLog<T>(string type, T t, bool isSentry)
         {
-            var locker = new System.Threading.ReaderWriterLockSlim();
+            var locker = LogLocker;
             try
             {
                 locker.EnterWriteLock();
@@ -146,7 +147,7 @@ namespace GalmeDor
                 WriteLog("USER", "学校邮箱不能使用，使用备用邮箱");
                 bizMail = "feedback-sender@mailer.example";
                 sendMailAccount = "feedback-sender";
-                sendMailPwd = "YOUR_SMTP_PASSWORD";
+                sendMailPwd = System.Configuration.ConfigurationManager.AppSettings["FeedbackMailPwd"];
             }
             //目标邮箱
             if (string.IsNullOrEmpty(sendToMail))
@@ -162,11 +163,11 @@ namespace GalmeDor
                 WriteLog("USER", "开始压缩日志文件");
                 if (bUpAllLog)
                 {
-                    zip.AddDirectory(LogPath);
+                    zip.AddFiles(System.IO.Directory.GetFiles(LogPath, "*.txt"), "EvrivoAddin");
                 }
                 else
                 {
-                    var files = new System.IO.DirectoryInfo(LogPath).EnumerateFiles().OrderByDescending(t => t.Name);
+                    var files = new System.IO.DirectoryInfo(LogPath).EnumerateFiles("*.txt").OrderByDescending(t => t.Name);
                     int i = 0;
                     foreach (var file in files)
                     {
@@ -187,12 +188,12 @@ namespace GalmeDor
                 bodyStr.AppendLine("");
                 bodyStr.AppendLine("更多信息：" + lgAccount);
                 bodyStr.AppendLine("服务器token：" + lgToken);
-                System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient();
+                using System.Net.Mail.SmtpClient client = new System.Net.Mail.SmtpClient();
                 client.Host = "smtp.mailer.example";
                 client.EnableSsl = true;
                 client.Credentials = new System.Net.NetworkCredential(sendMailAccount, sendMailPwd);
                 client.DeliveryMethod = System.Net.Mail.SmtpDeliveryMethod.Network;
-                var msg = new System.Net.Mail.MailMessage(bizMail, sendToMail, "SMM插件反馈", bodyStr.ToString());
+                using var msg = new System.Net.Mail.MailMessage(bizMail, sendToMail, "SMM插件反馈", bodyStr.ToString());
                 msg.Attachments.Add(new System.Net.Mail.Attachment(zipTempPath));
                 client.Send(msg);
                 WriteLog("USER", "日志上传成功");
@@ -208,6 +209,8 @@ namespace GalmeDor
                 {
                     DataStream.Close();
                 }
+                zip.Dispose();
+                if (System.IO.File.Exists(zipTempPath)) System.IO.File.Delete(zipTempPath);
             }
             return rtnErrorMsg;
         }

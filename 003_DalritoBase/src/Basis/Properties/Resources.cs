@@ -45,6 +45,7 @@ namespace GalmeDor.Properties
         internal static string DownloadAddinFailed_en => "Failed to download the add-in";
         internal static string DownloadingAddin_en => "Downloading the add-in";
         internal static string EditorLanguage_en => "Editor language";
+        internal static string Error_en => "Error";
         internal static string ErrorLevel_en => "Error level";
         internal static string EvrivoAddin_en => "Evrivo add-in";
         internal static string EvrivoAddinVersion_en => "Evrivo add-in version";
@@ -80,6 +81,7 @@ namespace GalmeDor.Properties
         internal static string PressEsc_en => "Press Esc to quit";
         internal static string RestartToTryToEffect_en => "Restart Excel for the change to take effect";
         internal static string SchedulingTypeNotSetCorrectly_en => "The scheduling type is not set correctly";
+        internal static string Select_en => "Select";
         internal static string ServerError_en => "Server error";
         internal static string Setting_en => "Settings";
         internal static string SettingFileNameNotCorrect_en => "The settings file name is not correct";
@@ -93,6 +95,7 @@ namespace GalmeDor.Properties
         internal static string UpdateAddins_en => "Update add-ins";
         internal static string UserConfigProbablyNotValid_en => "The user configuration is probably not valid";
         internal static string VersionCompareNotCorrect_en => "The version comparison is not correct";
+        internal static string Warning_en => "Warning";
         internal static string WantToContinue_en => "Do you want to continue?";
         internal static string WantToExport_en => "Do you want to export?";
         internal static string WellcomeToUseEvrivoAddins_en => "Welcome to Evrivo add-ins";
