@@ -181,6 +181,9 @@ namespace DataPro.Tests
                 Assert.Equal(("指标管理 ", true), (host.Label(StringTable.ConstButtonRegList()), host.Enabled(StringTable.ConstButtonRegEng())));
                 Assert.Equal(2, d.Texts.Count);
             }
+            Ini(StringTable.ConstLanguage(), StringTable.ConstLanguage(), "x"); // no number: the add-in still loads, in Chinese
+            host = new AddinHost(host.App);
+            Assert.Equal("指标管理 ", host.Label(StringTable.ConstButtonRegList()));
         }
 
         [Fact]

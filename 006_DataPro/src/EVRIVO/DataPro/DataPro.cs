@@ -183,7 +183,7 @@ namespace DataProExcelFunc
 		key.SetValue(StringTable.ConstCodeBase(), thisAssembly.CodeBase);
 		key.Close();
 
-		Registry.ClassesRoot.CreateSubKey(StringTable.ConstSubKeyClsid() + type.GUID.ToString().ToUpper() + StringTable.ConstProgrammable());
+		Registry.ClassesRoot.CreateSubKey(StringTable.ConstSubKeyClsid() + type.GUID.ToString().ToUpper() + StringTable.ConstProgrammable()).Close();
 
 		key = Registry.ClassesRoot.CreateSubKey(StringTable.ConstCLSIDinprocServer32());
 		string v = key.GetValue(StringTable.ConstBlank()) as string;
@@ -365,6 +365,7 @@ namespace DataProExcelFunc
 	{
 	    Form mb = new EvrivoBaseHelper.Views.EvrivoAbout(langobj) { Logininfo = this.logininfo };
 	    mb.ShowDialog();
+	    mb.Dispose();
 	}
 
 	public void EVRIVOBtnEnglishClick(IRibbonControl ribbonControl)
@@ -499,7 +500,7 @@ namespace DataProExcelFunc
 	    {
 		string langString = IniHelper.ReadIniData(StringTable.ConstLanguage(), StringTable.ConstLanguage(), StringTable.ConstLangChs());
 		LangString langs = LangString.chs;
-		if (Enum.IsDefined(typeof(LangString), int.Parse(langString)))
+		if (int.TryParse(langString, out int langInt) && Enum.IsDefined(typeof(LangString), langInt))
 		{
 		    langs = (LangString)Enum.Parse(typeof(LangString), langString);
 		}
@@ -800,6 +801,7 @@ namespace DataProExcelFunc
 	    EvrivoQuotaData fmr = new EvrivoQuotaData(langobj, logininfo.token, null, null, false);
 	    fmr.DataTransferEvent += AuthChangedEvent;
 	    fmr.ShowDialog();
+	    fmr.Dispose();
 	}
 
 	/// <summary>
@@ -823,6 +825,7 @@ namespace DataProExcelFunc
 			EvrivoQuotaEdit fmr = new EvrivoQuotaEdit(langobj, logininfo.token);
 			fmr.DataTransferEvent += AuthChangedEvent;
 			fmr.ShowDialog();
+			fmr.Dispose();
 		    }
 		    else
 		    {
@@ -865,6 +868,7 @@ namespace DataProExcelFunc
 			EvrivoQuotaData fmr4 = new EvrivoQuotaData (langobj, logininfo.token, data, itmSelRg, true);
 			fmr4.DataTransferEvent += AuthChangedEvent;
 			fmr4.ShowDialog();
+			fmr4.Dispose();
 			xRg3.Select();
 		    }
 		    else
@@ -948,6 +952,7 @@ namespace DataProExcelFunc
 	{
 	    EvrivoOption fom = new EvrivoOption(langobj, Basis.AddinCfg.OptionNullType, Basis.AddinCfg.OptionNullText, Basis.AddinCfg.OptionNullAs, Basis.AddinCfg.OptionTitleRefresh);
 	    fom.ShowDialog();
+	    fom.Dispose();
 	}
 
 	/// <summary>
@@ -1116,6 +1121,7 @@ namespace DataProExcelFunc
 
 		    string cmt = c.Comment.Text().Replace(celkey, StringTable.ConstBlank());
 		    if (!cmt.StartsWith(rkey) && !cmt.StartsWith(dkey)) continue;
+		    if (cmt.Length < 13) continue;
 		    string vr = cmt.Substring(0, 13);
 		    string fixText = ProXlUtils.GetFixedComment(cmt, vr);
 
