@@ -93,6 +93,13 @@ namespace DataPro.Tests
             Assert.Equal(DialogResult.None, f.DialogResult);
             Assert.Equal("账号或密码错误", f.Controls.OfType<Label>().Last().Text); // the server's message, on the form
             boxes[1].Text = "demo123";
+            Ok(f);
+            Assert.Equal("", IniHelper.ReadIniData(StringTable.KeyLoginInfo(), StringTable.ConstKeyPassword())); // no auto-login: no password kept
+            f = new EvrivoLogin(Ch);
+            f.Show();
+            boxes = f.Controls.OfType<TextBox>().ToList();
+            boxes[0].Text = "demo";
+            boxes[1].Text = "demo123";
             f.Controls.OfType<CheckBox>().Single().Checked = true;
             Ok(f);
             Assert.Equal(DialogResult.OK, f.DialogResult);

@@ -90,6 +90,10 @@ namespace DataPro.Tests
             var def = Assert.Single(ProXlUtils.ReadProBaseInfo(sh));
             Assert.Equal((TimeCondType.timeStart, "2023-05-01", "D14"), (def.timeType, def.startDate, def.rowcol));
             Assert.Equal("2023-12-31", sh.Cells[7, 2].Value);
+
+            Basis.ExcelApp = new Application(); // a workbook with no definitions: nothing to apply
+            Basis.ExcelApp.Workbooks.Add();
+            Assert.Equal("", new EvrivoQuotaEdit(Ch, _token).Apply());
         }
 
         [Fact]

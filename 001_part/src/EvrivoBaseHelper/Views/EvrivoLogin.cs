@@ -59,7 +59,7 @@ namespace EvrivoBaseHelper.Views
             linf.password = txtPassword.Text;
             linf.autoLogin = chkAuto.Checked;
             IniHelper.WriteIniData(StringTable.KeyLoginInfo(), StringTable.ConstKeyUser(), linf.account);
-            IniHelper.WriteIniData(StringTable.KeyLoginInfo(), StringTable.ConstKeyPassword(), linf.password);
+            IniHelper.WriteIniData(StringTable.KeyLoginInfo(), StringTable.ConstKeyPassword(), chkAuto.Checked ? linf.password : "");
             IniHelper.WriteIniData(StringTable.KeyLoginInfo(), StringTable.KeyUserToken(), linf.token);
             IniHelper.WriteIniData(StringTable.KeyLoginInfo(), StringTable.ConstKeyAccessmode(), chkAuto.Checked ? StringTable.ConstAccessOn() : StringTable.ConstAccessOff());
             loginInfo = linf;

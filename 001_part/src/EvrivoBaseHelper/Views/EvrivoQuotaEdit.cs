@@ -58,6 +58,7 @@ namespace EvrivoBaseHelper.Views
         /// <summary>应用：存回条件并重写该数据块，成功返回空串</summary>
         public string Apply()
         {
+            if (Defines.Count == 0) return "";
             var (sh, d) = Defines[curIndex];
             Cond.Keep(d);
             var msg = EvrivoQuotaData.Write(accessToken, sh, d, d.startPos.startRow, d.startPos.startCol, (code, text) =>

@@ -99,6 +99,7 @@ namespace EvrivoBaseHelper
 
         private void FrmOption_Load(object sender, EventArgs e)
         {
+            this.InitializeControls();
             this.ReadInitMain();
         }
 
