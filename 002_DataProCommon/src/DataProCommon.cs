@@ -203,7 +203,7 @@ namespace DataProCommon {
             var roRow = iMaxRow;
             while (iMaxRow < 65536) {
                 iMaxRow = getRangeMaxRow(sh.Cells[iMaxRow, icol]);
-                if (iMaxRow <= 65536) roRow = iMaxRow;
+                if (iMaxRow < 65536) roRow = iMaxRow;
             }
             return roRow;
         }
@@ -220,7 +220,7 @@ namespace DataProCommon {
             var roRow = iMaxRow;
             while (iMaxRow < 65536) {
                 iMaxRow = getRangeMaxRow(sh.Range(sh.Cells[iMaxRow, startCol], sh.Cells[iMaxRow, endCol]));
-                if (iMaxRow <= 65536) roRow = iMaxRow;
+                if (iMaxRow < 65536) roRow = iMaxRow;
             }
             return roRow;
         }

@@ -60,7 +60,7 @@ namespace DataPro.Tests
             var type = new ProRespQuotaType { TypeCode = "C1", TypeName = "钢铁", IsQuota = 0 };
             var quota = new ProRespQuotaType { TypeCode = "Q1", TypeName = "钢材价格", ParentCode = "C1", IsQuota = 1 };
             cache.CacheQuotaInfo(new List<ProRespQuotaType> { type, quota }, new List<ProRespQuotaType> { type },
-                new List<ProRespQuotaType> { quota }, new List<ProRespQuotaType>());
+                new List<ProRespQuotaType> { quota }, new List<ProRespQuotaType> { quota });
 
             Assert.Equal("钢铁", Assert.Single(cache.QueryTypeTreeInfo<ProRespQuotaType>()).TypeName);
             Assert.Equal("C1", Assert.Single(cache.QueryDetailTreeInfo<ProRespQuotaType>()).ParentCode);
@@ -75,6 +75,7 @@ namespace DataPro.Tests
             cache.ClearCache();
             Assert.Null(cache.QueryTypeTreeInfo<ProRespQuotaType>());
             Assert.Null(cache.QueryDetailTreeInfo<ProRespQuotaType>());
+            Assert.Null(cache.QueryDetailTreeInfoUndefined<ProRespQuotaType>());
         }
     }
 }

@@ -77,6 +77,24 @@ namespace DataPro.Tests
         }
 
         [Fact]
+        public void Comment_keys_follow_each_write_and_a_full_format_comment_is_read_from_its_cell()
+        {
+            var sh = NewSheet();
+            var info = new TitleInfo { titleId = "t1", titleName = "标题" };
+            ProXlUtils.WriteProBaseInfo(sh, 1, 1, 2, info, LangString.Ch);
+            ProXlUtils.WriteProBaseInfo(sh, 2, 1, 2, info, LangString.En);
+            ProXlUtils.WriteProBaseInfo(sh, 3, 1, 2, info, LangString.Ch);
+            Assert.NotEqual(sh.Cells[1, 1].Comment.Text(), sh.Cells[2, 1].Comment.Text());
+            Assert.Equal(sh.Cells[1, 1].Comment.Text(), sh.Cells[3, 1].Comment.Text());
+
+            // 完整格式：PROBASE_SIGN（12 个字符）+ 整个定义的 Base64
+            sh.Cells[4, 1].AddComment(ProXlUtils.GetEncodeProfile(StdDefine(), "PROBASE_SIGN"));
+            var (back, err) = ProXlUtils.ReadProBaseInfo(sh.Cells[4, 1]);
+            Assert.Equal("", err);
+            Assert.Equal(new[] { "M0001", "M0002" }, back.quotaInfo.Select(q => q.quotaId));
+        }
+
+        [Fact]
         public void Mtd_block_is_read_back_and_refreshed()
         {
             var sh = NewSheet();
@@ -100,6 +118,27 @@ namespace DataPro.Tests
             Assert.Equal(mtd.Content[0][2], sh.Cells[3, 3].Value);
         }
 
+        [Fact]
+        public void Mtd_values_stay_under_their_titles_when_a_saved_title_has_no_column()
+        {
+            var (mtd, _, _) = new ProDataOperation(_token, Ch).RefreshMtdData("E0001", "2023-01-01", "2023-12-31");
+            var titles = mtd.Heads.Select(h => new TitleInfo { titleId = h.columnName, titleName = h.columnShow, checkState = true }).ToList();
+            titles.Insert(1, new TitleInfo { titleId = "gone", titleName = "已停用", checkState = true });
+            var def = new ProDefine
+            {
+                uniqueName = "mtd2", lang = LangString.Ch, SrcType = DataSrcType.Meter, titles = titles,
+                quotaInfo = new List<proDefineDetail> { new proDefineDetail { quotaId = "E0001" } },
+            };
+            var sh = NewSheet();
+            new ProXlOperation(sh, Ch).VWriteToXlMmd(def, mtd, 1, 1, false);
+            var updated = new ProXlOperation(Ch).GenerateMmdDataArray(def, mtd, new EVRIVOCfg(), true).Content;
+
+            var row = new object[] { mtd.Content[0][0], null, mtd.Content[0][1], mtd.Content[0][2] };
+            Assert.Equal(new object[] { "报告期", null, "公司", "营业收入" }, Enumerable.Range(1, 4).Select(c => sh.Cells[1, c].Value));
+            Assert.Equal(row, Enumerable.Range(1, 4).Select(c => sh.Cells[2, c].Value));
+            Assert.Equal(row, Enumerable.Range(0, 4).Select(c => updated[0, c]));
+        }
+
         [Theory]
         [InlineData(NullType.ShowLine, NullAs.nil, SortType.Down, "--")]
         [InlineData(NullType.CustomContent, NullAs.nil, SortType.Down, "n/a")]
@@ -121,6 +160,16 @@ namespace DataPro.Tests
             int first = sort == SortType.Up ? 1 : 3;
             Assert.Equal(new object[] { "2023-0" + first, first.ToString() }, new[] { content[0, 0], content[0, 1] });
             Assert.Equal(shownForNull, content[1, 1]);
+        }
+
+        [Fact]
+        public void Std_range_data_of_an_answer_without_content_holds_the_titles()
+        {
+            var data = new proRespQuotaData { Heads = new List<ProQuotaDataHead> { new ProQuotaDataHead { QuotaId = "" }, new ProQuotaDataHead { QuotaId = "M0001" } }, Content = null };
+
+            var range = new ProXlOperation(Ch).GenerateStdRangeData(StdDefine(), data, new EVRIVOCfg());
+
+            Assert.Equal("指标名称", range[0, 0]);
         }
 
         [Fact]

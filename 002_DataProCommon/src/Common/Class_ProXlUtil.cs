@@ -849,8 +849,7 @@ namespace DataProCommon
                 //加入批注
                 if (writeType == 0 || writeType == 2)
                 {
-                    if (lang == LangString.En)
-                        Sysinfo_Key = SysinfoE_Key;
+                    string sysKey = lang == LangString.En ? SysinfoE_Key : Sysinfo_Key;
 
 
 
@@ -864,7 +863,7 @@ namespace DataProCommon
                     }
                     else
                     {
-                        comm = GetEncodeProfile<T>(info, Sysinfo_Key);
+                        comm = GetEncodeProfile<T>(info, sysKey);
                     }
 
 
@@ -899,8 +898,7 @@ namespace DataProCommon
             try
             {
 
-                if (lang == LangString.En)
-                    Sysinfo_Key = SysinfoE_Key;
+                string sysKey = lang == LangString.En ? SysinfoE_Key : Sysinfo_Key;
                
 
 
@@ -912,7 +910,7 @@ namespace DataProCommon
                 }
                 else
                 {
-                    comm = GetEncodeProfile<T>(info, Sysinfo_Key);
+                    comm = GetEncodeProfile<T>(info, sysKey);
                 }
 
             }
@@ -1025,10 +1023,10 @@ namespace DataProCommon
                 comm = comm.Replace("WPS ", "");
 
 
-                key = comm.Substring(0, ProbaseKeyLength);
+                key = comm.StartsWith(ProbaseSign) ? ProbaseSign : comm.Substring(0, ProbaseKeyLength);
 
-                bool bSimple = key.StartsWith(Probase_Key_Simp);
-                if (!key.StartsWith("r") && !bSimple && !key.StartsWith(SysinfoSignAlt))
+                bool bSimple = key.StartsWith(Probase_Key_Simp) && key != ProbaseSign;
+                if (!key.StartsWith("r") && !bSimple && !key.StartsWith(SysinfoSignAlt) && key != ProbaseSign)
                 {
                     //不是行列标志K
 

@@ -390,23 +390,21 @@ namespace DataProCommon
 
                 List<proDefineDetail> lsDetailEnt = new List<proDefineDetail>();
 
-                if (!bUpdateXl)
+                int colIndex = 0;
+                for (int indextt = 0; indextt < hCheckCount; indextt++)
                 {
-                    int colIndex = 0;
-                    for (int indextt = 0; indextt < hCheckCount; indextt++)
+                    TitleInfo tt = baDefine.titles[indextt];
+                    for (int i = 0; i < lsDataHead.Count; i++)
                     {
-                        TitleInfo tt = baDefine.titles[indextt];
-                        for (int i = 0; i < lsDataHead.Count; i++)
+                        proEntQuotaDataHead ent = lsDataHead[i];
+                        if (tt.titleId == ent.columnName && tt.titleName == ent.columnShow)
                         {
-                            proEntQuotaDataHead ent = lsDataHead[i];
-                            if (tt.titleId == ent.columnName && tt.titleName == ent.columnShow)
-                            {
-                                outHeads[indexC, colIndex] = ent.columnShow;
-                                matchIndex.Add(i);
-                            }
+                            if (!bUpdateXl) outHeads[indexC, colIndex] = ent.columnShow;
+                            matchIndex.Add(i);
                         }
-                        colIndex++;
                     }
+                    if (matchIndex.Count == indextt) matchIndex.Add(-1);//无对应列：该列留空
+                    colIndex++;
                 }
 
                 proDefineDetail entAdd = ToDefineDetail(qData, 0);
@@ -435,7 +433,7 @@ namespace DataProCommon
                             int iRow = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = line[j];
+                                resultData[iCon, iRow] = j < 0 ? null : line[j];
                                 iRow++;
                             }
                             iCon--;
@@ -449,7 +447,7 @@ namespace DataProCommon
                             int iRow = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = line[j];
+                                resultData[iCon, iRow] = j < 0 ? null : line[j];
                                 iRow++;
                             }
                             iCon++;
@@ -607,7 +605,8 @@ namespace DataProCommon
                 }
 
                 Array.Copy(arrayCfm.Heads, 0, resultArr, 0, arrayCfm.Heads.Length);
-                Array.Copy(arrayCfm.Content, 0, resultArr, arrayCfm.Heads.Length, arrayCfm.Content.Length);
+                if (arrayCfm.Content != null)
+                    Array.Copy(arrayCfm.Content, 0, resultArr, arrayCfm.Heads.Length, arrayCfm.Content.Length);
 
             }
             catch (Exception ex)
@@ -615,7 +614,7 @@ namespace DataProCommon
                 LogUtil.WriteLog($"在处理数据数组时出错：{baDefine.uniqueName}", ex);
                 var json = JsonConvert.SerializeObject(baDefine);
                 LogUtil.WriteLog($"请求定义为:\r\n{baDefine.uniqueName}", json);
-                var param = $"操作参数:标题{qData.Heads.Count},内容{qData.Content.Count},更新{bUpdateXl}";
+                var param = $"操作参数:标题{qData.Heads.Count},内容{qData.Content?.Count},更新{bUpdateXl}";
                 LogUtil.WriteLog($"发生异常时的参数:{baDefine.uniqueName}", param);
             }
             return resultArr;
@@ -944,6 +943,7 @@ namespace DataProCommon
                             matchIndex.Add(i);
                         }
                     }
+                    if (matchIndex.Count == indextt) matchIndex.Add(-1);//无对应列：该列留空
                     colIndex++;
                 }
 
@@ -983,7 +983,7 @@ namespace DataProCommon
                             int iRow = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = line[j];
+                                resultData[iCon, iRow] = j < 0 ? null : line[j];
                                 iRow++;
                             }
                             iCon--;
@@ -997,7 +997,7 @@ namespace DataProCommon
                             int iRow = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = line[j];
+                                resultData[iCon, iRow] = j < 0 ? null : line[j];
                                 iRow++;
                             }
                             iCon++;

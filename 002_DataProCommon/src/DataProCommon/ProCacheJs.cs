@@ -177,6 +177,11 @@ namespace DataProCommon
                 {
                     File.Delete(jsonPath2);
                 }
+                var jsonPath3 = GetJsonFilePath(_undefinedModeDetailFile);
+                if (File.Exists(jsonPath3))
+                {
+                    File.Delete(jsonPath3);
+                }
             }
             catch (Exception ex)
             {
