@@ -217,9 +217,9 @@ namespace DataProCommon
                                 {
                                     break;
                                 }
-                                if (!string.IsNullOrEmpty(ret))
+                                if (!string.IsNullOrEmpty(ret) && ret != _curLang.LS(LangEvrivoProCommon.UpDataSucceed))
                                 {
-                                    retStr = retStr + ret;
+                                    retStr = (retStr == _curLang.LS(LangEvrivoProCommon.UpDataSucceed) ? string.Empty : retStr) + ret;
                                 }
                             }
                         }
@@ -288,8 +288,9 @@ namespace DataProCommon
             {                
                 throw new UnAuthException(ex.Message);
             }
-            catch(Exception )
+            catch(Exception ex)
             {
+                LogUtil.WriteLog(langMan.LS(LangEvrivoProCommon.upDataProcess), ex);
                 this.ReportProgress(100, TransText(langMan.LS(LangEvrivoProCommon.UpDataFailed)));
             }
         }

@@ -224,6 +224,7 @@ namespace DataProCommon
             }
             catch (FlurlHttpTimeoutException e)
             {
+                msgToUse = TransMsg(ConstCommon.ExpHttpTimeOutStr);
                 LogUtil.WriteLog("数据请求超时。", e.Message);
             }
             catch (FlurlHttpException e)
@@ -521,6 +522,7 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
+                msg = e.Message;
                 LogUtil.WriteLog(_msg, "请求出错：" + e);
             }
 
@@ -563,6 +565,7 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
+                msg = e.Message;
                 LogUtil.WriteLog(_msg, "请求出错：" + e);
             }
 
@@ -598,6 +601,7 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
+                msg = e.Message;
                 LogUtil.WriteLog(_msg, "请求出错：" + e);
             }
 
@@ -635,6 +639,7 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
+                msg = e.Message;
                 LogUtil.WriteLog(_msg, ConstCommon.ExpHttpRequestFail + e);
             }
 
@@ -680,6 +685,7 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
+                msg = e.Message;
                 LogUtil.WriteLog(_msg, ConstCommon.ExpHttpRequestFail + e);
             }
 

@@ -164,13 +164,13 @@ namespace  DataProCommon
                 quotaItem.auth_level=quotaInfo.AuthLevel;
                 quotaItem.data_start=quotaInfo.DataStart;
                 quotaItem.data_latest=quotaInfo.DataLatest;
-                quotaItem.data_origin=(quotaInfo.QuotaId.Length>1) ? quotaInfo.QuotaId.Substring(0,1) : "";
+                quotaItem.data_origin=(quotaInfo.QuotaId.Length>0) ? quotaInfo.QuotaId.Substring(0,1) : "";
                 quotaItem.dec_precision=quotaInfo.Precision;                
                 quotaItem.data_state=quotaInfo.DataState;
                 quotaItem.latest_update="";
                 quotaItem.mark=quotaInfo.Mark;
-                quotaItem.create_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
-                quotaItem.update_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                quotaItem.create_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                quotaItem.update_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 quotaItemList.Add(quotaItem);
 
 
@@ -196,13 +196,13 @@ namespace  DataProCommon
                 quotaEnItem.auth_level=quotaInfo.AuthLevel;
                 quotaEnItem.data_start=quotaInfo.DataStart;
                 quotaEnItem.data_latest=quotaInfo.DataLatest;
-                quotaEnItem.data_origin=(quotaInfo.QuotaId.Length >1) ? quotaInfo.QuotaId.Substring(0,1) : "";
+                quotaEnItem.data_origin=(quotaInfo.QuotaId.Length >0) ? quotaInfo.QuotaId.Substring(0,1) : "";
                 quotaEnItem.dec_precision=quotaInfo.Precision;                
                 quotaEnItem.data_state=quotaInfo.DataState;
                 quotaEnItem.latest_update="";
                 quotaEnItem.mark=quotaInfo.Mark;
-                quotaEnItem.create_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
-                quotaEnItem.update_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                quotaEnItem.create_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                quotaEnItem.update_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 quotaItemList.Add(quotaEnItem);
 
                 orm.Insert(quotaItemList).ExecuteAffrows();
@@ -254,8 +254,8 @@ namespace  DataProCommon
                 quotaItem.data_state=quotaInfo.DataState;
                 quotaItem.latest_update="";
                 quotaItem.mark=quotaInfo.Mark;
-                quotaItem.create_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
-                quotaItem.update_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                quotaItem.create_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                quotaItem.update_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 quotaItemList.Add(quotaItem);
 
                 var quotaEnItem = new Entities.quota_full_info();
@@ -285,8 +285,8 @@ namespace  DataProCommon
                 quotaEnItem.data_state=quotaInfo.DataState;
                 quotaEnItem.latest_update="";
                 quotaEnItem.mark=quotaInfo.EnMark;
-                quotaEnItem.create_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
-                quotaEnItem.update_time=DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                quotaEnItem.create_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                quotaEnItem.update_time=DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 quotaItemList.Add(quotaEnItem);
 
                 orm.Insert(quotaItemList).ExecuteAffrows();
