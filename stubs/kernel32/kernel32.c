@@ -1,6 +1,6 @@
 /* Stand-in for the two ini functions of Windows kernel32 that BrabeLia.IniExternal imports
  * (GetPrivateProfileStringA / WritePrivateProfileStringA), for Mono on Linux. Strings arrive as
- * UTF-8 (Mono's Ansi marshalling); the managed side declares the return type as long. */
+ * UTF-8 (Mono's Ansi marshalling); the managed side declares the return type as int (BOOL/DWORD). */
 #include <ctype.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -127,8 +127,8 @@ static char *unix_path(const char *path)
     return p;
 }
 
-long GetPrivateProfileString(const char *section, const char *key, const char *def,
-                             char *ret, int size, const char *path)
+int GetPrivateProfileString(const char *section, const char *key, const char *def,
+                            char *ret, int size, const char *path)
 {
     char defbuf[4096];
     snprintf(defbuf, sizeof defbuf, "%s", def ? def : "");
@@ -161,7 +161,7 @@ long GetPrivateProfileString(const char *section, const char *key, const char *d
     return n >= 0 ? n : copy_out(defbuf, ret, size);
 }
 
-long WritePrivateProfileString(const char *section, const char *key, const char *value, const char *path)
+int WritePrivateProfileString(const char *section, const char *key, const char *value, const char *path)
 {
     if (!section || !path) return 0;
     lines_t l;

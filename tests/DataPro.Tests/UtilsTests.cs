@@ -1,9 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using BrabeLia;
 using GalmeDor;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DataPro.Tests
@@ -81,6 +89,105 @@ namespace DataPro.Tests
             var gbk = new byte[] { 0xD6, 0xD0, 0xCE, 0xC4 }; // "中文" in GBK
             Assert.True(EncodeCheck.IsTextUTF8(ref utf8));
             Assert.False(EncodeCheck.IsTextUTF8(ref gbk));
+        }
+    }
+
+    public class Md5HelperTests
+    {
+        [Fact]
+        public void A_file_held_open_for_writing_is_hashed()
+        {
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, "abc");
+            try
+            {
+                using (new FileStream(file, FileMode.Open, FileAccess.Write, FileShare.Read))
+                    Assert.Equal("900150983cd24fb0d6963f7d28e17f72", Md5Helper.GetMD5HashFromFile(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+    }
+
+    public class WebApiClientTests
+    {
+        // a loopback HTTP server that answers every request with the given status and body, until disposed
+        static HttpListener Serve(HttpStatusCode status, string body)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var http = new HttpListener();
+            http.Prefixes.Add($"http://127.0.0.1:{((IPEndPoint)l.LocalEndpoint).Port}/");
+            l.Stop();
+            http.Start();
+            new Thread(() =>
+            {
+                var b = Encoding.UTF8.GetBytes(body);
+                try
+                {
+                    while (true)
+                    {
+                        var c = http.GetContext();
+                        c.Response.StatusCode = (int)status;
+                        c.Response.OutputStream.Write(b, 0, b.Length);
+                        c.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            return http;
+        }
+
+        static string Host(HttpListener http) => http.Prefixes.First();
+
+        [Fact]
+        public void Post_and_Delete_hand_the_answer_to_the_callback()
+        {
+            JObject r = null;
+            new WebApiClient(ServerFixture.Host, ServerFixture.Login()).Post<JObject, object>("api/quota/info", new { quotaIds = "M0001" }, x => r = x);
+            Assert.Equal("M0001", (string)r["data"][0]["quota_id"]); // an answer without "Success"
+            // Success true, or false with a status other than the two token ones
+            foreach (var body in new[] { "{\"Success\":true,\"Status\":\"OK\"}", "{\"Success\":false,\"Status\":\"Error-Validation\"}" })
+                using (var http = Serve(HttpStatusCode.OK, body))
+                {
+                    r = null;
+                    string deleted = null;
+                    var api = new WebApiClient(Host(http));
+                    api.Post<JObject, object>("api/save", new { id = 1 }, x => r = x);
+                    api.Delete("api/item/", Guid.Empty, x => deleted = x);
+                    Assert.Equal(body, r?.ToString(Formatting.None));
+                    Assert.Equal(body, deleted);
+                }
+        }
+
+        [Fact]
+        public void Downloads_report_every_failure_to_the_callback_and_keep_the_client_host()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            var lost = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "M0002.csv"); // its folder does not exist
+            var results = new List<bool>();
+            var oldJava = WebApiClient._host4Java;
+            using (var java = Serve(HttpStatusCode.NotFound, ""))
+                try
+                {
+                    WebApiClient._host4Java = Host(java);
+                    WebApiClient.JavaUri.Add("api/attach");
+                    var api = new WebApiClient(ServerFixture.Host, ServerFixture.Login());
+                    api.GetFile<object>(file, "api/attach", Guid.Empty, x => results.Add(x.Success)); // 404 from the Java host
+                    api.GetTemplateFile<object>(lost, "api/quota", "M0002.csv", x => results.Add(x.Success));
+                    api.GetTemplateFile<object>(file, "api/quota", "M0002.csv", x => results.Add(x.Success));
+                    api.GetFile<object>(lost, "api/other", Guid.Empty, x => results.Add(x.Success));
+                    Assert.Equal(new[] { false, false, true, false }, results);
+                    Assert.StartsWith("date,M0002", File.ReadAllText(file));
+                }
+                finally
+                {
+                    WebApiClient.JavaUri.Remove("api/attach");
+                    WebApiClient._host4Java = oldJava;
+                    File.Delete(file);
+                }
         }
     }
 }

@@ -74,11 +74,12 @@ namespace BrabeLia
             {
                 using (var httpClient = CreateHttpClient())
                 {
+                    string host = this._host;
                     if (JavaUri.Any(a => a == api))
                     {
-                        this._host = _host4Java;
+                        host = _host4Java;//仅本次调用
                     }
-                    string url = this.ApiUri(api);
+                    string url = this.ApiUri(api, host);
                     url = url + frmAttachments.ApiGetAttactDownload + id;
                     var response = httpClient.GetAsync(url).Result;
                     if (response == null)
@@ -92,18 +93,23 @@ namespace BrabeLia
                             File.Delete(fileName);
                         }
                         var tofile = File.Create(fileName);
-                        resultStream.CopyTo(tofile);
+                        using (tofile) resultStream.CopyTo(tofile);
                         tofile.Close();
                         resultStream.Close();
                         tofile.Dispose();
                         resultStream.Dispose();
                         callback(new ActionResult<TResult>() { Success = true, Message = frmAttachments.ApiSuccess });
                     }
+                    else
+                    {
+                        callback(new ActionResult<TResult>() { Success = false, Message = frmConfigureCommInfo.DownAttachmentFail });
+                    }
                 }
             }
             catch (Exception ex)
             {
                 string err = ex.Message;
+                callback(new ActionResult<TResult>() { Success = false, Message = err });
             }
         }
 
@@ -127,7 +133,7 @@ namespace BrabeLia
                             File.Delete(FullFileName);
                         }
                         var tofile = File.Create(FullFileName);
-                        resultStream.CopyTo(tofile);
+                        using (tofile) resultStream.CopyTo(tofile);
                         tofile.Close();
                         resultStream.Close();
                         tofile.Dispose();
@@ -143,6 +149,7 @@ namespace BrabeLia
             catch (Exception ex)
             {
                 string err = ex.Message;
+                callback(new ActionResult<TResult>() { Success = false, Message = err });
             }
         }
 
@@ -159,12 +166,13 @@ namespace BrabeLia
 
             using (var httpClient = CreateHttpClient())
             {
+                string host = this._host;
                 if (JavaUri.Any(a => a == api))
                 {
-                    this._host = _host4Java;
+                    host = _host4Java;//仅本次调用
                 }
                 var sb = new StringBuilder();
-                sb.Append(this.ApiUri(api));
+                sb.Append(this.ApiUri(api, host));
                 if (parameters != null && parameters.Count > 0)
                 {
                     sb.Append("?");
@@ -172,7 +180,7 @@ namespace BrabeLia
                     {
                         sb.Append(parameter.Key);
                         sb.Append("=");
-                        sb.Append(parameter.Value);
+                        sb.Append(WebUtility.UrlEncode(parameter.Value));
                         sb.Append("&");
                     }
                     sb.Remove(sb.Length - 1, 1);
@@ -214,7 +222,7 @@ namespace BrabeLia
                     {
                         sb.Append(parameter.Key);
                         sb.Append("=");
-                        sb.Append(parameter.Value);
+                        sb.Append(WebUtility.UrlEncode(parameter.Value));
                         sb.Append("&");
                     }
                     sb.Remove(sb.Length - 1, 1);
@@ -256,7 +264,7 @@ namespace BrabeLia
                     {
                         sb.Append(parameter.Key);
                         sb.Append("=");
-                        sb.Append(parameter.Value);
+                        sb.Append(WebUtility.UrlEncode(parameter.Value));
                         sb.Append("&");
                     }
                     sb.Remove(sb.Length - 1, 1);
@@ -324,9 +332,15 @@ namespace BrabeLia
                                                 System.Environment.Exit(0);
                                             }
                                             break;
-                                        default:
+                                        default://其他失败交给调用方
+                                            callback(result);
                                             break;
                                     }
+                                }
+                                else
+                                {
+                                    SessionByJson(result);
+                                    callback(result);
                                 }
                             }
                             else
@@ -454,7 +468,7 @@ namespace BrabeLia
                 using (var httpClient = CreateHttpClient())
                 {
                     var response = httpClient.DeleteAsync(ApiUri(api) + id).Result;
-                    callback(response.Content.ToString());
+                    callback(response.Content.ReadAsStringAsync().Result);
                 }
             }
             catch (Exception ex)
@@ -470,7 +484,7 @@ namespace BrabeLia
         private void SessionByJson(object json)
         {
             var property = json.GetType().GetProperty("Session");
-            var session = (string)property.GetValue(json, null);
+            var session = (string)property?.GetValue(json, null);
             if (session == null)
                 return;
             if (session.Contains("Temp") || session.Contains("temp"))
@@ -507,13 +521,14 @@ namespace BrabeLia
         /// 获取API完整路径
         /// </summary>
         /// <param name="api">相对路径</param>
-        private string ApiUri(string api)
+        /// <param name="host">主机, 为空时用实例的主机</param>
+        private string ApiUri(string api, string host = null)
         {
             if (api.Contains("Signin"))
             {
                 return api.TrimStart('/');
             }
-            return string.Format("{0}/{1}", _host.TrimEnd('/'), api.TrimStart('/'));
+            return string.Format("{0}/{1}", (host ?? _host).TrimEnd('/'), api.TrimStart('/'));
         }
 
     }

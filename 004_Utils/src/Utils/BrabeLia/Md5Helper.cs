@@ -13,7 +13,7 @@ namespace BrabeLia
         {
             MD5 md5Hash = MD5.Create();
             // 입력 문자열에서 해시 계산
-            byte[] data = Encoding.ASCII.GetBytes(input);
+            byte[] data = Encoding.UTF8.GetBytes(input);
             byte[] hashBytes = md5Hash.ComputeHash(data);
             // 바이트 배열을 16진수 문자열로 환산
             StringBuilder sBuilder = new StringBuilder();
@@ -28,10 +28,13 @@ namespace BrabeLia
         {
             try
             {
-                FileStream file = new FileStream(fileName, FileMode.Open);
-                MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-                byte[] retVal = md5.ComputeHash(file);
-                file.Close();
+                byte[] retVal;
+                using (FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider())
+                {
+                    retVal = md5.ComputeHash(file);
+                    file.Close();
+                }
 
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < retVal.Length; i++)
