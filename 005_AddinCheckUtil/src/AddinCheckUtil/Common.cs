@@ -132,10 +132,10 @@ namespace AddinCheckUt
                 string regPath = @"Software\Microsoft\Office\Excel\Addins\" + comItemName;
                 if (Registry.CurrentUser.OpenSubKey(regPath,true) != null)
                     return true;
-                if (Registry.LocalMachine.OpenSubKey(regPath, true) != null)
+                if (Registry.LocalMachine.OpenSubKey(regPath, false) != null)
                     return true;
                 regPath = @"Software\WOW6432Node\Microsoft\Office\Excel\Addins\" + comItemName;
-                if (Registry.LocalMachine.OpenSubKey(regPath, true) != null)
+                if (Registry.LocalMachine.OpenSubKey(regPath, false) != null)
                     return true;
 
             }
@@ -196,7 +196,7 @@ namespace AddinCheckUt
                 {
                     regPath = @"Software\WOW6432Node\Microsoft\Office";
                 }
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(regPath, true);
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(regPath, false);
                 if (key != null)
                 {
                     return FindExcelDisabledItems(key, comItemName);
@@ -292,7 +292,7 @@ namespace AddinCheckUt
                         });
                     }
                 }
-                key = Registry.LocalMachine.OpenSubKey(regPath, true);
+                key = Registry.LocalMachine.OpenSubKey(regPath, false);
                 if (key != null)
                 {
                     object objLoad = key.GetValue("LoadBehavior");
@@ -306,7 +306,7 @@ namespace AddinCheckUt
                     }
                 }
                 regPath = @"Software\WOW6432Node\Microsoft\Office\Excel\Addins\" + comItemName;
-                key = Registry.LocalMachine.OpenSubKey(regPath, true);
+                key = Registry.LocalMachine.OpenSubKey(regPath, false);
                 if (key != null)
                 {
                     object objLoad = key.GetValue("LoadBehavior");

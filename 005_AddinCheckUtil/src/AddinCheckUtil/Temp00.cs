@@ -314,7 +314,7 @@ namespace AddinCheckUt
                 {
                     regPath = @"Software\WOW6432Node\Microsoft\Office";
                 }
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(regPath, true);
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(regPath, false);
                 if (key != null)
                 {
                     FindExcelDisabledItems(key, comItemName);
