@@ -155,7 +155,7 @@ namespace AddinCheckUt
             try
             {
                 string regPath = @"Software\Microsoft\Office";
-                RegistryKey key = Registry.CurrentUser.OpenSubKey(regPath, true);
+                using RegistryKey key = Registry.CurrentUser.OpenSubKey(regPath, true);
                 if (key != null)
                 {
                     FindExcelDisabledItems(key, comItemName, true);
@@ -220,7 +220,7 @@ namespace AddinCheckUt
                 if (Common.RegKeyExists(officekey, excelkey))
                 {
                     // 查找excel禁用
-                    RegistryKey excelKey = officekey.OpenSubKey(excelkey, deleteIt);
+                    using RegistryKey excelKey = officekey.OpenSubKey(excelkey, deleteIt);
                     var disablevalnames = excelKey.GetValueNames();
                     for (int i = 0; i < disablevalnames.Count(); i++)
                     {
@@ -291,6 +291,7 @@ namespace AddinCheckUt
                             loadState = (int)objLoad
                         });
                     }
+                    key.Close();
                 }
                 key = Registry.LocalMachine.OpenSubKey(regPath, false);
                 if (key != null)
@@ -304,6 +305,7 @@ namespace AddinCheckUt
                             loadState = (int)objLoad
                         });
                     }
+                    key.Close();
                 }
                 regPath = @"Software\WOW6432Node\Microsoft\Office\Excel\Addins\" + comItemName;
                 key = Registry.LocalMachine.OpenSubKey(regPath, false);
@@ -318,6 +320,7 @@ namespace AddinCheckUt
                             loadState = (int)objLoad
                         });
                     }
+                    key.Close();
                 }
 
 
@@ -610,6 +613,7 @@ namespace AddinCheckUt
                 foreach (var item in compares)
                 {
                     RegistryKey source = curUser.OpenSubKey(item.Key, true);
+                    if (source == null) continue;
                     RegistryKey target = curUser.CreateSubKey(item.Value);
                     foreach (var adname in source.GetSubKeyNames())
                     {
@@ -626,7 +630,7 @@ namespace AddinCheckUt
         {
             try
             {
-                RegistryKey target = Registry.CurrentUser.OpenSubKey("Software\\Kingsoft\\Office\\ET\\AddinsWL", true);
+                RegistryKey target = Registry.CurrentUser.CreateSubKey("Software\\Kingsoft\\Office\\ET\\AddinsWL");
                 target.SetValue(comAddin, "", RegistryValueKind.String);
 
                 return true;
@@ -641,7 +645,7 @@ namespace AddinCheckUt
         {
             try
             {   //只读权限
-                RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Kingsoft\\Office\\ET\\AddinsWL", false);
+                using RegistryKey key = Registry.CurrentUser.OpenSubKey("Software\\Kingsoft\\Office\\ET\\AddinsWL", false);
                 foreach (var name in key.GetValueNames())
                 {
                     if (name == comAddin)

@@ -8,6 +8,7 @@ namespace AddinCheckUt
     public static class LogUtil
     {
         static string _logPath = AppDomain.CurrentDomain.BaseDirectory + @"\log";
+        static ReaderWriterLockSlim readerWriterLock = new ReaderWriterLockSlim();
 
         /// <summary>
         /// 文件日志记录
@@ -16,7 +17,6 @@ namespace AddinCheckUt
         /// <param name="msg">异常信息</param>
         public static void writeLog(string type, string msg)
         {
-            ReaderWriterLockSlim readerWriterLock = new ReaderWriterLockSlim();
             try
             {
                 readerWriterLock.EnterWriteLock();
@@ -42,7 +42,6 @@ namespace AddinCheckUt
 
         public static void writeLog<T>(string type, T t)
         {
-            ReaderWriterLockSlim readerWriterLock = new ReaderWriterLockSlim();
             try
             {
                 readerWriterLock.EnterWriteLock();

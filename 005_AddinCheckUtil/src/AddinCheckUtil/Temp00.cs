@@ -175,7 +175,7 @@ namespace AddinCheckUt
             if (key.Name.Contains(subkeyname))
             {
                 Predicate<string> p = null;
-                for (int z = 0; z < key.ValueCount; z++)
+                for (int z = 0, count = key.ValueCount; z < count; z++)
                 {
                     try
                     {
