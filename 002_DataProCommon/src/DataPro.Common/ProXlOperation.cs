@@ -907,6 +907,7 @@ namespace DataProCommon
                 LogUtil.WriteLog($"请求定义为:\r\n{baDefine.uniqueName}", json);
                 var param = $"操作参数:标题{qData.Heads.Count},内容{qData.Content.Count},行{iStartRow},列{iStartCol},更新{bUpdateXl}";
                 LogUtil.WriteLog($"发生异常时的参数:{baDefine.uniqueName}", param);
+                if (bUpdateXl) throw;//更新时写入失败交由调用方报告
             }
 
         }
@@ -1032,6 +1033,7 @@ namespace DataProCommon
                 LogUtil.WriteLog($"请求定义为:\r\n{baDefine.uniqueName}", json);
                 var param = $"操作参数:标题{qData.Heads.Count},内容{qData.Content.Count},行{iStartRow},列{iStartCol},只刷新数据{isUpdate}";
                 LogUtil.WriteLog($"发生异常时的参数:{baDefine.uniqueName}", param);
+                if (isUpdate) throw;//更新时写入失败交由调用方报告
             }
 
         }
@@ -1044,7 +1046,7 @@ namespace DataProCommon
         /// <param name="qData">请求得到的数据集</param>
         /// <param name="iStartRow">开始行</param>
         /// <param name="iStartCol">开始列</param>
-        /// <returns>成功返回空字符串,失败返回提示信息</returns>
+        /// <returns>成功返回空字符串,失败返回提示信息(写入表格出错时抛出异常)</returns>
         public String UpdateDataToXlStd(ProDefine baDefine, proRespQuotaData qData, int iStartRow, int iStartCol)
         {
             const String retVal = CnConst.BLANK_STR;
@@ -1072,7 +1074,7 @@ namespace DataProCommon
         /// <param name="qData">请求得到的数据集</param>
         /// <param name="iStartRow">开始行</param>
         /// <param name="iStartCol">开始列</param>
-        /// <returns>成功返回空字符串,失败返回提示信息</returns>
+        /// <returns>成功返回空字符串,失败返回提示信息(写入表格出错时抛出异常)</returns>
         public String UpdateDataToXlMmd(ProDefine baDefine, ProRespEntQuotaData qData, int iStartRow, int iStartCol)
         {
             const String retVal = CnConst.BLANK_STR;

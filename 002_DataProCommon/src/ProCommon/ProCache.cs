@@ -249,7 +249,7 @@ namespace  DataProCommon
                 quotaItem.auth_level=quotaInfo.AuthLevel;
                 quotaItem.data_start=quotaInfo.DataStart;
                 quotaItem.data_latest=quotaInfo.DataEnd;
-                quotaItem.data_origin=quotaInfo.Quotaid.Substring(0,1);
+                quotaItem.data_origin=(quotaInfo.Quotaid.Length>0) ? quotaInfo.Quotaid.Substring(0,1) : "";
                 quotaItem.dec_precision=quotaInfo.Precision;                
                 quotaItem.data_state=quotaInfo.DataState;
                 quotaItem.latest_update="";
@@ -280,7 +280,7 @@ namespace  DataProCommon
                 quotaEnItem.auth_level=quotaInfo.AuthLevel;
                 quotaEnItem.data_start=quotaInfo.DataStart;
                 quotaEnItem.data_latest=quotaInfo.DataEnd;
-                quotaEnItem.data_origin=quotaInfo.Quotaid.Substring(0,1);
+                quotaEnItem.data_origin=(quotaInfo.Quotaid.Length>0) ? quotaInfo.Quotaid.Substring(0,1) : "";
                 quotaEnItem.dec_precision=quotaInfo.Precision;                
                 quotaEnItem.data_state=quotaInfo.DataState;
                 quotaEnItem.latest_update="";

@@ -6,13 +6,15 @@ using System.Reflection;
 namespace AboutData
 {
     /// <summary>
-    /// 关于窗体的资源：本插件程序集的版本、生成日期、提交号（InformationalVersion 中 '+' 之后的前 7 位），标志为空白占位图
+    /// 关于窗体的资源：本插件程序集的版本、生成号（版本的 Build 部分）、生成日期、提交号（InformationalVersion 中 '+' 之后的前 7 位），标志为空白占位图
     /// </summary>
     public static class AboutResources
     {
         private static readonly Assembly asm = typeof(AboutResources).Assembly;
 
         public static string Version() => asm.GetName().Version.ToString();
+
+        public static string Build() => asm.GetName().Version.Build.ToString();
 
         public static string BuildDate() => File.GetLastWriteTime(asm.Location).ToString("yyyy-MM-dd HH:mm");
 

@@ -120,6 +120,7 @@ namespace EvrivoBaseHelper.Views
         private void EvrivoAbout_Load(object sender, EventArgs e)
         {
             lblVersion.Text = AboutResources.Version();
+            lblBuild.Text = AboutResources.Build();
             lblDate.Text = AboutResources.BuildDate();
             lblCommit.Text = AboutResources.Commit();
         }

@@ -238,6 +238,7 @@ namespace DataProExcelFunc
 	    NativeWindow win = new NativeWindow();
 	    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 	    XtraMessageBox.Show(win, strErr, GetLang(StringTable.ConstTitleWarning()), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+	    win.ReleaseHandle();
 	}
 
 	/// <summary>
@@ -408,6 +409,7 @@ namespace DataProExcelFunc
 		NativeWindow win = new NativeWindow();
 		win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 		XtraMessageBox.Show(win, GetLang(StringTable.MsgLogin()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
+		win.ReleaseHandle();
 		return;
 	    }
 
@@ -416,6 +418,7 @@ namespace DataProExcelFunc
 		NativeWindow win = new NativeWindow();
 		win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 		XtraMessageBox.Show(win, StringTable.MsgAppBusy(), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
+		win.ReleaseHandle();
 		return;
 	    }
 
@@ -675,6 +678,7 @@ namespace DataProExcelFunc
 		if (!IniHelper.WriteIniData(StringTable.ConstLanguage(),
 		    StringTable.ConstLanguage(), StringTable.ConstLangChs()))
 		{
+		    if (ref_ribbon) MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		    return;
 		}
 		RibbonControlStates[StringTable.ConstButtonRegEng()].Label =
@@ -692,6 +696,7 @@ namespace DataProExcelFunc
 		    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 		    XtraMessageBox.Show(win, GetLang(StringTable.ConstDialogChanged()), GetLang(StringTable.ConstDialogChangedTitle()),
 			MessageBoxButtons.OK, MessageBoxIcon.Information);
+		    win.ReleaseHandle();
 		}
 		this.RefreshLanguage();
 		_ribbon.Invalidate();
@@ -701,6 +706,7 @@ namespace DataProExcelFunc
 		if (!IniHelper.WriteIniData(StringTable.ConstLanguage(),
 		    StringTable.ConstLanguage(), StringTable.ConstLangEng()))
 		{
+		    if (ref_ribbon) MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		    return;
 		}
 		RibbonControlStates[StringTable.ConstButtonRegEng()].Label =
@@ -717,6 +723,7 @@ namespace DataProExcelFunc
 		    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 		    XtraMessageBox.Show(win, GetLang(StringTable.ConstDialogChanged()), GetLang(StringTable.ConstDialogChangedTitle()),
 			MessageBoxButtons.OK, MessageBoxIcon.Information);
+		    win.ReleaseHandle();
 		}
 		this.RefreshLanguage();
 		_ribbon.Invalidate();
@@ -832,11 +839,14 @@ namespace DataProExcelFunc
 			NativeWindow win = new NativeWindow();
 			win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 			XtraMessageBox.Show(win, GetLang(StringTable.MsgNoQuotaDefine()), GetLang(StringTable.ConstTitleWarning()), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			win.ReleaseHandle();
 		    }
 		}
 	    }
-	    catch (Exception)
-	    { }
+	    catch (Exception ex)
+	    {
+		MsgBox.Show(Basis.ExcelApp.Hwnd, ex.Message, GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
+	    }
 	}
 
 	/// <summary>
@@ -876,6 +886,7 @@ namespace DataProExcelFunc
 			NativeWindow win = new NativeWindow();
 			win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 			XtraMessageBox.Show(win, GetLang(StringTable.MsgNotQuotaCell()), GetLang(StringTable.ConstTitleWarning()), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			win.ReleaseHandle();
 		    }
 		}
 		else
@@ -883,6 +894,7 @@ namespace DataProExcelFunc
 		    NativeWindow winN = new NativeWindow();
 		    winN.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 		    XtraMessageBox.Show(winN, GetLang(StringTable.MsgSingleCellOnly()), GetLang(StringTable.ConstTitleWarning()), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+		    winN.ReleaseHandle();
 		}
 	    }
 	    catch (Exception ex)
@@ -1001,6 +1013,7 @@ namespace DataProExcelFunc
 	    NativeWindow win = new NativeWindow();
 	    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
 	    DialogResult ret = XtraMessageBox.Show(win, GetLang(StringTable.MsgClearDataConfirm()), GetLang(StringTable.ConstTitleWarning()), MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+	    win.ReleaseHandle();
 	    if (ret != DialogResult.Yes) return;
 
 	    Sheets wsheets = ((NetOffice.ExcelApi.Workbook)Basis.ExcelApp.ActiveWorkbook).Worksheets;
