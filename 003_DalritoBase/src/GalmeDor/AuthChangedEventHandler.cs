@@ -1,7 +1,3 @@
-using System.Collections.Concurrent;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using System.Net.Mail;
 namespace GalmeDor
 {
     public delegate void AuthChangedEventHandler(string strErr);

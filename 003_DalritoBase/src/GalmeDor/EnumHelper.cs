@@ -35,11 +35,11 @@ namespace GalmeDor
         /// <summary>
         /// 获取计算类型数值：normal为0，express为10，frequency为20，function为30，relative为40，period为50
         /// </summary>
-        /// <param name="d1"></param>
+        /// <param name="calcType"></param>
         /// <returns></returns>
-        public static int GetEnumCalcType(DataCalcType d1)
+        public static int GetEnumCalcType(DataCalcType calcType)
         {
-            switch (d1)
+            switch (calcType)
             {
                 case DataCalcType.normal:
                     return 0;

@@ -72,7 +72,7 @@ namespace GalmeDor
                 }
                 else
                 {
-                    LogUtil.WriteLog(Strings23.Untranslatable, oriText);
+                    LogUtil.WriteLog(LangTexts.Untranslatable, oriText);
                 }
             }
 
@@ -95,9 +95,9 @@ namespace GalmeDor
             switch (_lang)
             {
                 case LangString.en_US:
-                    return Strings23.English;
+                    return LangTexts.English;
                 default:
-                    return Strings23.Chinese;
+                    return LangTexts.Chinese;
             }
         }
 
@@ -126,128 +126,120 @@ namespace GalmeDor
                 return new Dictionary<string, string>
                 {
                     //插件名称 & 类名
-                    { Strings23.EvrivoAddins, Resources.EvrivoAddins_en },
-                    { Strings23.EvrivoAddin, Resources.EvrivoAddin_en },
+                    { LangTexts.EvrivoAddins, Resources.EvrivoAddins_en },
+                    { LangTexts.EvrivoAddin, Resources.EvrivoAddin_en },
                     //通用
-                    { Strings23.Ok, Resources.Ok_en },
-                    { Strings23.Cancel, Resources.Cancel_en },
-                    { Strings23.All, Resources.All_en },
-                    { Strings23.Delete, Resources.Delete_en },
-                    { Strings23.Setting, Resources.Setting_en },
-                    { Strings23.Copy, Resources.Copy_en },
-                    { Strings23.Cut, Resources.Cut_en },
-                    { Strings23.Paste, Resources.Paste_en },
-                    { Strings23.Add, Resources.Add_en },
-                    { Strings23.Select, Resources.Select_en },
-                    { Strings23.ErrorLevel, Resources.ErrorLevel_en },
-                    { Strings23.Warning, Resources.Warning_en },
-                    { Strings23.Error, Resources.Error_en },
-                    { Strings23.CopyRight, Resources.CopyRight_en },
+                    { LangTexts.Ok, Resources.Ok_en },
+                    { LangTexts.Cancel, Resources.Cancel_en },
+                    { LangTexts.All, Resources.All_en },
+                    { LangTexts.Delete, Resources.Delete_en },
+                    { LangTexts.Setting, Resources.Setting_en },
+                    { LangTexts.Copy, Resources.Copy_en },
+                    { LangTexts.Cut, Resources.Cut_en },
+                    { LangTexts.Paste, Resources.Paste_en },
+                    { LangTexts.Add, Resources.Add_en },
+                    { LangTexts.Select, Resources.Select_en },
+                    { LangTexts.ErrorLevel, Resources.ErrorLevel_en },
+                    { LangTexts.Warning, Resources.Warning_en },
+                    { LangTexts.Error, Resources.Error_en },
+                    { LangTexts.CopyRight, Resources.CopyRight_en },
                     //系统错误日志
-                    { Strings23.AddinMethods, Resources.AddinMethods_en },
-                    { Strings23.Delegation, Resources.Delegation_en },
-                    { Strings23.MethodArgument, Resources.MethodArgument_en },
-                    { Strings23.ClassCounts, Resources.ClassCounts_en },
-                    { Strings23.FormView, Resources.FormView_en },
-                    { Strings23.AddinCanUse, Resources.AddinCanUse_en },
-                    { Strings23.AddinDisabled, Resources.AddinDisabled_en },
-                    { Strings23.AddinCounts, Resources.AddinCounts_en },
-                    { Strings23.NetAddinCounts, Resources.NetAddinCounts_en },
-                    { Strings23.NetAddins, Resources.NetAddins_en },
-                    { Strings23.MainFlowChartUrlIntercepted, Resources.MainFlowChartUrlIntercepted_en },
-                    { Strings23.LogCounts, Resources.LogCounts_en },
-                    { Strings23.Log, Resources.Log_en },
-                    { Strings23.DeletedPath, Resources.DeletedPath_en },
-                    { Strings23.Cleared, Resources.Cleared_en },
-                    { Strings23.DownloadAddinFailed, Resources.DownloadAddinFailed_en },
-                    { Strings23.UpdateAddinFailed, Resources.UpdateAddinFailed_en },
-                    { Strings23.IncCounts, Resources.IncCounts_en },
-                    { Strings23.FullCounts, Resources.FullCounts_en },
-                    { Strings23.LogLocation, Resources.LogLocation_en },
-                    { Strings23.StartProcFailed, Resources.StartProcFailed_en },
-                    { Strings23.Details, Resources.Details_en },
-                    { Strings23.ExportAddinFailed, Resources.ExportAddinFailed_en },
-                    { Strings23.DeleteAddinSuccess, Resources.DeleteAddinSuccess_en },
-                    { Strings23.DeleteAddinFailed, Resources.DeleteAddinFailed_en },
-                    { Strings23.DirServerAddress, Resources.DirServerAddress_en },
-                    { Strings23.AddinConfUrl, Resources.AddinConfUrl_en },
-                    { Strings23.EvrivoAddinVersion, Resources.EvrivoAddinVersion_en },
-                    { Strings23.AddinTargetVersion, Resources.AddinTargetVersion_en },
-                    { Strings23.AddinConfigFileParseError, Resources.AddinConfigFileParseError_en },
-                    { Strings23.EvrivoLangPack, Resources.EvrivoLangPack_en },
-                    { Strings23.UserConfigProbablyNotValid, Resources.UserConfigProbablyNotValid_en },
-                    { Strings23.VersionCompareNotCorrect, Resources.VersionCompareNotCorrect_en },
-                    { Strings23.InvalidAssemblyFilePath, Resources.InvalidAssemblyFilePath_en },
-                    { Strings23.CallAssemblyMethodFailed, Resources.CallAssemblyMethodFailed_en },
-                    { Strings23.LoadAddinAssemblyFailed, Resources.LoadAddinAssemblyFailed_en },
-                    { Strings23.CreateAddinInstanceFailed, Resources.CreateAddinInstanceFailed_en },
-                    { Strings23.LoadAddinMethodFailed, Resources.LoadAddinMethodFailed_en },
-                    { Strings23.TreeNodeOrTempNodeNull, Resources.TreeNodeOrTempNodeNull_en },
-                    { Strings23.AddinDelExclude, Resources.AddinDelExclude_en },
-                    { Strings23.CreateAddinDelegateFailed, Resources.CreateAddinDelegateFailed_en },
-                    { Strings23.CreatePluginDelegateFailed, Resources.CreatePluginDelegateFailed_en },
+                    { LangTexts.AddinMethods, Resources.AddinMethods_en },
+                    { LangTexts.Delegation, Resources.Delegation_en },
+                    { LangTexts.MethodArgument, Resources.MethodArgument_en },
+                    { LangTexts.ClassCounts, Resources.ClassCounts_en },
+                    { LangTexts.FormView, Resources.FormView_en },
+                    { LangTexts.AddinCanUse, Resources.AddinCanUse_en },
+                    { LangTexts.AddinDisabled, Resources.AddinDisabled_en },
+                    { LangTexts.AddinCounts, Resources.AddinCounts_en },
+                    { LangTexts.NetAddinCounts, Resources.NetAddinCounts_en },
+                    { LangTexts.NetAddins, Resources.NetAddins_en },
+                    { LangTexts.MainFlowChartUrlIntercepted, Resources.MainFlowChartUrlIntercepted_en },
+                    { LangTexts.LogCounts, Resources.LogCounts_en },
+                    { LangTexts.Log, Resources.Log_en },
+                    { LangTexts.DeletedPath, Resources.DeletedPath_en },
+                    { LangTexts.Cleared, Resources.Cleared_en },
+                    { LangTexts.DownloadAddinFailed, Resources.DownloadAddinFailed_en },
+                    { LangTexts.UpdateAddinFailed, Resources.UpdateAddinFailed_en },
+                    { LangTexts.IncCounts, Resources.IncCounts_en },
+                    { LangTexts.FullCounts, Resources.FullCounts_en },
+                    { LangTexts.LogLocation, Resources.LogLocation_en },
+                    { LangTexts.StartProcFailed, Resources.StartProcFailed_en },
+                    { LangTexts.Details, Resources.Details_en },
+                    { LangTexts.ExportAddinFailed, Resources.ExportAddinFailed_en },
+                    { LangTexts.DeleteAddinSuccess, Resources.DeleteAddinSuccess_en },
+                    { LangTexts.DeleteAddinFailed, Resources.DeleteAddinFailed_en },
+                    { LangTexts.DirServerAddress, Resources.DirServerAddress_en },
+                    { LangTexts.AddinConfUrl, Resources.AddinConfUrl_en },
+                    { LangTexts.EvrivoAddinVersion, Resources.EvrivoAddinVersion_en },
+                    { LangTexts.AddinTargetVersion, Resources.AddinTargetVersion_en },
+                    { LangTexts.AddinConfigFileParseError, Resources.AddinConfigFileParseError_en },
+                    { LangTexts.EvrivoLangPack, Resources.EvrivoLangPack_en },
+                    { LangTexts.UserConfigProbablyNotValid, Resources.UserConfigProbablyNotValid_en },
+                    { LangTexts.VersionCompareNotCorrect, Resources.VersionCompareNotCorrect_en },
+                    { LangTexts.InvalidAssemblyFilePath, Resources.InvalidAssemblyFilePath_en },
+                    { LangTexts.CallAssemblyMethodFailed, Resources.CallAssemblyMethodFailed_en },
+                    { LangTexts.LoadAddinAssemblyFailed, Resources.LoadAddinAssemblyFailed_en },
+                    { LangTexts.CreateAddinInstanceFailed, Resources.CreateAddinInstanceFailed_en },
+                    { LangTexts.LoadAddinMethodFailed, Resources.LoadAddinMethodFailed_en },
+                    { LangTexts.TreeNodeOrTempNodeNull, Resources.TreeNodeOrTempNodeNull_en },
+                    { LangTexts.AddinDelExclude, Resources.AddinDelExclude_en },
+                    { LangTexts.CreateAddinDelegateFailed, Resources.CreateAddinDelegateFailed_en },
+                    { LangTexts.CreatePluginDelegateFailed, Resources.CreatePluginDelegateFailed_en },
                     //程序共用
-                    { Strings23.WellcomeToUseEvrivoAddins, Resources.WellcomeToUseEvrivoAddins_en },
-                    { Strings23.WantToContinue, Resources.WantToContinue_en },
-                    { Strings23.EditorLanguage, Resources.EditorLanguage_en },
-                    { Strings23.WantToExport, Resources.WantToExport_en },
-                    { Strings23.TargetPath, Resources.TargetPath_en },
-                    { Strings23.TargetAuthor, Resources.TargetAuthor_en },
-                    { Strings23.InvalidSetting, Resources.InvalidSetting_en },
+                    { LangTexts.WellcomeToUseEvrivoAddins, Resources.WellcomeToUseEvrivoAddins_en },
+                    { LangTexts.WantToContinue, Resources.WantToContinue_en },
+                    { LangTexts.EditorLanguage, Resources.EditorLanguage_en },
+                    { LangTexts.WantToExport, Resources.WantToExport_en },
+                    { LangTexts.TargetPath, Resources.TargetPath_en },
+                    { LangTexts.TargetAuthor, Resources.TargetAuthor_en },
+                    { LangTexts.InvalidSetting, Resources.InvalidSetting_en },
                     {
-                        Strings23.InvalidEditPluginClass
+                        LangTexts.InvalidEditPluginClass
                         , Resources.InvalidEditClass_en
                     },
                     {
-                        Strings23.PressAnyKey,
+                        LangTexts.PressAnyKey,
                         Resources.PressAnyKey_en
                     },
                     {
-                        Strings23.PressCtrlC,
+                        LangTexts.PressCtrlC,
                         Resources.PressCtrlC_en
                     },
                     {
-                        Strings23.PressEsc,
+                        LangTexts.PressEsc,
                         Resources.PressEsc_en
                     }
-                      //📝 互动主题大纲
-                      //[📝 Interactive Subject Outline] 
                     ,
-                    { Strings23.HandleMyComment, Resources.HandleMyComment_en },
-                    { Strings23.AfterHandle, Resources.AfterHandle_en },
-                    { Strings23.HandleWithoutModify, Resources.HandleWithoutModify_en },
-                    { Strings23.ModifyHandleResult, Resources.ModifyHandleResult_en },
-                    { Strings23.ModifyMyComment, Resources.ModifyMyComment_en },
+                    { LangTexts.HandleMyComment, Resources.HandleMyComment_en },
+                    { LangTexts.AfterHandle, Resources.AfterHandle_en },
+                    { LangTexts.HandleWithoutModify, Resources.HandleWithoutModify_en },
+                    { LangTexts.ModifyHandleResult, Resources.ModifyHandleResult_en },
+                    { LangTexts.ModifyMyComment, Resources.ModifyMyComment_en },
 
-                    //🔒 访问控制
-                    //[🔒 Access Control] 
-                    { Strings23.EvrivoCompatible, Resources.EvrivoCompatible_en },
-                    { Strings23.EvrivoVersionNotCompatible, Resources.EvrivoVersionNotCompatible_en },
-                    { Strings23.EvrivoVersionCompatible, Resources.EvrivoVersionCompatible_en },
+                    { LangTexts.EvrivoCompatible, Resources.EvrivoCompatible_en },
+                    { LangTexts.EvrivoVersionNotCompatible, Resources.EvrivoVersionNotCompatible_en },
+                    { LangTexts.EvrivoVersionCompatible, Resources.EvrivoVersionCompatible_en },
 
-                    //️ 工具设计
-                    //[🛠 ️ Tool Design] 
 
-                    {  Strings23.CommandDesignFailed,Resources.CommandDesignFailed_en},
+                    {  LangTexts.CommandDesignFailed,Resources.CommandDesignFailed_en},
 
-                    //🔎 设计对策
-                    //[🔎 Design Strategy] 
-                    { Strings23.UpdateAddins,Resources.UpdateAddins_en},
-                    { Strings23.DownloadingAddin,Resources.DownloadingAddin_en},
-                    { Strings23.RestartToTryToEffect,Resources.RestartToTryToEffect_en},
-                    { Strings23.AddinUpdateError,Resources.AddinUpdateError_en},
-                    { Strings23.UpToDate,Resources.UpToDate_en},
-                    { Strings23.ServerError,Resources.ServerError_en},
-                    { Strings23.ActionInterrupted,Resources.ActionInterrupted_en},
-                    { Strings23.AddinsUpdated,Resources.AddinsUpdated_en},
-                    { Strings23.Tips,Resources.Tips_en },
-                        { Strings23.AddinNotInstalledOrDisabled, Resources.AddinNotInstalledOrDisabled_en},
-                        { Strings23.AddinSettingNotFound, Resources.AddinSettingNotFound_en},
-                        { Strings23.SettingFileNameNotCorrect, Resources.SettingFileNameNotCorrect_en},
-                        { Strings23.SchedulingTypeNotSetCorrectly,Resources.SchedulingTypeNotSetCorrectly_en},
-                        { Strings23.CallToRunTaskFailed, Resources.CallToRunTaskFailed_en},
-                        { Strings23.DataSyncError, Resources.DataSyncError_en},
-                        { Strings23.CreateScheduledJobFailed, Resources.CreateScheduledJobFailed_en},
+                    { LangTexts.UpdateAddins,Resources.UpdateAddins_en},
+                    { LangTexts.DownloadingAddin,Resources.DownloadingAddin_en},
+                    { LangTexts.RestartToTryToEffect,Resources.RestartToTryToEffect_en},
+                    { LangTexts.AddinUpdateError,Resources.AddinUpdateError_en},
+                    { LangTexts.UpToDate,Resources.UpToDate_en},
+                    { LangTexts.ServerError,Resources.ServerError_en},
+                    { LangTexts.ActionInterrupted,Resources.ActionInterrupted_en},
+                    { LangTexts.AddinsUpdated,Resources.AddinsUpdated_en},
+                    { LangTexts.Tips,Resources.Tips_en },
+                        { LangTexts.AddinNotInstalledOrDisabled, Resources.AddinNotInstalledOrDisabled_en},
+                        { LangTexts.AddinSettingNotFound, Resources.AddinSettingNotFound_en},
+                        { LangTexts.SettingFileNameNotCorrect, Resources.SettingFileNameNotCorrect_en},
+                        { LangTexts.SchedulingTypeNotSetCorrectly,Resources.SchedulingTypeNotSetCorrectly_en},
+                        { LangTexts.CallToRunTaskFailed, Resources.CallToRunTaskFailed_en},
+                        { LangTexts.DataSyncError, Resources.DataSyncError_en},
+                        { LangTexts.CreateScheduledJobFailed, Resources.CreateScheduledJobFailed_en},
 
                 };
             } //▼以下: 简体中文扩充语言
@@ -255,113 +247,105 @@ namespace GalmeDor
             {
                 return new Dictionary<string, string>
                 {
-                    { Strings23.EvrivoAddins, Strings23.EvrivoAddins },
-                    { Strings23.EvrivoAddin, Strings23.EvrivoAddin },
-                    { Strings23.Ok, Strings23.Ok },
-                    { Strings23.Cancel, Strings23.Cancel },
-                    { Strings23.All, Strings23.All },
-                    { Strings23.Delete, Strings23.Delete },
-                    { Strings23.Setting, Strings23.Setting },
-                    { Strings23.Copy, Strings23.Copy },
-                    { Strings23.Cut, Strings23.Cut },
-                    { Strings23.Paste, Strings23.Paste },
-                    { Strings23.Add, Strings23.Add },
-                    { Strings23.Select, Strings23.Select },
-                    { Strings23.ErrorLevel, Strings23.ErrorLevel },
-                    { Strings23.Warning, Strings23.Warning },
-                    { Strings23.Error, Strings23.Error },
-                    { Strings23.CopyRight, Strings23.CopyRight },
-                    { Strings23.AddinMethods, Strings23.AddinMethods },
-                    { Strings23.Delegation, Strings23.Delegation },
-                    { Strings23.MethodArgument, Strings23.MethodArgument },
-                    { Strings23.ClassCounts, Strings23.ClassCounts },
-                    { Strings23.FormView, Strings23.FormView },
-                    { Strings23.AddinCanUse, Strings23.AddinCanUse },
-                    { Strings23.AddinDisabled, Strings23.AddinDisabled },
-                    { Strings23.AddinCounts, Strings23.AddinCounts },
-                    { Strings23.NetAddins, Strings23.NetAddins },
-                    { Strings23.NetAddinCounts, Strings23.NetAddinCounts },
-                    { Strings23.MainFlowChartUrlIntercepted, Strings23.MainFlowChartUrlIntercepted },
-                    { Strings23.LogCounts, Strings23.LogCounts },
-                    { Strings23.Log, Strings23.Log },
-                    { Strings23.DeletedPath, Strings23.DeletedPath },
-                    { Strings23.Cleared, Strings23.Cleared },
-                    { Strings23.DownloadAddinFailed, Strings23.DownloadAddinFailed },
-                    { Strings23.UpdateAddinFailed, Strings23.UpdateAddinFailed },
-                    { Strings23.IncCounts, Strings23.IncCounts },
-                    { Strings23.FullCounts, Strings23.FullCounts },
-                    { Strings23.LogLocation, Strings23.LogLocation },
-                    { Strings23.StartProcFailed, Strings23.StartProcFailed },
-                    { Strings23.Details, Strings23.Details },
-                    { Strings23.ExportAddinFailed, Strings23.ExportAddinFailed },
-                    { Strings23.DeleteAddinSuccess, Strings23.DeleteAddinSuccess },
-                    { Strings23.DeleteAddinFailed, Strings23.DeleteAddinFailed },
-                    { Strings23.DirServerAddress, Strings23.DirServerAddress },
-                    { Strings23.AddinConfUrl, Strings23.AddinConfUrl },
-                    { Strings23.EvrivoAddinVersion, Strings23.EvrivoAddinVersion },
-                    { Strings23.AddinTargetVersion, Strings23.AddinTargetVersion },
-                    { Strings23.AddinConfigFileParseError, Strings23.AddinConfigFileParseError },
-                    { Strings23.EvrivoLangPack, Strings23.EvrivoLangPack },
-                    { Strings23.UserConfigProbablyNotValid, Strings23.UserConfigProbablyNotValid },
-                    { Strings23.VersionCompareNotCorrect, Strings23.VersionCompareNotCorrect },
-                    { Strings23.InvalidAssemblyFilePath, Strings23.InvalidAssemblyFilePath },
-                    { Strings23.CallAssemblyMethodFailed, Strings23.CallAssemblyMethodFailed },
-                    { Strings23.LoadAddinAssemblyFailed, Strings23.LoadAddinAssemblyFailed },
-                    { Strings23.CreateAddinInstanceFailed, Strings23.CreateAddinInstanceFailed },
-                    { Strings23.LoadAddinMethodFailed, Strings23.LoadAddinMethodFailed },
-                    { Strings23.TreeNodeOrTempNodeNull, Strings23.TreeNodeOrTempNodeNull },
-                    { Strings23.AddinDelExclude, Strings23.AddinDelExclude },
-                    { Strings23.CreateAddinDelegateFailed, Strings23.CreateAddinDelegateFailed },
-                    { Strings23.CreatePluginDelegateFailed, Strings23.CreatePluginDelegateFailed },
+                    { LangTexts.EvrivoAddins, LangTexts.EvrivoAddins },
+                    { LangTexts.EvrivoAddin, LangTexts.EvrivoAddin },
+                    { LangTexts.Ok, LangTexts.Ok },
+                    { LangTexts.Cancel, LangTexts.Cancel },
+                    { LangTexts.All, LangTexts.All },
+                    { LangTexts.Delete, LangTexts.Delete },
+                    { LangTexts.Setting, LangTexts.Setting },
+                    { LangTexts.Copy, LangTexts.Copy },
+                    { LangTexts.Cut, LangTexts.Cut },
+                    { LangTexts.Paste, LangTexts.Paste },
+                    { LangTexts.Add, LangTexts.Add },
+                    { LangTexts.Select, LangTexts.Select },
+                    { LangTexts.ErrorLevel, LangTexts.ErrorLevel },
+                    { LangTexts.Warning, LangTexts.Warning },
+                    { LangTexts.Error, LangTexts.Error },
+                    { LangTexts.CopyRight, LangTexts.CopyRight },
+                    { LangTexts.AddinMethods, LangTexts.AddinMethods },
+                    { LangTexts.Delegation, LangTexts.Delegation },
+                    { LangTexts.MethodArgument, LangTexts.MethodArgument },
+                    { LangTexts.ClassCounts, LangTexts.ClassCounts },
+                    { LangTexts.FormView, LangTexts.FormView },
+                    { LangTexts.AddinCanUse, LangTexts.AddinCanUse },
+                    { LangTexts.AddinDisabled, LangTexts.AddinDisabled },
+                    { LangTexts.AddinCounts, LangTexts.AddinCounts },
+                    { LangTexts.NetAddins, LangTexts.NetAddins },
+                    { LangTexts.NetAddinCounts, LangTexts.NetAddinCounts },
+                    { LangTexts.MainFlowChartUrlIntercepted, LangTexts.MainFlowChartUrlIntercepted },
+                    { LangTexts.LogCounts, LangTexts.LogCounts },
+                    { LangTexts.Log, LangTexts.Log },
+                    { LangTexts.DeletedPath, LangTexts.DeletedPath },
+                    { LangTexts.Cleared, LangTexts.Cleared },
+                    { LangTexts.DownloadAddinFailed, LangTexts.DownloadAddinFailed },
+                    { LangTexts.UpdateAddinFailed, LangTexts.UpdateAddinFailed },
+                    { LangTexts.IncCounts, LangTexts.IncCounts },
+                    { LangTexts.FullCounts, LangTexts.FullCounts },
+                    { LangTexts.LogLocation, LangTexts.LogLocation },
+                    { LangTexts.StartProcFailed, LangTexts.StartProcFailed },
+                    { LangTexts.Details, LangTexts.Details },
+                    { LangTexts.ExportAddinFailed, LangTexts.ExportAddinFailed },
+                    { LangTexts.DeleteAddinSuccess, LangTexts.DeleteAddinSuccess },
+                    { LangTexts.DeleteAddinFailed, LangTexts.DeleteAddinFailed },
+                    { LangTexts.DirServerAddress, LangTexts.DirServerAddress },
+                    { LangTexts.AddinConfUrl, LangTexts.AddinConfUrl },
+                    { LangTexts.EvrivoAddinVersion, LangTexts.EvrivoAddinVersion },
+                    { LangTexts.AddinTargetVersion, LangTexts.AddinTargetVersion },
+                    { LangTexts.AddinConfigFileParseError, LangTexts.AddinConfigFileParseError },
+                    { LangTexts.EvrivoLangPack, LangTexts.EvrivoLangPack },
+                    { LangTexts.UserConfigProbablyNotValid, LangTexts.UserConfigProbablyNotValid },
+                    { LangTexts.VersionCompareNotCorrect, LangTexts.VersionCompareNotCorrect },
+                    { LangTexts.InvalidAssemblyFilePath, LangTexts.InvalidAssemblyFilePath },
+                    { LangTexts.CallAssemblyMethodFailed, LangTexts.CallAssemblyMethodFailed },
+                    { LangTexts.LoadAddinAssemblyFailed, LangTexts.LoadAddinAssemblyFailed },
+                    { LangTexts.CreateAddinInstanceFailed, LangTexts.CreateAddinInstanceFailed },
+                    { LangTexts.LoadAddinMethodFailed, LangTexts.LoadAddinMethodFailed },
+                    { LangTexts.TreeNodeOrTempNodeNull, LangTexts.TreeNodeOrTempNodeNull },
+                    { LangTexts.AddinDelExclude, LangTexts.AddinDelExclude },
+                    { LangTexts.CreateAddinDelegateFailed, LangTexts.CreateAddinDelegateFailed },
+                    { LangTexts.CreatePluginDelegateFailed, LangTexts.CreatePluginDelegateFailed },
                     //程序共用
-                    { Strings23.WellcomeToUseEvrivoAddins, Strings23.WellcomeToUseEvrivoAddins },
-                    { Strings23.WantToContinue, Strings23.WantToContinue },
-                    { Strings23.EditorLanguage, Strings23.EditorLanguage },
-                    { Strings23.WantToExport, Strings23.WantToExport },
-                    { Strings23.TargetPath, Strings23.TargetPath },
-                    { Strings23.TargetAuthor, Strings23.TargetAuthor },
-                    { Strings23.InvalidSetting, Strings23.InvalidSetting },
-                    { Strings23.InvalidEditPluginClass, Strings23.InvalidEditPluginClass },
-                    { Strings23.PressAnyKey, Strings23.PressAnyKey },
-                    { Strings23.PressCtrlC, Strings23.PressCtrlC }
-                    , { Strings23.PressEsc, Strings23.PressEsc }
+                    { LangTexts.WellcomeToUseEvrivoAddins, LangTexts.WellcomeToUseEvrivoAddins },
+                    { LangTexts.WantToContinue, LangTexts.WantToContinue },
+                    { LangTexts.EditorLanguage, LangTexts.EditorLanguage },
+                    { LangTexts.WantToExport, LangTexts.WantToExport },
+                    { LangTexts.TargetPath, LangTexts.TargetPath },
+                    { LangTexts.TargetAuthor, LangTexts.TargetAuthor },
+                    { LangTexts.InvalidSetting, LangTexts.InvalidSetting },
+                    { LangTexts.InvalidEditPluginClass, LangTexts.InvalidEditPluginClass },
+                    { LangTexts.PressAnyKey, LangTexts.PressAnyKey },
+                    { LangTexts.PressCtrlC, LangTexts.PressCtrlC }
+                    , { LangTexts.PressEsc, LangTexts.PressEsc }
 
-                    //📝 互动主题大纲
-                    //[📝 Interactive Subject Outline] 
-                    , { Strings23.HandleMyComment, Strings23.HandleMyComment }
-                    , { Strings23.AfterHandle, Strings23.AfterHandle}
-                    , { Strings23.HandleWithoutModify, Strings23.HandleWithoutModify}
-                    , { Strings23.ModifyHandleResult, Strings23.ModifyHandleResult}
-                    , { Strings23.ModifyMyComment, Strings23.ModifyMyComment}
+                    , { LangTexts.HandleMyComment, LangTexts.HandleMyComment }
+                    , { LangTexts.AfterHandle, LangTexts.AfterHandle}
+                    , { LangTexts.HandleWithoutModify, LangTexts.HandleWithoutModify}
+                    , { LangTexts.ModifyHandleResult, LangTexts.ModifyHandleResult}
+                    , { LangTexts.ModifyMyComment, LangTexts.ModifyMyComment}
 
-                    //🔒 访问控制
-                    //[🔒 Access Control] 
-                    ,{Strings23.EvrivoCompatible,Strings23.EvrivoCompatible }
-                    ,{Strings23.EvrivoVersionNotCompatible,Strings23.EvrivoVersionNotCompatible }
-                    ,{Strings23.EvrivoVersionCompatible,Strings23.EvrivoVersionCompatible }
+                    ,{LangTexts.EvrivoCompatible,LangTexts.EvrivoCompatible }
+                    ,{LangTexts.EvrivoVersionNotCompatible,LangTexts.EvrivoVersionNotCompatible }
+                    ,{LangTexts.EvrivoVersionCompatible,LangTexts.EvrivoVersionCompatible }
 
-                    //️ 工具设计
-                    //[🛠 ️ Tool Design] 
-                    , { Strings23.CommandDesignFailed, Strings23.CommandDesignFailed }
+                    , { LangTexts.CommandDesignFailed, LangTexts.CommandDesignFailed }
 
-                    //🔎 设计对策
-                    //[🔎 Design Strategy] 
-                    , { Strings23.UpdateAddins, Strings23.UpdateAddins }
-                    , { Strings23.DownloadingAddin, Strings23.DownloadingAddin }
-                    , { Strings23.RestartToTryToEffect, Strings23.RestartToTryToEffect }
-                    , { Strings23.AddinUpdateError, Strings23.AddinUpdateError }
-                    , { Strings23.UpToDate, Strings23.UpToDate }
-                    , { Strings23.ServerError, Strings23.ServerError }
-                    , { Strings23.ActionInterrupted, Strings23.ActionInterrupted }
-                    , { Strings23.AddinsUpdated, Strings23.AddinsUpdated }
-                    , { Strings23.Tips, Strings23.Tips }
-                    , { Strings23.AddinNotInstalledOrDisabled, Strings23.AddinNotInstalledOrDisabled }
-                    , { Strings23.AddinSettingNotFound, Strings23.AddinSettingNotFound}
-                    , { Strings23.SettingFileNameNotCorrect, Strings23.SettingFileNameNotCorrect}
-                    , { Strings23.SchedulingTypeNotSetCorrectly, Strings23.SchedulingTypeNotSetCorrectly}
-                    , { Strings23.CallToRunTaskFailed, Strings23.CallToRunTaskFailed}
-                    , { Strings23.DataSyncError, Strings23.DataSyncError}
-                    , { Strings23.CreateScheduledJobFailed, Strings23.CreateScheduledJobFailed}
+                    , { LangTexts.UpdateAddins, LangTexts.UpdateAddins }
+                    , { LangTexts.DownloadingAddin, LangTexts.DownloadingAddin }
+                    , { LangTexts.RestartToTryToEffect, LangTexts.RestartToTryToEffect }
+                    , { LangTexts.AddinUpdateError, LangTexts.AddinUpdateError }
+                    , { LangTexts.UpToDate, LangTexts.UpToDate }
+                    , { LangTexts.ServerError, LangTexts.ServerError }
+                    , { LangTexts.ActionInterrupted, LangTexts.ActionInterrupted }
+                    , { LangTexts.AddinsUpdated, LangTexts.AddinsUpdated }
+                    , { LangTexts.Tips, LangTexts.Tips }
+                    , { LangTexts.AddinNotInstalledOrDisabled, LangTexts.AddinNotInstalledOrDisabled }
+                    , { LangTexts.AddinSettingNotFound, LangTexts.AddinSettingNotFound}
+                    , { LangTexts.SettingFileNameNotCorrect, LangTexts.SettingFileNameNotCorrect}
+                    , { LangTexts.SchedulingTypeNotSetCorrectly, LangTexts.SchedulingTypeNotSetCorrectly}
+                    , { LangTexts.CallToRunTaskFailed, LangTexts.CallToRunTaskFailed}
+                    , { LangTexts.DataSyncError, LangTexts.DataSyncError}
+                    , { LangTexts.CreateScheduledJobFailed, LangTexts.CreateScheduledJobFailed}
                 };
             }
 
@@ -376,9 +360,9 @@ namespace GalmeDor
             try
             {
                 //读取plugin的语言文件
-                var langMapString = Basis.AddInDir + Strings23.Plugin_Language_Configure_Templates_Dir
+                var langMapString = Basis.AddInDir + LangTexts.Plugin_Language_Configure_Templates_Dir
                                                    + GetLangName()
-                                                   + Strings23.Json_extension;
+                                                   + LangTexts.Json_extension;
 
                 if (File.Exists(langMapString))
                 {
@@ -394,7 +378,7 @@ namespace GalmeDor
             }
             catch (Exception e)
             {
-                LogUtil.WriteLog(Strings23.Loading_Language_Failed, Strings23.Error_Message + e.Message);
+                LogUtil.WriteLog(LangTexts.Loading_Language_Failed, LangTexts.Error_Message + e.Message);
             }
 
             return null;

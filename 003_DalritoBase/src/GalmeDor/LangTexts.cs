@@ -3,7 +3,7 @@ namespace GalmeDor
     /// <summary>
     /// 插件内原始字符串（简体中文），LangMan 以其为键（不可重复）
     /// </summary>
-    public static class Strings23
+    public static class LangTexts
     {
         public const string ActionInterrupted = "操作已中断";
         public const string Add = "添加";

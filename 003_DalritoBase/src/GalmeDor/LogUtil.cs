@@ -14,10 +14,9 @@ namespace GalmeDor
         private static readonly System.Threading.ReaderWriterLockSlim LogLocker = new System.Threading.ReaderWriterLockSlim();
         public static void WriteLog(string type, string msg)
         {
-            var locker = LogLocker;
             try
             {
-                locker.EnterWriteLock();
+                LogLocker.EnterWriteLock();
                 if (!System.IO.Directory.Exists(LogPath))
                 {
                     System.IO.Directory.CreateDirectory(LogPath);
@@ -36,15 +35,14 @@ namespace GalmeDor
             }
             finally
             {
-                locker.ExitWriteLock();
+                LogLocker.ExitWriteLock();
             }
         }
         public static void WriteLog(SharpRaven.Data.ErrorLevel errLevel, string type, string msg)
         {
-            var locker = LogLocker;
             try
             {
-                locker.EnterWriteLock();
+                LogLocker.EnterWriteLock();
                 if (!System.IO.Directory.Exists(LogPath))
                 {
                     System.IO.Directory.CreateDirectory(LogPath);
@@ -62,7 +60,7 @@ namespace GalmeDor
             }
             finally
             {
-                locker.ExitWriteLock();
+                LogLocker.ExitWriteLock();
             }
         }
         public static void WriteLog(string sentryMsg, SharpRaven.Data.ErrorLevel errLevel)
@@ -81,10 +79,9 @@ namespace GalmeDor
         }
         public static void WriteLog<T>(string type, T t, bool isSentry)
         {
-            var locker = LogLocker;
             try
             {
-                locker.EnterWriteLock();
+                LogLocker.EnterWriteLock();
                 if (!System.IO.Directory.Exists(LogPath))
                 {
                     System.IO.Directory.CreateDirectory(LogPath);
@@ -107,7 +104,7 @@ namespace GalmeDor
             }
             finally
             {
-                locker.ExitWriteLock();
+                LogLocker.ExitWriteLock();
             }
         }
         public static void WriteLog(LogLevel level, string msg)
@@ -154,7 +151,6 @@ namespace GalmeDor
             {
                 sendToMail = "feedback@support.example";
             }
-            System.IO.Stream DataStream = null;
             string zipTempName = "EvrivoAddin" + DateTime.Now.Ticks.ToString() + ".zip";
             string zipTempPath = Basis.AddInDir + "\\" + zipTempName;
             var zip = new Ionic.Zip.ZipFile();
@@ -205,10 +201,6 @@ namespace GalmeDor
             }
             finally
             {
-                if (DataStream != null)
-                {
-                    DataStream.Close();
-                }
                 zip.Dispose();
                 if (System.IO.File.Exists(zipTempPath)) System.IO.File.Delete(zipTempPath);
             }

@@ -161,7 +161,7 @@ namespace App.Strings
         public static string ConstAdminStart() => "start upgrade program";
 
         // 路径、进程参数、缓存名
-        public static string ConstGetLnagDefault() => GalmeDor.Strings23.Chinese;
+        public static string ConstGetLnagDefault() => GalmeDor.LangTexts.Chinese;
         public static string ConstStrLanguageQuestionMark() => Path.DirectorySeparatorChar + "Help" + Path.DirectorySeparatorChar;
         public static string ConstStrHelpManual() => "DataPro_Manual_{0}.pdf";
         public static string ConstOpenUpgradeAdmin() => "/upgrade /lang=0";
