@@ -1,5 +1,4 @@
 using zenvorix.office.data;
-using zenvorix.office.data.Entity;
 using DataAccess;
 using FreeSql;
 using System;
