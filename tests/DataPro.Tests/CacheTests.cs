@@ -67,7 +67,7 @@ namespace DataPro.Tests
             Assert.Equal(2, cache.QueryQuotaTreeInfo<ProRespQuotaType>().Count);
 
             // 写入中标记存在时不读
-            var marker = Path.Combine(Path.GetFullPath(Path.Combine(Basis.AddInDir, ProUtils.CacheBaseDir)), id + BaseValue.Ext1() + BaseValue.Tmp());
+            var marker = Path.Combine(Path.GetFullPath(Path.Combine(Basis.AddInDir, ProUtils.CacheBaseDir)), id + BaseValue.TypeExt() + BaseValue.Tmp());
             File.WriteAllText(marker, "");
             Assert.Null(cache.QueryTypeTreeInfo<ProRespQuotaType>());
             File.Delete(marker);

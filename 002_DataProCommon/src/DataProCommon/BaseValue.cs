@@ -13,9 +13,9 @@ namespace DataProCommon
         public static string EndExportJsonFile() => "结束导出缓存文件";
 
         // 分类树、明细、无上级明细文件的后缀
-        public static string Ext1() => "_type";
-        public static string Ext2() => "_detail";
-        public static string Ext3() => "_undefined";
+        public static string TypeExt() => "_type";
+        public static string DetailExt() => "_detail";
+        public static string UndefinedExt() => "_undefined";
 
         public static string Separator() => Path.DirectorySeparatorChar.ToString();
         // 写入中标记文件的后缀

@@ -16,9 +16,9 @@ namespace DataProCommon
         public const string ExpExitDone = "完成";
         public const string ExpWebToServerFail = "请求服务器失败：";
         public const string ExpHttpRequestFail = "网络请求失败：";
-        public const string ExpTipPhase = "用户：{0} {1} {2}";
-        public const string ExpTipPhase3 = "用户：{0} 请求超时 {1} {2}";
-        public const string ExpTipPhase4 = "用户：{0} 请求出错 {1} {2}";
+        public const string ExpUserLog = "用户：{0} {1} {2}";
+        public const string ExpUserTimeoutLog = "用户：{0} 请求超时 {1} {2}";
+        public const string ExpUserErrorLog = "用户：{0} 请求出错 {1} {2}";
 
         // 提示（经 TransMsg 翻译）
         public const string ExpHttpTimeOutStr = "请求时间稍长，请重试或检查网络。";
@@ -29,7 +29,7 @@ namespace DataProCommon
         // 无上级分类的指标归入“其他”节点
         public const string ExpOtherItems = "其他";
         public const string ExpOtherItemsEn = "Others";
-        public const string ExpOtherItemsStr = "OTHERS";
+        public const string ExpOtherItemsCode = "OTHERS";
 
         // 授权说明
         public const string UnKnowStr = "未知";
@@ -43,8 +43,8 @@ namespace DataProCommon
     public static class CommonStr
     {
         public const string EmptyStr = "";
-        public const string AddBlance = ",";
-        public const string TitleAddBlance = "$";
+        public const string Comma = ",";
+        public const string TitlePrefix = "$";
         public const string Debug = "Debug";
         public const string Colon = ":";
     }

@@ -129,11 +129,11 @@ namespace  DataProCommon
             }
         }
 
-         private void InsertData(proQuotaInfo quotaInfo,bool count)
+         private void InsertData(proQuotaInfo quotaInfo,bool replaceExisting)
         {
             var orm = ProConfig.EVRIVOData;
             //插入全指标查询
-            if (count)
+            if (replaceExisting)
             {
                 orm.Delete<Entities.quota_full_info>().Where(item => item.quota_id == quotaInfo.QuotaId).ExecuteAffrows();
             }
@@ -213,13 +213,13 @@ namespace  DataProCommon
             }
         }
 
-        private void InsertData(proMyGroupInfo quotaInfo,bool count)
+        private void InsertData(proMyGroupInfo quotaInfo,bool replaceExisting)
         {
             //插入全指标查询
             var orm = ProConfig.EVRIVOData ;            
-            if (count)
+            if (replaceExisting)
             {
-                orm.Delete<Entities.quota_full_info>().Where(item => item.quota_id == quotaInfo.Quotaid).ExecuteAffrows();
+                orm.Delete<Entities.quota_full_info>().Where(item => item.quota_id == quotaInfo.QuotaId).ExecuteAffrows();
             }
 
             if(quotaInfo !=null)
@@ -228,7 +228,7 @@ namespace  DataProCommon
 
                 var quotaItem = new Entities.quota_full_info();
                 
-                quotaItem.quota_id = quotaInfo.Quotaid;
+                quotaItem.quota_id = quotaInfo.QuotaId;
                 quotaItem.quota_name = quotaInfo.QuotaName;
                 quotaItem.quota_lang = "zh_CN";
                 quotaItem.unit = quotaInfo.Unit;
@@ -249,7 +249,7 @@ namespace  DataProCommon
                 quotaItem.auth_level=quotaInfo.AuthLevel;
                 quotaItem.data_start=quotaInfo.DataStart;
                 quotaItem.data_latest=quotaInfo.DataEnd;
-                quotaItem.data_origin=(quotaInfo.Quotaid.Length>0) ? quotaInfo.Quotaid.Substring(0,1) : "";
+                quotaItem.data_origin=(quotaInfo.QuotaId.Length>0) ? quotaInfo.QuotaId.Substring(0,1) : "";
                 quotaItem.dec_precision=quotaInfo.Precision;                
                 quotaItem.data_state=quotaInfo.DataState;
                 quotaItem.latest_update="";
@@ -259,7 +259,7 @@ namespace  DataProCommon
                 quotaItemList.Add(quotaItem);
 
                 var quotaEnItem = new Entities.quota_full_info();
-                quotaEnItem.quota_id = quotaInfo.Quotaid;
+                quotaEnItem.quota_id = quotaInfo.QuotaId;
                 quotaEnItem.quota_name = quotaInfo.EnQuotaName;
                 quotaEnItem.quota_lang = "en_US";
                 quotaEnItem.unit = quotaInfo.EnUnit;
@@ -280,7 +280,7 @@ namespace  DataProCommon
                 quotaEnItem.auth_level=quotaInfo.AuthLevel;
                 quotaEnItem.data_start=quotaInfo.DataStart;
                 quotaEnItem.data_latest=quotaInfo.DataEnd;
-                quotaEnItem.data_origin=(quotaInfo.Quotaid.Length>0) ? quotaInfo.Quotaid.Substring(0,1) : "";
+                quotaEnItem.data_origin=(quotaInfo.QuotaId.Length>0) ? quotaInfo.QuotaId.Substring(0,1) : "";
                 quotaEnItem.dec_precision=quotaInfo.Precision;                
                 quotaEnItem.data_state=quotaInfo.DataState;
                 quotaEnItem.latest_update="";
@@ -345,9 +345,9 @@ namespace  DataProCommon
                          ValueType = value.value_type.ToString(),
                          DataStart = value.data_start.ToString(),
                          DataLatest = value.data_latest.ToString(),
-                         AuthLevel =  int.Parse(value.auth_level.ToString()),
-                         ListOrder= int.Parse(value.list_order.ToString()),
-                         Precision= int.Parse(value.dec_precision.ToString()),
+                         AuthLevel =  value.auth_level,
+                         ListOrder= value.list_order,
+                         Precision= value.dec_precision,
                          Tags=value.tags.ToString(),
                          TypeCode=value.type_code.ToString(),
                          referType=value.refer_type.ToString(),
@@ -399,10 +399,10 @@ namespace  DataProCommon
                 values.TypeNameEn = value.type_name_en.ToString();
                 values.TypeAll = value.type_all.ToString();
                 values.ParentCode = value.type_parent.ToString();
-                values.TypeLevel = int.Parse(value.type_level.ToString());
-                values.ListOrder = int.Parse(value.list_order.ToString());
-                values.IsQuota = int.Parse(value.is_quota.ToString());
-                values.AuthLevel = int.Parse(value.auth_level.ToString());
+                values.TypeLevel = value.type_level;
+                values.ListOrder = value.list_order;
+                values.IsQuota = value.is_quota;
+                values.AuthLevel = value.auth_level;
                 values.DataOrigin = value.data_origin ?? "";
 
                 lProRespQuotaType.Add(values);

@@ -72,7 +72,7 @@ namespace DataProCommon
         private void CacheToChJsFile<T>(T data, string chFile)
         {
             FileStream fsCache = null;
-            bool _fstOpen = false;
+            bool written = false;
             string chFileCheck = GetCheckCacheFilePath(chFile);            
             string chFilePath = GetCacheFilePath(chFile);
             try
@@ -88,7 +88,7 @@ namespace DataProCommon
                 string compressCache = StrCompress.CompressString(JsonConvert.SerializeObject(data));
                     
                 System.IO.File.WriteAllText(chFilePath, compressCache);
-                _fstOpen = true;
+                written = true;
             }
             catch (Exception ex)
             {
@@ -102,7 +102,7 @@ namespace DataProCommon
                     fsCache.Close();
                 }
                 //如果写入缓存文件成功则删除校验文件
-                if (_fstOpen && System.IO .File.Exists(chFileCheck))
+                if (written && System.IO .File.Exists(chFileCheck))
                 {
                     System.IO.File.Delete(chFileCheck);
                 }

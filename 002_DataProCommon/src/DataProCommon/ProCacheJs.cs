@@ -69,8 +69,7 @@ namespace DataProCommon
         /// <typeparam name="T"></typeparam>
         public List<T> QueryQuotaTreeInfo<T>()
         {
-            var existsUserCacheFiles = UserCacheFilesExists(_allQuotaTreeInfoFile);
-            if (!existsUserCacheFiles)
+            if (!IsCacheComplete(_allQuotaTreeInfoFile))
             {
                 return null;
             }
@@ -92,8 +91,7 @@ namespace DataProCommon
         /// <typeparam name="T"></typeparam>
         public List<T> QueryTypeTreeInfo<T>()
         {
-            var existsUserCacheFiles = UserCacheFilesExists(_allTypeTreeInfoFile);
-            if (!existsUserCacheFiles)
+            if (!IsCacheComplete(_allTypeTreeInfoFile))
             {
                 return null;
             }
@@ -115,8 +113,7 @@ namespace DataProCommon
         /// <typeparam name="T"></typeparam>
         public List<T> QueryDetailTreeInfo<T>()
         {
-            var existsUserCacheFiles = UserCacheFilesExists(_allDetailTreeInfoFile);
-            if (!existsUserCacheFiles)
+            if (!IsCacheComplete(_allDetailTreeInfoFile))
             {
                 return null;
             }
@@ -138,8 +135,7 @@ namespace DataProCommon
         /// <typeparam name="T"></typeparam>
         public List<T> QueryDetailTreeInfoUndefined<T>()
         {
-            var existsUserCacheFiles = UserCacheFilesExists(_undefinedModeDetailFile);
-            if (!existsUserCacheFiles)
+            if (!IsCacheComplete(_undefinedModeDetailFile))
             {
                 return null;
             }
@@ -224,8 +220,8 @@ namespace DataProCommon
                     File.Delete(jsonPath);
                 }
                 var serializeString = JsonConvert.SerializeObject(list);
-                var jsonText1 = StrCompress.CompressString(serializeString);
-                File.WriteAllText(jsonPath, jsonText1);
+                var compressed = StrCompress.CompressString(serializeString);
+                File.WriteAllText(jsonPath, compressed);
                 hasFile = true;
             }
             catch (Exception ex)
@@ -270,8 +266,8 @@ namespace DataProCommon
                     File.Delete(jsonPath);
                 }
                 var serializeString = JsonConvert.SerializeObject(list);
-                var jsonText1 = StrCompress.CompressString(serializeString);
-                File.WriteAllText(jsonPath, jsonText1);
+                var compressed = StrCompress.CompressString(serializeString);
+                File.WriteAllText(jsonPath, compressed);
                 hasFile = true;
             }
             catch (Exception ex)
@@ -308,9 +304,9 @@ namespace DataProCommon
                 Directory.CreateDirectory(pathJson);
             }
             _allQuotaTreeInfoFile = id;
-            _allTypeTreeInfoFile = id + BaseValue.Ext1();
-            _allDetailTreeInfoFile = id + BaseValue.Ext2();
-            _undefinedModeDetailFile = id + BaseValue.Ext3();
+            _allTypeTreeInfoFile = id + BaseValue.TypeExt();
+            _allDetailTreeInfoFile = id + BaseValue.DetailExt();
+            _undefinedModeDetailFile = id + BaseValue.UndefinedExt();
             return true;
         }
 
@@ -328,9 +324,9 @@ namespace DataProCommon
                 Directory.CreateDirectory(pathJson);
             }
             _allQuotaTreeInfoFile = id;
-            _allTypeTreeInfoFile = id + BaseValue.Ext1();
-            _allDetailTreeInfoFile = id + BaseValue.Ext2();
-            _undefinedModeDetailFile = id + BaseValue.Ext3();
+            _allTypeTreeInfoFile = id + BaseValue.TypeExt();
+            _allDetailTreeInfoFile = id + BaseValue.DetailExt();
+            _undefinedModeDetailFile = id + BaseValue.UndefinedExt();
             return true;
         }
 
@@ -364,7 +360,7 @@ namespace DataProCommon
         /// </summary>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        private bool UserCacheFilesExists(string fileName)
+        private bool IsCacheComplete(string fileName)
         {
             var cacheJsonPath = GetUserCacheFilesPath(fileName);
             return !File.Exists(cacheJsonPath);

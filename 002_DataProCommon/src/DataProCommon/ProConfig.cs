@@ -12,24 +12,24 @@ namespace DataProCommon
     /// </summary>
     public class ProConfig
     {
-        #region 3. 文件夹方式配置
+        #region 文件夹方式配置
 
-        private static readonly Lazy<IFreeSql> _holder = new Lazy<IFreeSql>(() =>
+        private static readonly Lazy<IFreeSql> _evrivoData = new Lazy<IFreeSql>(() =>
         {
-            string savePath = Path.Combine(Basis.BaseDir, ConstAddinMacro.PngRemoteFolder);
-            string dbpath = Path.Combine(Basis.BaseDir, ConstAddinMacro.PngRemoteFolder, ConstAddinMacro.PngDBName);
+            string savePath = Path.Combine(Basis.BaseDir, ConstAddinMacro.DbFolder);
+            string dbpath = Path.Combine(Basis.BaseDir, ConstAddinMacro.DbFolder, ConstAddinMacro.DbName);
             //大数据存储DB
             try
             {
                 if (!File.Exists(dbpath))
                 {
-                    LogUtil.WriteLog(ConstDataPro.DbCreatedLog, ConstDataPro.DbGlidIotAddress);
+                    LogUtil.WriteLog(ConstDataPro.DbCreatedLog, ConstDataPro.DbCreatedFromTemplate);
                     if (!Directory.Exists(savePath))
                     {
                         Directory.CreateDirectory(savePath);
                     }
                     FileStream FsWriter = new FileStream(dbpath, FileMode.Create, FileAccess.Write);
-                    FsWriter.Write(global::DataProCommon.Resource.StationIsm_def, 0, global::DataProCommon.Resource.StationIsm_def.Length);
+                    FsWriter.Write(Resource.StationIsm_def, 0, Resource.StationIsm_def.Length);
                     FsWriter.Close();
                 }
             }
@@ -38,26 +38,26 @@ namespace DataProCommon
                 LogUtil.WriteLog(ConstDataPro.DbCreatErr, ex.Message);
             }
             return new FreeSqlBuilder()
-            .UseConnectionString(FreeSql.DataType.Sqlite, ConstDataPro.SqlLitePrefix + dbpath)
+            .UseConnectionString(FreeSql.DataType.Sqlite, ConstDataPro.SqlitePrefix + dbpath)
             .UseAutoSyncStructure(true)
             .Build();
         });
 
-        private static readonly Lazy<IFreeSql> _smmcstm = new Lazy<IFreeSql>(() =>
+        private static readonly Lazy<IFreeSql> _evrivoCstmConfig = new Lazy<IFreeSql>(() =>
         {
-            string savePath = Path.Combine(Basis.BaseDir, ConstAddinMacro.PngRemoteFolder);
+            string savePath = Path.Combine(Basis.BaseDir, ConstAddinMacro.DbFolder);
             string dbpath = Path.Combine(savePath, ConstDataPro.EVRIVOMngDBName);
             try
             {
                 if (!File.Exists(dbpath))
                 {
-                    LogUtil.WriteLog(ConstDataPro.DbCreatedLog, ConstDataPro.DbGlidIotAddress);
+                    LogUtil.WriteLog(ConstDataPro.DbCreatedLog, ConstDataPro.DbCreatedFromTemplate);
                     if (!Directory.Exists(savePath))
                     {
                         Directory.CreateDirectory(savePath);
                     }
                     FileStream FsWriter = new FileStream(dbpath, FileMode.Create, FileAccess.Write);
-                    FsWriter.Write(global::DataProCommon.Resource.EVRIVOClient_def, 0, global::DataProCommon.Resource.EVRIVOClient_def.Length);
+                    FsWriter.Write(Resource.EVRIVOClient_def, 0, Resource.EVRIVOClient_def.Length);
                     FsWriter.Close();
                 }
             }
@@ -68,7 +68,7 @@ namespace DataProCommon
             try
             {
                 return new FreeSqlBuilder()
-                .UseConnectionString(FreeSql.DataType.Sqlite, ConstDataPro.SqlLitePrefix + dbpath)
+                .UseConnectionString(FreeSql.DataType.Sqlite, ConstDataPro.SqlitePrefix + dbpath)
                 .UseAutoSyncStructure(true)
                 .Build();
             }
@@ -80,9 +80,9 @@ namespace DataProCommon
             
         });
 
-        public static IFreeSql EVRIVOCstmConfig => _smmcstm.Value;
+        public static IFreeSql EVRIVOCstmConfig => _evrivoCstmConfig.Value;
         //数据库数据服务
-        public static IFreeSql EVRIVOData => _holder.Value;
+        public static IFreeSql EVRIVOData => _evrivoData.Value;
         #endregion
 
     }

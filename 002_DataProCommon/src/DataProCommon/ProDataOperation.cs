@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using SharpRaven.Data;
 using GalmeDor;
 using BrabeLia;
+using DataProRespCommon;
 
 namespace DataProCommon
 {
@@ -46,8 +47,7 @@ namespace DataProCommon
                 return GetRemoteTypeTreeList();
             }
 
-            var proRespQuotaTypeWithMsg = new proQuotaTypeAndInfo { QuotaTypes = lstProRespQuotaType };
-            return (proRespQuotaTypeWithMsg, CommonStr.EmptyStr, -1);
+            return (new proQuotaTypeAndInfo { QuotaTypes = lstProRespQuotaType }, CommonStr.EmptyStr, -1);
         }
 
         public List<ProRespQuotaType> GetLocalDetailTreeList()
@@ -65,7 +65,7 @@ namespace DataProCommon
             var (lstProRespQuotaType, msg, msgCode) = GetProQuotaType();
             if (lstProRespQuotaType != null && lstProRespQuotaType.Count > 0)
             {
-                return (MockProQuotaType(lstProRespQuotaType), msg, msgCode);
+                return (BuildQuotaTypeAndInfo(lstProRespQuotaType), msg, msgCode);
             }
 
             return (null, msg, msgCode);
@@ -79,7 +79,7 @@ namespace DataProCommon
         /// <returns></returns>
         public (List<ProQuotaInfoShow>, string, int) GetQuotaInfo(string quotaIds, bool localFirst = false)
         {
-            string quotaIdsDisByLocal = CommonStr.EmptyStr;
+            string quotaIdsToFetch = CommonStr.EmptyStr;
             var lstInfo = new List<ProQuotaInfoShow>();
             string msg = CommonStr.EmptyStr;
             int msgCode = -1;
@@ -92,21 +92,21 @@ namespace DataProCommon
                     var onequotaInfo = lstInfo?.FirstOrDefault(m => m.QuotaId == qid);
                     if (onequotaInfo == null || string.IsNullOrEmpty(onequotaInfo.QuotaName))
                     {
-                        quotaIdsDisByLocal += (CommonStr.AddBlance + qid);
+                        quotaIdsToFetch += (CommonStr.Comma + qid);
                     }
                 }
             }
             else
             {
-                quotaIdsDisByLocal = quotaIds;
+                quotaIdsToFetch = quotaIds;
             }
 
-            if (!string.IsNullOrWhiteSpace(quotaIdsDisByLocal))
+            if (!string.IsNullOrWhiteSpace(quotaIdsToFetch))
             {
-                var (getQuotaInfo, msgItem, msgCodeItem) = GetProQuotaInfo(quotaIdsDisByLocal);
+                var (getQuotaInfo, msgItem, msgCodeItem) = GetProQuotaInfo(quotaIdsToFetch);
                 msg = msgItem;
                 msgCode = msgCodeItem;
-                var lstItemInfo = MockProQuotaInfodShow(getQuotaInfo);
+                var lstItemInfo = ToQuotaInfoShows(getQuotaInfo);
                 lstInfo.AddRange(lstItemInfo); //更新集合
             }
 
@@ -142,12 +142,12 @@ namespace DataProCommon
         /// 刷新报表数据
         /// </summary>
         /// <returns></returns>
-        public (proRespQuotaData, string, int) RefreshStdData(ProDefine proDefines)
+        public (proRespQuotaData, string, int) RefreshStdData(ProDefine proDefine)
         {
-            return GetStdData(proDefines);
+            return GetStdData(proDefine);
         }
 
-        private (proRespQuotaData, string, int) GetStdData(ProDefine proDefines)
+        private (proRespQuotaData, string, int) GetStdData(ProDefine proDefine)
         {
             string _msg = ConstCommon.ExpReturnsEmpty;
             string msgToUse = string.Empty;
@@ -158,7 +158,7 @@ namespace DataProCommon
                 return (proRespQuotaDataToUse, "无效用户,请确认已经登录", msgCodeToUse);
             }
 
-            var quotaIdsCalc = ProXlUtils.DealQuotaIdToCalc(proDefines);
+            var quotaIdsCalc = ProXlUtils.DealQuotaIdToCalc(proDefine);
             try
             {
                 var postdata = new Dictionary<string, string>();
@@ -171,8 +171,8 @@ namespace DataProCommon
 
                 postdata.Add("accessToken", this._token);
                 postdata.Add("quotaIds", quotaId);
-                postdata.Add("start", proDefines.startDate);
-                postdata.Add("end", proDefines.endDate);
+                postdata.Add("start", proDefine.startDate);
+                postdata.Add("end", proDefine.endDate);
                 postdata.Add("groupId", "0");
                 postdata.Add("lang", _lang.GetLangName());
                 HttpWebResponseUtility.PostHttpsReq<ActionResultEVRIVOPro<proRespQuotaData>>(_urlInfo.GetStdDataWithCalcUrl(), postdata,
@@ -180,35 +180,35 @@ namespace DataProCommon
                     {
                         switch (ret.Code)
                         {
-                            case 0:
-                            case 200:
+                            case (int)ResponseCode.GetDefSuccess:
+                            case (int)ResponseCode.Successful:
                                 if (ret.Data != null)
                                 {
-                                    msgCodeToUse = 200;
+                                    msgCodeToUse = (int)ResponseCode.Successful;
                                     proRespQuotaDataToUse = ret.Data;
                                 }
 
                                 break;
-                            case 10003:
+                            case (int)ResponseCode.RefreshDefTokenTimeOut:
                             case 20003:
                                 Basis.IsOnceErr = true;
                                 Basis.OnceErrMsg = ret.Msg;
                                 Basis.TokenSource = string.Empty;
                                 Basis.AuthCode = "10003_" + @" 用户授权出错 :" + ret.Msg;
-                                msgCodeToUse = 10003;
+                                msgCodeToUse = (int)ResponseCode.RefreshDefTokenTimeOut;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 10066:
+                            case (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere:
                                 Basis.TokenSource = string.Empty;
                                 Basis.OnceErrMsg = ret.Msg;
                                 Basis.AuthCode = "10066_" + "需要注册TOKEN :" + ret.Msg;
-                                msgCodeToUse = 10066;
+                                msgCodeToUse = (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere;
                                 msgToUse = ret.Msg;
 
                                 break;
-                            case 100024001:
+                            case (int)ResponseCode.RequestOverLimitation:
                                 Basis.IsOnceErr = true;
-                                msgCodeToUse = 100024001;
+                                msgCodeToUse = (int)ResponseCode.RequestOverLimitation;
                                 msgToUse = ret.Msg;
                                 break;
                             default:
@@ -300,28 +300,28 @@ namespace DataProCommon
                     {
                         switch (ret.Code)
                         {
-                            case 0:
-                            case 200:
-                                msgCodeToUse = 200;
+                            case (int)ResponseCode.GetDefSuccess:
+                            case (int)ResponseCode.Successful:
+                                msgCodeToUse = (int)ResponseCode.Successful;
                                 if (ret.Data != null)
                                 {
                                     proRespQuotaDataToUse = ret.Data;
                                 }
                                 break;
-                            case 10066:
+                            case (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere:
                                 LogUtil.WriteLog(_msg, "授权出错 " + ret.Msg);
-                                msgCodeToUse = 10066;
+                                msgCodeToUse = (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere;
                                 msgToUse = ret.Msg;
                                 throw new UnAuthException("需要注册TOKEN :" + msgToUse);
-                            case 10003:
+                            case (int)ResponseCode.RefreshDefTokenTimeOut:
                             case 20003:
                                 LogUtil.WriteLog(_msg, "TOKEN无效 " + ret.Msg);
-                                msgCodeToUse = 10003;
+                                msgCodeToUse = (int)ResponseCode.RefreshDefTokenTimeOut;
                                 msgToUse = ret.Msg;
                                 throw new UnAuthException(@" 用户授权出错 :" + msgToUse);
-                            case 100024001:
+                            case (int)ResponseCode.RequestOverLimitation:
                                 LogUtil.WriteLog(_msg, "请注册登录" + ret.Msg);
-                                msgCodeToUse = 100024001;
+                                msgCodeToUse = (int)ResponseCode.RequestOverLimitation;
                                 msgToUse = ret.Msg;
                                 break;
                             default:
@@ -333,7 +333,7 @@ namespace DataProCommon
             }
             catch (FlurlHttpTimeoutException e)
             {
-                msgCodeToUse = 100404;
+                msgCodeToUse = (int)ResponseCode.HttpRequestTimeOut;
                 msgToUse = TransMsg(ConstCommon.ExpHttpTimeOutStr);
                 LogUtil.WriteLog(_msg, "请求出错：" + e);
             }
@@ -390,8 +390,7 @@ namespace DataProCommon
         /// <returns></returns>
         public List<ProMtdQuotaType> GetLocalEntTreeList()
         {
-            var infos = _cacheMtdJs.QueryDetailTreeInfo<ProMtdQuotaType>();
-            return infos;
+            return _cacheMtdJs.QueryDetailTreeInfo<ProMtdQuotaType>();
         }
 
         /// <summary>
@@ -402,11 +401,11 @@ namespace DataProCommon
         {
             var _msg = ConstCommon.ExpReturnsEmpty;
             LogUtil.WriteLog(_msg, ConstCommon.ExpEnter);
-            var (lstProMtdQuotaTypes, msg) = GetProMtdQuotaInfo();
+            var (lstProMtdQuotaTypes, _) = GetProMtdQuotaInfo();
             LogUtil.WriteLog(ConstCommon.ExpEnter, ConstCommon.ExpExitDone);
             if (lstProMtdQuotaTypes != null && lstProMtdQuotaTypes.Count > 0)
             {
-                return MockProEntDataType(lstProMtdQuotaTypes);
+                return BuildMtdDataType(lstProMtdQuotaTypes);
             }
 
             return null;
@@ -429,7 +428,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.GetHttpsReq<ActionResultEVRIVOPro<proMyGroupData>>(_urlInfo.GetMyCustomGroupUrl(), postdata,
                     ret =>
                     {
-                        if (ret.Code == 0 || ret.Code == 200)
+                        if (ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful)
                         {
                             if (ret.Data != null)
                             {
@@ -453,9 +452,9 @@ namespace DataProCommon
         /// <summary>
         /// 获取分组信息
         /// </summary>
-        /// <param name="GroupID"></param>
+        /// <param name="groupId"></param>
         /// <returns></returns>
-        public List<proMyGroupInfo> GetMyGroupinfo(string GroupID)
+        public List<proMyGroupInfo> GetMyGroupInfo(string groupId)
         {
             List<proMyGroupInfo> Lists = new List<proMyGroupInfo>();
             string _msg = ConstCommon.ExpReturnsEmpty;
@@ -465,10 +464,10 @@ namespace DataProCommon
                 LogUtil.WriteLog(_msg, ConstCommon.ExpEnter);
                 var postdata = new Dictionary<string, string>();
                 postdata.Add("accessToken", this._token);
-                HttpWebResponseUtility.GetHttpsReq<ActionResultEVRIVOPro<List<proMyGroupInfo>>>(_urlInfo.GetMyCustomGroupUrl(GroupID), postdata,
+                HttpWebResponseUtility.GetHttpsReq<ActionResultEVRIVOPro<List<proMyGroupInfo>>>(_urlInfo.GetMyCustomGroupUrl(groupId), postdata,
                     ret =>
                     {
-                        if (ret.Code == 0 || ret.Code == 200)
+                        if (ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful)
                         {
                             if (ret.Data != null)
                             {
@@ -502,7 +501,6 @@ namespace DataProCommon
         {
             string msg = string.Empty;
             string _msg = ConstCommon.ExpReturnsEmpty;
-            List<proMyGroupInfo> Lists = new List<proMyGroupInfo>();
             try
             {
                 LogUtil.WriteLog(_msg, ConstCommon.ExpEnter);
@@ -512,7 +510,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.PostHttpsReq<ActionResultEVRIVOPro<object>>(_urlInfo.AddMyCustomGroupUrl(), postdata,
                     ret =>
                     {
-                        if (!(ret.Code == 0 || ret.Code == 200))
+                        if (!(ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful))
                         {
                             msg = ret.Msg;
                             LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + ret.Msg);
@@ -539,7 +537,6 @@ namespace DataProCommon
         {
             string msg = string.Empty;
             string _msg = ConstCommon.ExpReturnsEmpty;
-            List<proMyGroupInfo> Lists = new List<proMyGroupInfo>();
             try
             {
                 var postdata = new Dictionary<string, string>();
@@ -555,7 +552,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.PostHttpsReq<ActionResultEVRIVOPro<object>>(_urlInfo.AddMyCustomGroupUrl(), postdata,
                     ret =>
                     {
-                        if (!(ret.Code == 0 || ret.Code == 200))
+                        if (!(ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful))
                         {
                             msg = ret.Msg;
                             LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + ret.Msg);
@@ -581,7 +578,6 @@ namespace DataProCommon
         {
             string msg = string.Empty;
             string _msg = ConstCommon.ExpReturnsEmpty;
-            List<proMyGroupInfo> Lists = new List<proMyGroupInfo>();
             try
             {
                 LogUtil.WriteLog(_msg, ConstCommon.ExpEnter);
@@ -591,7 +587,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.PostHttpsReq<ActionResultEVRIVOPro<object>>(_urlInfo.DeleteMyCustomGroupUrl(), postdata,
                     ret =>
                     {
-                        if (!(ret.Code == 0 || ret.Code == 200))
+                        if (!(ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful))
                         {
                             msg = ret.Msg;
                             LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + ret.Msg);
@@ -618,7 +614,6 @@ namespace DataProCommon
         {
             string msg = string.Empty;
             string _msg = ConstCommon.ExpReturnsEmpty;
-            List<proMyGroupInfo> Lists = new List<proMyGroupInfo>();
             try
             {
                 LogUtil.WriteLog(_msg, ConstCommon.ExpEnter);
@@ -629,7 +624,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.PostHttpsReq<ActionResultEVRIVOPro<object>>(_urlInfo.UpdateMyCustomGroupUrl(), postdata,
                     ret =>
                     {
-                        if (!(ret.Code == 0 || ret.Code == 200))
+                        if (!(ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful))
                         {
                             msg = ret.Msg;
                             LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + ret.Msg);
@@ -657,7 +652,6 @@ namespace DataProCommon
         {
             string msg = string.Empty;
             string _msg = ConstCommon.ExpReturnsEmpty;
-            List<proMyGroupInfo> Lists = new List<proMyGroupInfo>();
             try
             {
                 LogUtil.WriteLog(_msg, ConstCommon.ExpEnter);
@@ -676,7 +670,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.PostHttpsReq<ActionResultEVRIVOPro<object>>(_urlInfo.UpdateMyCustomGroupUrl2(), postdata,
                     ret =>
                     {
-                        if (!(ret.Code == 0 || ret.Code == 200))
+                        if (!(ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful))
                         {
                             msg = ret.Msg;
                             LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + ret.Msg);
@@ -698,17 +692,17 @@ namespace DataProCommon
         /// <summary>
         /// 将源翻译为当前模板语言的文本
         /// </summary>
-        /// <param name="souMess"></param>
+        /// <param name="text"></param>
         /// <returns></returns>
-        public string TransMsg(string souMess)
+        public string TransMsg(string text)
         {
             if (_lang!=null)
             {
-                return _lang.TransText(souMess);
+                return _lang.TransText(text);
             }
             else
             {
-                return souMess;
+                return text;
             }
         }
 
@@ -727,8 +721,7 @@ namespace DataProCommon
         }
         public List<TitleInfo> GetDefaultTitles()
         {
-            var tms = GetTitles();
-            return tms?.Where(m => m.checkState).OrderBy(m => m.showOrder).ToList();
+            return GetTitles()?.Where(m => m.checkState).OrderBy(m => m.showOrder).ToList();
         }
 
         /// <summary>
@@ -831,11 +824,11 @@ namespace DataProCommon
         #endregion 公用处理
 
         /// <summary>
-        /// 封装qdtatmin中的getquotTypetree
+        /// 拆分分类与指标并写入缓存
         /// </summary>
         /// <param name="lstProRespQuotaType"></param>
         /// <returns></returns>
-        private proQuotaTypeAndInfo MockProQuotaType(List<ProRespQuotaType> lstProRespQuotaType)
+        private proQuotaTypeAndInfo BuildQuotaTypeAndInfo(List<ProRespQuotaType> lstProRespQuotaType)
         {
             List<ProRespQuotaType> lstProRespQuotaTypeOnly = lstProRespQuotaType.Where(m => m.IsQuota == 0).ToList();
             var proQuotaInfos = lstProRespQuotaType.Where(m => m.IsQuota == 1).ToList();
@@ -846,13 +839,13 @@ namespace DataProCommon
                 {
                     TypeName = ConstCommon.ExpOtherItems,
                     TypeNameEn = ConstCommon.ExpOtherItemsEn,
-                    TypeCode = ConstCommon.ExpOtherItemsStr,
+                    TypeCode = ConstCommon.ExpOtherItemsCode,
                     ParentCode = CommonStr.EmptyStr,
                     ListOrder = 99999999
                 });
                 foreach (var defqi in proQuotaUndefinedInfos) //可能出现叶子节点的父代码没有定义的情况，优先保证数据不丢失
                 {
-                    defqi.ParentCode = ConstCommon.ExpOtherItemsStr;
+                    defqi.ParentCode = ConstCommon.ExpOtherItemsCode;
                 }
             }
 
@@ -865,7 +858,7 @@ namespace DataProCommon
             };
         }
 
-        private ProMtdDataType MockProEntDataType(List<ProMtdQuotaType> lstProRespQuotaType)
+        private ProMtdDataType BuildMtdDataType(List<ProMtdQuotaType> lstProRespQuotaType)
         {
             List<ProMtdQuotaType> lstProRespQuotaTypeOnly = lstProRespQuotaType.Where(m => m.isQuota == 0).ToList();
             var proQuotaInfos = lstProRespQuotaType.Where(m => m.isQuota == 1).ToList();
@@ -877,9 +870,9 @@ namespace DataProCommon
             };
         }
 
-        private List<ProRespQuotaType>[] MockProRespQuotaTypes(List<ProRespQuotaType> proRespQuotaTypes)
+        private List<ProRespQuotaType>[] SplitTypesAndQuotas(List<ProRespQuotaType> proRespQuotaTypes)
         {
-            List<ProRespQuotaType>[] retMock = new List<ProRespQuotaType>[2];
+            List<ProRespQuotaType>[] typesAndQuotas = new List<ProRespQuotaType>[2];
             List<ProRespQuotaType> lstTypeOnly = new List<ProRespQuotaType>();
             List<ProRespQuotaType> lstInfo = new List<ProRespQuotaType>();
             foreach (var rt in proRespQuotaTypes)
@@ -894,9 +887,9 @@ namespace DataProCommon
                 }
             }
 
-            retMock[0] = lstTypeOnly;
-            retMock[1] = lstInfo;
-            return retMock;
+            typesAndQuotas[0] = lstTypeOnly;
+            typesAndQuotas[1] = lstInfo;
+            return typesAndQuotas;
         }
 
         /// <summary>
@@ -906,7 +899,7 @@ namespace DataProCommon
         /// <returns></returns>
         private string HeadName(string quotaId)
         {
-            return CommonStr.TitleAddBlance + quotaId;
+            return CommonStr.TitlePrefix + quotaId;
         }
 
         /// <summary>
@@ -935,8 +928,8 @@ namespace DataProCommon
                     {
                         switch (ret.Code)
                         {
-                            case 0:
-                            case 200:
+                            case (int)ResponseCode.GetDefSuccess:
+                            case (int)ResponseCode.Successful:
                                 if (ret.Data != null)
                                 {
                                     proRespQuotaTypesToUse = ret.Data.MyQuotaList;
@@ -947,20 +940,20 @@ namespace DataProCommon
                                 msgFinalCode = 10101;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 10066:
+                            case (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere:
                                 LogUtil.WriteLog(_msg, "授权出错 " + ret.Msg);
-                                msgFinalCode = 10066;
+                                msgFinalCode = (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 10003:
+                            case (int)ResponseCode.RefreshDefTokenTimeOut:
                             case 20003:
                                 LogUtil.WriteLog(_msg, "TOKEN无效 " + ret.Msg);
-                                msgFinalCode = 10003;
+                                msgFinalCode = (int)ResponseCode.RefreshDefTokenTimeOut;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 100024001:
+                            case (int)ResponseCode.RequestOverLimitation:
                                 LogUtil.WriteLog(_msg, "请注册登录" + ret.Msg);
-                                msgFinalCode = 100024001;
+                                msgFinalCode = (int)ResponseCode.RequestOverLimitation;
                                 msgToUse = ret.Msg;
                                 break;
                             case 10020005:
@@ -980,13 +973,13 @@ namespace DataProCommon
                 {
                     msgToUse = TransMsg(ConstCommon.ExpHttpTimeOutStr);
                     LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + msgToUse);
-                    LogUtil.WriteLog(string.Format(ConstCommon.ExpTipPhase, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
+                    LogUtil.WriteLog(string.Format(ConstCommon.ExpUserLog, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
                 }
                 else
                 {
                     msgToUse = TransMsg(ConstCommon.ExpHttpIssue);
                     LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + msgToUse);
-                    LogUtil.WriteLog(string.Format(ConstCommon.ExpTipPhase, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
+                    LogUtil.WriteLog(string.Format(ConstCommon.ExpUserLog, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
                 }
             }
             catch (Exception e)
@@ -995,13 +988,13 @@ namespace DataProCommon
                 {
                     msgToUse = TransMsg(ConstCommon.ExpHttpTimeOutStr);
                     LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + msgToUse);
-                    LogUtil.WriteLog(string.Format(ConstCommon.ExpTipPhase3, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
+                    LogUtil.WriteLog(string.Format(ConstCommon.ExpUserTimeoutLog, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
                 }
                 else
                 {
                     msgToUse = TransMsg(ConstCommon.ExpGetServerDataFail + e.Message + ConstCommon.ExpPossibleTokenNotExisted);
                     LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + e.Message);
-                    LogUtil.WriteLog(string.Format(ConstCommon.ExpTipPhase4, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
+                    LogUtil.WriteLog(string.Format(ConstCommon.ExpUserErrorLog, Basis.UName, msgToUse, e.Message), ErrorLevel.Error);
                 }
             }
 
@@ -1032,7 +1025,7 @@ namespace DataProCommon
                 HttpWebResponseUtility.GetHttpsReq<ActionResultEVRIVOPro<proRespEntQuota>>(_urlInfo.GetMyQuotaListUrl(), postdata,
                     ret =>
                     {
-                        if (ret.Code == 0 || ret.Code == 200)
+                        if (ret.Code == (int)ResponseCode.GetDefSuccess || ret.Code == (int)ResponseCode.Successful)
                         {
                             if (ret.Data != null)
                             {
@@ -1082,11 +1075,11 @@ namespace DataProCommon
                     {
                         switch (ret.Code)
                         {
-                            case 0:
-                            case 200:
+                            case (int)ResponseCode.GetDefSuccess:
+                            case (int)ResponseCode.Successful:
                                 if (ret.Data != null)
                                 {
-                                    msgFinalCode = 200;
+                                    msgFinalCode = (int)ResponseCode.Successful;
                                     proQuotaInfos = ret.Data;
                                     if (_proCache != null)
                                     {
@@ -1099,18 +1092,18 @@ namespace DataProCommon
                                 msgFinalCode = 10020003;
                                 msgToUse = ret.Msg;
                                 throw new ApplicationException(ret.Msg);
-                            case 10066:
-                                msgFinalCode = 10066;
+                            case (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere:
+                                msgFinalCode = (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 100024001:
+                            case (int)ResponseCode.RequestOverLimitation:
                                 Basis.IsOnceErr = true;
-                                msgFinalCode = 100024001;
+                                msgFinalCode = (int)ResponseCode.RequestOverLimitation;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 10003:
+                            case (int)ResponseCode.RefreshDefTokenTimeOut:
                             case 20003:
-                                msgFinalCode = 10003;
+                                msgFinalCode = (int)ResponseCode.RefreshDefTokenTimeOut;
                                 msgToUse = ret.Msg;
                                 break;
                             default:
@@ -1122,7 +1115,7 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
-                LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + e.Message.ToString());
+                LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + e.Message);
             }
 
             return (proQuotaInfos, msgToUse, msgFinalCode);
@@ -1157,35 +1150,35 @@ namespace DataProCommon
                     {
                         switch (ret.Code)
                         {
-                            case 0:
-                            case 200:
-                                msgFinalCode = 200;
+                            case (int)ResponseCode.GetDefSuccess:
+                            case (int)ResponseCode.Successful:
+                                msgFinalCode = (int)ResponseCode.Successful;
                                 if (ret.Data != null)
                                 {
                                     proRespQuotaDataToUse = ret.Data;
                                 }
 
                                 break;
-                            case 10066:
+                            case (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere:
                                 LogUtil.WriteLog(_msg, "授权出错 " + ret.Msg);
-                                msgFinalCode = 10066;
+                                msgFinalCode = (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere;
                                 msgToUse = ret.Msg;
                                 Basis.TokenSource = string.Empty;
                                 Basis.OnceErrMsg = ret.Msg;
                                 break;
-                            case 10003:
+                            case (int)ResponseCode.RefreshDefTokenTimeOut:
                             case 20003:
                                 LogUtil.WriteLog(_msg, "TOKEN无效 " + ret.Msg);
                                 Basis.IsOnceErr = true;
                                 Basis.OnceErrMsg = ret.Msg;
                                 Basis.TokenSource = string.Empty;
-                                msgFinalCode = 10003;
+                                msgFinalCode = (int)ResponseCode.RefreshDefTokenTimeOut;
                                 msgToUse = ret.Msg;
                                 break;
-                            case 100024001:
+                            case (int)ResponseCode.RequestOverLimitation:
                                 LogUtil.WriteLog(_msg, "请注册登录" + ret.Msg);
                                 Basis.IsOnceErr = true;
-                                msgFinalCode = 100024001;
+                                msgFinalCode = (int)ResponseCode.RequestOverLimitation;
                                 msgToUse = ret.Msg;
                                 break;
                             default:
@@ -1200,18 +1193,18 @@ namespace DataProCommon
             }
             catch (Exception e)
             {
-                LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + e.ToString());
+                LogUtil.WriteLog(_msg, ConstCommon.ExpWebToServerFail + e);
             }
 
             return (proRespQuotaDataToUse, msgToUse, msgFinalCode);
         }
 
         /// <summary>
-        /// 从ShwoList采集指标信息
+        /// 从ShowList采集指标信息
         /// </summary>
         /// <param name="proList"></param>
         /// <returns></returns>
-        private List<ProQuotaInfoShow> MockProQuotaInfodShow(List<proQuotaInfo> proList)
+        private List<ProQuotaInfoShow> ToQuotaInfoShows(List<proQuotaInfo> proList)
         {
             List<ProQuotaInfoShow> proInfoShow = new List<ProQuotaInfoShow>();
             var defaultCheck = true;

@@ -14,15 +14,15 @@ namespace DataProCommon
         /// 项目进程内存设置
         /// </summary>
         /// <param name="name">名称</param>
-        /// <param name="Ovlaue">值</param>
+        /// <param name="value">值</param>
         /// <param name="seconds">存储秒数</param>
-        public static void Set(string name, object Ovlaue, Int32 seconds = 5)
+        public static void Set(string name, object value, Int32 seconds = 5)
         {
             CacheItemPolicy cip = new CacheItemPolicy
             {
                 AbsoluteExpiration = DateTime.Now.AddSeconds(seconds)
             };
-            cache.Set(name, Ovlaue, cip);
+            cache.Set(name, value, cip);
         }
 
         /// <summary>

@@ -111,7 +111,7 @@ namespace EvrivoBaseHelper.Views
             {
                 Groups = dataOperation.GetMyGroupList();
                 foreach (var g in Groups)
-                    Tree.Nodes.Add(new TreeNode(en ? g.enGName : g.gName, dataOperation.GetMyGroupinfo(g.groupId).Select(q => Leaf(q.Quotaid, en ? q.EnQuotaName : q.QuotaName)).ToArray()) { Tag = g });
+                    Tree.Nodes.Add(new TreeNode(en ? g.enGName : g.gName, dataOperation.GetMyGroupInfo(g.groupId).Select(q => Leaf(q.QuotaId, en ? q.EnQuotaName : q.QuotaName)).ToArray()) { Tag = g });
                 return;
             }
             if (mode == DataTypeMode.myQuota)

@@ -22,10 +22,10 @@ namespace DataProCommon
         private int _disabled;
         private int _precision;
         private int _authLevel;
-        private string _date;
+        private string _authFinish;
         private int _hasAuth;
-        private string _cycle;
-        private string _enCycle;
+        private string _frequency;
+        private string _enFrequency;
         private string _typeCode;
         private string _typeAllCode;
         private string _typeAll;
@@ -43,7 +43,7 @@ namespace DataProCommon
 
 
         [JsonProperty("quota_id")]
-        public string Quotaid
+        public string QuotaId
         {
             get { return _quotaid; }
             set { _quotaid = value; }
@@ -159,8 +159,8 @@ namespace DataProCommon
         [JsonProperty("auth_finish")]
         public string AuthFinish
         {
-            get { return _date; }
-            set { _date = value; }
+            get { return _authFinish; }
+            set { _authFinish = value; }
         }
 
         [JsonProperty("has_auth")]
@@ -173,15 +173,15 @@ namespace DataProCommon
         [JsonProperty("frequency")]
         public string Frequency
         {
-            get { return _cycle; }
-            set { _cycle = value; }
+            get { return _frequency; }
+            set { _frequency = value; }
         }
 
         [JsonProperty("en_frequency")]
         public string EnFrequency
         {
-            get { return _enCycle; }
-            set { _enCycle = value; }
+            get { return _enFrequency; }
+            set { _enFrequency = value; }
         }
 
         [JsonProperty("type_code")]

@@ -10,7 +10,7 @@ namespace DataProCommon
         private string _parentCode;
         private string _userId;
         private string _lang;
-        private int _lIstOrder;
+        private int _listOrder;
         private int _authLevel;
         private int _status;
         private string _finalGroup;
@@ -59,10 +59,10 @@ namespace DataProCommon
         }
 
         [JsonProperty("list_order")]
-        public int lIstOrder
+        public int listOrder
         {
-            get { return _lIstOrder; }
-            set { _lIstOrder = value; }
+            get { return _listOrder; }
+            set { _listOrder = value; }
         }
 
         [JsonProperty("auth_level")]
@@ -80,7 +80,7 @@ namespace DataProCommon
         }
 
         [JsonProperty("final_g")]
-        public string finalg
+        public string finalGroup
         {
             get { return _finalGroup; }
             set { _finalGroup = value; }

@@ -6,7 +6,7 @@ namespace zenvorix.office.data
     public static class ConstAddinMacro
     {
         // 与 ProCache 的 DataStore/quotaInfo.db 为同一文件
-        public const string PngRemoteFolder = "DataStore";
-        public const string PngDBName = "quotaInfo.db";
+        public const string DbFolder = "DataStore";
+        public const string DbName = "quotaInfo.db";
     }
 }
