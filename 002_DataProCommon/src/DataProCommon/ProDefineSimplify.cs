@@ -19,8 +19,8 @@ namespace DataProCommon
         private string _startDate;
         private string _endDate;
         private TimeFmtType _timeFormat;
-        private string _srcType;
-        private DataSrcType _srcType2;
+        private string _srcTypeStr;
+        private DataSrcType _srcType;
         private string _rowcol;
         //美化补全方式
         private int _splmntWay = -1;
@@ -117,8 +117,8 @@ namespace DataProCommon
         [JsonProperty("typ")]
         public virtual string SrcTypeStr
         {
-            get { return this._srcType; }
-            set { this._srcType = value; }
+            get { return this._srcTypeStr; }
+            set { this._srcTypeStr = value; }
         }
         /// <summary>
         /// 数据源类型
@@ -126,8 +126,8 @@ namespace DataProCommon
         [JsonProperty("styp")]
         public virtual DataSrcType SrcType
         {
-            get { return this._srcType2; }
-            set { this._srcType2 = value; }
+            get { return this._srcType; }
+            set { this._srcType = value; }
         }
         /// <summary>
         /// 行列布局

@@ -128,8 +128,8 @@ namespace DataProCommon
             if (m_proDataOperation !=null)
             {
                 ProXlOperation sheetData = new ProXlOperation(sheet, _curLang);
-                proDefineDetail wdf = value.quotaInfo.Where(m => !string.IsNullOrEmpty(m.quotaId)).FirstOrDefault();
-                if (wdf == null)
+                proDefineDetail firstQuota = value.quotaInfo.Where(m => !string.IsNullOrEmpty(m.quotaId)).FirstOrDefault();
+                if (firstQuota == null)
                 {
                     LogUtil.WriteLog(_curLang.LS(LangEvrivoProCommon.upMmdProcess), _curLang.LS(LangEvrivoProCommon.ErrProNoQuotaInfo));
                     return TransText(_curLang.LS(LangEvrivoProCommon.UpDataFailed));
@@ -137,7 +137,7 @@ namespace DataProCommon
                 ProRespEntQuotaData retMmd = new ProRespEntQuotaData();               
                 string retMsg = string.Empty;
                 int RetCode = -1;
-                (retMmd, retMsg, RetCode) = m_proDataOperation.RefreshMtdData(wdf.quotaId, value.startDate, value.endDate);
+                (retMmd, retMsg, RetCode) = m_proDataOperation.RefreshMtdData(firstQuota.quotaId, value.startDate, value.endDate);
                 switch (RetCode)
                 {
                     case (int)ResponseCode.RefreshDefTokenTimeOut:
@@ -193,12 +193,12 @@ namespace DataProCommon
                             CurCount++;
                             if (val.quotaInfo != null && val.quotaInfo.Count > 0)
                             {
-                                string qId = string.Join(_curLang.LS(LangEvrivoProCommon.drSplit), val.quotaInfo.Where(m => !string.IsNullOrEmpty(m.quotaName) && m.quotaName != _curLang.LS(LangEvrivoProCommon.Calc) && m.quotaName.ToLower() != _curLang.LS(LangEvrivoProCommon.wdNan)).Select(x => x.quotaName).ToList());
-                                if (qId.Length >30)
+                                string quotaNames = string.Join(_curLang.LS(LangEvrivoProCommon.drSplit), val.quotaInfo.Where(m => !string.IsNullOrEmpty(m.quotaName) && m.quotaName != _curLang.LS(LangEvrivoProCommon.Calc) && m.quotaName.ToLower() != _curLang.LS(LangEvrivoProCommon.wdNan)).Select(x => x.quotaName).ToList());
+                                if (quotaNames.Length >30)
                                 {
-                                    qId = qId.Substring(0, 20) + _curLang.LS(LangEvrivoProCommon.omit);
+                                    quotaNames = quotaNames.Substring(0, 20) + _curLang.LS(LangEvrivoProCommon.omit);
                                 }
-                                ReportProgress(10 + addProc * CurCount, TransText(_curLang.LS(LangEvrivoProCommon.upProcQuota)) + _curLang.LS(LangEvrivoProCommon.drSplit)+ qId);
+                                ReportProgress(10 + addProc * CurCount, TransText(_curLang.LS(LangEvrivoProCommon.upProcQuota)) + _curLang.LS(LangEvrivoProCommon.drSplit)+ quotaNames);
                                 //根据创建版本和源文件数据大小是否假定版本升级
                                 if (_proDefUp != null)
                                 {

@@ -8,12 +8,12 @@ namespace DataProCommon
 {
     public class ProUpgrade
     {
-        private UrlInfo _MoniterInfo;
+        private UrlInfo _urlInfo;
         private readonly LangString _curLang;
         public ProUpgrade(LangString lang)
         {
             _curLang = lang;
-            _MoniterInfo = new UrlInfo(lang);
+            _urlInfo = new UrlInfo(lang);
         }
 
         public upgradeInfo CheckUpgradeAndResponse(string _token, string version, string build, string reTime, string reCommit)
@@ -37,7 +37,7 @@ namespace DataProCommon
                 {
                     formvalue.Add(langMan.LS(LangEvrivoProCommon.dLang), langMan.LS(LangEvrivoProCommon.dLangCommon));
                 }
-                    HttpWebResponseUtility.GetHttpsReq<ActionResultEVRIVOPro<upgradeInfo>>(_MoniterInfo.GetUpgradeCheckUrl(), formvalue, (act) =>
+                    HttpWebResponseUtility.GetHttpsReq<ActionResultEVRIVOPro<upgradeInfo>>(_urlInfo.GetUpgradeCheckUrl(), formvalue, (act) =>
                     {
                         if (act.Code == (int)ResponseCode.GetDefSuccess || act.Code == (int)ResponseCode.Successful)
                         {

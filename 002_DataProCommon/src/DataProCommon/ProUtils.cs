@@ -63,7 +63,7 @@ namespace DataProCommon {
             return dLang;
         }
 
-        public static string GetSortCation(SortType _sortType, LangString? lang) {
+        public static string GetSortCaption(SortType _sortType, LangString? lang) {
             var ret = Strings.SortCaptionChs();
             var dLang = getLangOrDefault(lang);
             if (LangString.Cht == dLang)
@@ -83,7 +83,7 @@ namespace DataProCommon {
             return ret;
         }
 
-        public static string GetTargetCation(ExportPosition _pos, LangString? lang) {
+        public static string GetTargetCaption(ExportPosition _pos, LangString? lang) {
             var ret = Strings.TargetCaptionChs();
             var dLang = getLangOrDefault(lang);
             if (LangString.Cht == dLang)
@@ -200,12 +200,12 @@ namespace DataProCommon {
         /// <returns></returns>
         public static int getRangeMaxRowSkipBlank(Worksheet sh, int iRow, int icol) {
             var iMaxRow = getRangeMaxRow(sh.Cells[iRow, icol]);
-            var roRow = iMaxRow;
+            var lastRow = iMaxRow;
             while (iMaxRow < 65536) {
                 iMaxRow = getRangeMaxRow(sh.Cells[iMaxRow, icol]);
-                if (iMaxRow < 65536) roRow = iMaxRow;
+                if (iMaxRow < 65536) lastRow = iMaxRow;
             }
-            return roRow;
+            return lastRow;
         }
         /// <summary>
         /// 取Sheet的最大行（跳空）
@@ -217,12 +217,12 @@ namespace DataProCommon {
         /// <returns></returns>
         public static int getRangeMaxRowSkipBlank(Worksheet sh, int iRow, int startCol, int endCol) {
             var iMaxRow = getRangeMaxRow(sh.Range(sh.Cells[iRow, startCol], sh.Cells[iRow, endCol]));
-            var roRow = iMaxRow;
+            var lastRow = iMaxRow;
             while (iMaxRow < 65536) {
                 iMaxRow = getRangeMaxRow(sh.Range(sh.Cells[iMaxRow, startCol], sh.Cells[iMaxRow, endCol]));
-                if (iMaxRow < 65536) roRow = iMaxRow;
+                if (iMaxRow < 65536) lastRow = iMaxRow;
             }
-            return roRow;
+            return lastRow;
         }
         public static void CopyAndPasteExcelRange(Worksheet sh, int iStartRow, int rowCount, int iStartCol, int iEndCol) {
 

@@ -169,7 +169,6 @@ namespace DataProCommon
 
                 baDefine.latestUpdate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 baDefine.quotaInfo = lsDetailEnt;
-                baDefine.rowcol = baDefine.rowcol;
                 return ProXlUtils.GenerateBaseComment(0, baDefine, baDefine.lang, true);
             }
             catch (Exception ex)
@@ -377,9 +376,7 @@ namespace DataProCommon
         {
             var result = new ProExcelEntDataArray();
             List<proEntQuotaDataHead> lsDataHead = qData.Heads.ToList();
-            var hCount = lsDataHead.Count;
             var cCount = qData.Content?.Count() ?? 0;
-            var colCount = qData.Heads.Count();
             var hCheckCount = baDefine.titles.Count();
             List<int> matchIndex = new List<int>();
 
@@ -627,7 +624,6 @@ namespace DataProCommon
         {
             var tempArr = new ProExcelEntDataArray();
             List<proEntQuotaDataHead> lsDataHead = qData.Heads.ToList();
-            var hEntCount = lsDataHead.Count;
             var cEntCount = qData.Content?.Count() ?? 0;
             var colEntCount = qData.Heads.Count();
             var resultArr = new Object[1 + cEntCount, colEntCount];
@@ -1049,7 +1045,6 @@ namespace DataProCommon
         /// <returns>成功返回空字符串,失败返回提示信息(写入表格出错时抛出异常)</returns>
         public String UpdateDataToXlStd(ProDefine baDefine, proRespQuotaData qData, int iStartRow, int iStartCol)
         {
-            const String retVal = CnConst.BLANK_STR;
             if (baDefine == null || qData == null)
             {
                 LogUtil.WriteLog(LogLevel.Warning, CnConst.SDK_ERR_CONTENT_NULL);
@@ -1064,7 +1059,7 @@ namespace DataProCommon
                 LogUtil.WriteLog(LogLevel.Warning, baDefine.uniqueName + ":在补数时该元素的请求数据为空");
                 return Translate(CnConst.UPDATE_ABNORMAL);
             }
-            return retVal;
+            return CnConst.BLANK_STR;
         }
 
         /// <summary>
@@ -1077,7 +1072,6 @@ namespace DataProCommon
         /// <returns>成功返回空字符串,失败返回提示信息(写入表格出错时抛出异常)</returns>
         public String UpdateDataToXlMmd(ProDefine baDefine, ProRespEntQuotaData qData, int iStartRow, int iStartCol)
         {
-            const String retVal = CnConst.BLANK_STR;
             if (baDefine == null || qData == null)
             {
                 LogUtil.WriteLog(LogLevel.Error, CnConst.SDK_ERR_CONTENT_NULL);
@@ -1092,7 +1086,7 @@ namespace DataProCommon
                 LogUtil.WriteLog(LogLevel.Error, baDefine.uniqueName + ":在补数时该元素的请求数据为空");
                 return Translate(CnConst.UPDATE_ABNORMAL);
             }
-            return retVal;
+            return CnConst.BLANK_STR;
         }
 
     }

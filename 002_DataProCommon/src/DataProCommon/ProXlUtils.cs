@@ -27,7 +27,7 @@ namespace DataProCommon
             string strVal = "";
             try
             {
-                var aaa = sh.Names;
+                var names = sh.Names;
 
                 return "";
 
@@ -48,9 +48,7 @@ namespace DataProCommon
         {
             string name = $"F{tailstring(iCol)}{key}";
 
-            var val = ReadSingleSysInfoByName(sh, name);
-
-            return val;
+            return ReadSingleSysInfoByName(sh, name);
         }
 
 
@@ -222,7 +220,7 @@ namespace DataProCommon
                                 string format= formats + stmp + ";[Red](" + formats + stmp + ")";
                                 colum.NumberFormatLocal = format;
                             }
-                            else if ((int)precision == 0)
+                            else if (iPre == 0)
                             {
 
                                 colum.NumberFormatLocal = "#,##0;[Red](#,##0)";
@@ -372,10 +370,8 @@ namespace DataProCommon
 
         public static string GetFixedComment(string oldComment, string prefix)
         {
-            ProDefine pf2 = null;
-            pf2 = ProXlUtils.Simplify2ProDefine(ProXlUtils.GetDecodeProfile<ProDefineSimplify>(oldComment, prefix));
-            var outtitle = ProUtils.GetAndFixTitles(pf2.lang, pf2.titles);
-            pf2.titles = outtitle;
+            ProDefine pf2 = ProXlUtils.Simplify2ProDefine(ProXlUtils.GetDecodeProfile<ProDefineSimplify>(oldComment, prefix));
+            pf2.titles = ProUtils.GetAndFixTitles(pf2.lang, pf2.titles);
 
             return ProXlUtils.GenerateBaseComment<ProDefine>(0, pf2, pf2.lang, true);
         }
@@ -417,8 +413,7 @@ namespace DataProCommon
         /// <returns></returns>
         public static string getEncodeProfileFunc(FuncParam pf)
         {
-            string retVal = EncodeFuncParam(pf);
-            return retVal;
+            return EncodeFuncParam(pf);
         }
 
         public static FuncParam getDecodeProfileFunc(string pf)
@@ -520,8 +515,7 @@ namespace DataProCommon
             {
                 sEnd = (pf.latestData == "无" ? "" : pf.latestData.Replace("年", ""));
             }
-            string quotaName = pf.quotaId;
-            return quotaName + ";" + pf.groupName + ";" + sSort + ";" + sLang + ";" + sStart + ";" + sEnd + ";" + pf.latestOper + ";" + pf.ver;
+            return pf.quotaId + ";" + pf.groupName + ";" + sSort + ";" + sLang + ";" + sStart + ";" + sEnd + ";" + pf.latestOper + ";" + pf.ver;
         }
 
         #endregion
@@ -569,21 +563,21 @@ namespace DataProCommon
                 case DataSrcType.SYS:
                     if (lang == LangString.En)
                     {
-                        return $"{SysinfoEn_Key}";
+                        return SysinfoEn_Key;
                     }
                     if (lang == LangString.Ch)
                     {
-                        return $"{SysinfoKey}";
+                        return SysinfoKey;
                     }
                     break;
                 case DataSrcType.CUST:
                     if (lang == LangString.En)
                     {
-                        return $"{CustE_Key}";
+                        return CustE_Key;
                     }
                     if (lang == LangString.Ch)
                     {
-                        return $"{Cust_Key}";
+                        return Cust_Key;
                     }
                     break;
             }
@@ -724,7 +718,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText("数值来源"),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -733,7 +727,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText("数值指标"),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -742,7 +736,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText("地区"),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -753,7 +747,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText("单位"),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -762,7 +756,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText("指标编码"),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -771,7 +765,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText("数据类型"),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -780,7 +774,7 @@ namespace DataProCommon
                         {
                             titleId = item.titleId,
                             titleName = lm.TransText(item.titleName),
-                            checkState = item.checkState == 1 ? true : false,
+                            checkState = item.checkState == 1,
                             showOrder = item.showOrder
                         });
                         break;
@@ -857,7 +851,7 @@ namespace DataProCommon
 
                     if (info is ProDefine proDefine2)
                     {
-                        ProDefineSimplify smp = ProDefine2Simplify(info as ProDefine);
+                        ProDefineSimplify smp = ProDefine2Simplify(proDefine2);
                         comm = GetEncodeProfile<ProDefineSimplify>(smp, getProfileKey(smp.SrcType, lang));
 
                     }
@@ -904,7 +898,7 @@ namespace DataProCommon
 
                 if (info is ProDefine proDefine2)
                 {
-                    ProDefineSimplify smp = ProDefine2Simplify(info as ProDefine);
+                    ProDefineSimplify smp = ProDefine2Simplify(proDefine2);
                     comm = GetEncodeProfile<ProDefineSimplify>(smp, getProfileKey(smp.SrcType, lang));
 
                 }
@@ -1061,7 +1055,7 @@ namespace DataProCommon
             }
             catch (Exception ex)
             {
-                LogUtil.WriteLog(ReadFormToText, ex.Message.ToString());
+                LogUtil.WriteLog(ReadFormToText, ex.Message);
 
                 return (pf, ErrCode(ExcelErrCode.CommonError));
 
@@ -1295,8 +1289,7 @@ namespace DataProCommon
         /// <returns></returns>
         public static List<int> readTitleRow(Worksheet sh)
         {
-            var rows = new List<int>();
-            rows = GetTitleRow(sh);
+            var rows = GetTitleRow(sh);
             if (rows.Count <= 0)
             {
                 string val = ProXlUtils.ReadSingleSysInfoByName(sh, SysinfoTitleRowKey);
@@ -1411,10 +1404,10 @@ namespace DataProCommon
 
             return retVal;
         }
-        public static List<proReqQuotaCalc> DealQuotaIdToCalc(ProDefine quotaIds)
+        public static List<proReqQuotaCalc> DealQuotaIdToCalc(ProDefine define)
         {
             List<proReqQuotaCalc> retVal = new List<proReqQuotaCalc>();
-            foreach (var item in quotaIds.quotaInfo)
+            foreach (var item in define.quotaInfo)
             {
                 if (!string.IsNullOrEmpty(item.quotaId))
                 {
@@ -1505,7 +1498,7 @@ namespace DataProCommon
             retVal.quotaInfo = pro;
             if (ids.Length > 1)
             {
-                retVal.qutoaIds = ids.Substring(1);
+                retVal.quotaIds = ids.Substring(1);
             }
 
             return retVal;

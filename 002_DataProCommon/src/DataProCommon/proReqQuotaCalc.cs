@@ -55,7 +55,7 @@ namespace DataProCommon
         /// <summary>
         /// 타입, 비우면 폼식계산에 필요한 지표는 자동 추출됨
         /// </summary>
-        public virtual string qutoaIds { get; set; }
+        public virtual string quotaIds { get; set; }
 
         /// <summary>
         /// 지표분석을 위한 지표 ID

@@ -18,8 +18,8 @@ namespace DataProCommon.Properties {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager text = new global::System.Resources.ResourceManager("궞.궞", typeof(Resources).Assembly);
-                    resourceMan = text;
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("궞.궞", typeof(Resources).Assembly);
+                    resourceMan = temp;
                 }
                 return resourceMan;
             }
@@ -35,16 +35,14 @@ namespace DataProCommon.Properties {
         }
         internal static byte[] DataResource1 {
             get {
-                object textExpression = ResourceManager.GetObject(Strings.ResourceKey1(), resourceCulture);
-                byte[] byteExpression = (byte[])textExpression;
-                return byteExpression;
+                object obj = ResourceManager.GetObject(Strings.ResourceKey1(), resourceCulture);
+                return (byte[])obj;
             }
         }
         internal static byte[] DataResource2 {
             get {
-                object textExpression = ResourceManager.GetObject(Strings.ResourceKey2(), resourceCulture);
-                byte[] byteExpression = (byte[])textExpression;
-                return byteExpression;
+                object obj = ResourceManager.GetObject(Strings.ResourceKey2(), resourceCulture);
+                return (byte[])obj;
             }
         }
         // 缓存库模板：内嵌的空 SQLite 文件
