@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using GalmeDor;
-using BrabeLia;
 using System;
 using System.Collections.Generic;
 using System.IO;

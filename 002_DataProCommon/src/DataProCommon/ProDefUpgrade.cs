@@ -1,5 +1,4 @@
 using GalmeDor;
-using System;
 
 namespace DataProCommon
 {

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using GalmeDor;
 using System;
 
 namespace DataProCommon {

@@ -1,4 +1,3 @@
-using DataProCommon;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using DataProRespCommon;
 using NetOffice.ExcelApi;
-using NetOffice.ExcelApi.Enums;
 using GalmeDor;
 using BrabeLia;
 using System;

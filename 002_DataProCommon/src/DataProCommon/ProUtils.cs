@@ -1,11 +1,6 @@
 using DataProCommon.Texts;
-using DataProCommon.Entities;
-using Flurl.Http;
-using Newtonsoft.Json;
 using NetOffice.ExcelApi;
 using NetOffice.ExcelApi.Enums;
-using SharpRaven;
-using SharpRaven.Data;
 using GalmeDor;
 using BrabeLia;
 using System;

@@ -3,8 +3,6 @@ using NetOffice.ExcelApi.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using System.Runtime.CompilerServices;
 using GalmeDor;
 using System.Text;
 

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using GalmeDor;
-using System;
 using System.Collections.Generic;
 
 namespace DataProCommon

@@ -1,6 +1,3 @@
-using DataProCommon;
-using Newtonsoft.Json;
-
 namespace DataProCommon
 {
     public class proReqQuotaIdMore

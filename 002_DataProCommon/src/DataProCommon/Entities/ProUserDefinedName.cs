@@ -1,5 +1,3 @@
-using System;
-
 namespace DataProCommon.Entities
 {
     public class ProUserDefinedName

@@ -1,5 +1,4 @@
 using FreeSql.DataAnnotations;
-using Newtonsoft.Json;
 
 namespace DataProCommon.Entities {
     [Table(Name ="tb_quata_data_set")]
