@@ -321,11 +321,11 @@ namespace DataProCommon
                         qData.Content.Reverse();
                         foreach (List<String> line in qData.Content)
                         {
-                            int row = 0;
+                            int col = 0;
                             foreach (String iStr in line)
                             {
-                                resultData[count, row] = iStr ?? resultData[count - 1 < 0 ? count : count - 1, row] ?? tempVal;
-                                row++;
+                                resultData[count, col] = iStr ?? resultData[count - 1 < 0 ? count : count - 1, col] ?? tempVal;
+                                col++;
                             }
                             count++;
                         }
@@ -339,11 +339,11 @@ namespace DataProCommon
                         }
                         foreach (List<String> line in qData.Content)
                         {
-                            int row = 0;
+                            int col = 0;
                             foreach (String iStr in line)
                             {
-                                resultData[count, row] = iStr ?? tempVal;
-                                row++;
+                                resultData[count, col] = iStr ?? tempVal;
+                                col++;
                             }
                             count++;
                         }
@@ -426,11 +426,11 @@ namespace DataProCommon
                         iCon = cCount - 1;
                         foreach (List<String> line in qData.Content)
                         {
-                            int iRow = 0;
+                            int iCol = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = j < 0 ? null : line[j];
-                                iRow++;
+                                resultData[iCon, iCol] = j < 0 ? null : line[j];
+                                iCol++;
                             }
                             iCon--;
                         }
@@ -440,11 +440,11 @@ namespace DataProCommon
                     {
                         foreach (List<String> line in qData.Content)
                         {
-                            int iRow = 0;
+                            int iCol = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = j < 0 ? null : line[j];
-                                iRow++;
+                                resultData[iCon, iCol] = j < 0 ? null : line[j];
+                                iCol++;
                             }
                             iCon++;
                         }
@@ -566,11 +566,11 @@ namespace DataProCommon
                         qData.Content.Reverse();
                         foreach (List<String> line in qData.Content)
                         {
-                            int row = 0;
+                            int col = 0;
                             foreach (String iStr in line)
                             {
-                                resultData[count, row] = iStr ?? resultData[count - 1 < 0 ? count : count - 1, row] ?? tempVal;
-                                row++;
+                                resultData[count, col] = iStr ?? resultData[count - 1 < 0 ? count : count - 1, col] ?? tempVal;
+                                col++;
                             }
                             count++;
                         }
@@ -584,11 +584,11 @@ namespace DataProCommon
                         }
                         foreach (List<String> line in qData.Content)
                         {
-                            int row = 0;
+                            int col = 0;
                             foreach (String iStr in line)
                             {
-                                resultData[count, row] = iStr ?? tempVal;
-                                row++;
+                                resultData[count, col] = iStr ?? tempVal;
+                                col++;
                             }
                             count++;
                         }
@@ -667,11 +667,11 @@ namespace DataProCommon
                         iCon = cEntCount - 1;
                         foreach (List<String> line in qData.Content)
                         {
-                            int iRow = 0;
+                            int iCol = 0;
                             foreach (String temp in line)
                             {
-                                resultData[iCon, iRow] = temp;
-                                iRow++;
+                                resultData[iCon, iCol] = temp;
+                                iCol++;
                             }
                             iCon--;
                         }
@@ -681,11 +681,11 @@ namespace DataProCommon
                     {
                         foreach (List<String> line in qData.Content)
                         {
-                            int iRow = 0;
+                            int iCol = 0;
                             foreach (String temp in line)
                             {
-                                resultData[iCon, iRow] = temp;
-                                iRow++;
+                                resultData[iCon, iCol] = temp;
+                                iCol++;
                             }
                             iCon++;
                         }
@@ -845,11 +845,11 @@ namespace DataProCommon
                         qData.Content.Reverse();
                         foreach (List<String> line in qData.Content)
                         {
-                            int row = 0;
+                            int col = 0;
                             foreach (String iStr in line)
                             {
-                                resultData[count, row] = iStr ?? resultData[count - 1 < 0 ? count : count - 1, row] ?? tempVal;
-                                row++;
+                                resultData[count, col] = iStr ?? resultData[count - 1 < 0 ? count : count - 1, col] ?? tempVal;
+                                col++;
                             }
                             count++;
                         }
@@ -863,11 +863,11 @@ namespace DataProCommon
                         }
                         foreach (List<String> line in qData.Content)
                         {
-                            int row = 0;
+                            int col = 0;
                             foreach (String iStr in line)
                             {
-                                resultData[count, row] = iStr ?? tempVal;
-                                row++;
+                                resultData[count, col] = iStr ?? tempVal;
+                                col++;
                             }
                             count++;
                         }
@@ -976,11 +976,11 @@ namespace DataProCommon
                         iCon = cCount - 1;
                         foreach (List<String> line in qData.Content)
                         {
-                            int iRow = 0;
+                            int iCol = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = j < 0 ? null : line[j];
-                                iRow++;
+                                resultData[iCon, iCol] = j < 0 ? null : line[j];
+                                iCol++;
                             }
                             iCon--;
                         }
@@ -990,11 +990,11 @@ namespace DataProCommon
                     {
                         foreach (List<String> line in qData.Content)
                         {
-                            int iRow = 0;
+                            int iCol = 0;
                             foreach (Int32 j in matchIndex)
                             {
-                                resultData[iCon, iRow] = j < 0 ? null : line[j];
-                                iRow++;
+                                resultData[iCon, iCol] = j < 0 ? null : line[j];
+                                iCol++;
                             }
                             iCon++;
                         }
