@@ -6,7 +6,7 @@ namespace DataProCommon
     public static partial class LangEvrivoProCommon
     {
         public const string ChCacheFileDirName = "Temp";
-        public const string CacheJS = "读取缓存";
+        public const string ReadCache = "读取缓存";
         public const string ChCache = "写入缓存";
         public const string FailWriteCache = "写入缓存失败";
         public const string EndChCache = "写入缓存结束";

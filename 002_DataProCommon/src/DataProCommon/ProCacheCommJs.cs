@@ -59,7 +59,7 @@ namespace DataProCommon
             catch (Exception ex)
             {
                 //写入日志
-                LogUtil.WriteLog(langMan.LS(LangEvrivoProCommon.CacheJS), ex);
+                LogUtil.WriteLog(langMan.LS(LangEvrivoProCommon.ReadCache), ex);
             }
         }
 
