@@ -15,7 +15,7 @@ namespace UtilsExample
         {
             var host = args.Length > 0 ? args[0] : "http://127.0.0.1:5080/";
             JObject r = null;
-            WebApiClient._host4Java = host;
+            WebApiClient.JavaHost = host;
             new WebApiClient(host).Post4Java<JObject, object>("api/login", new { account = "demo", password = "demo123" }, x => r = x);
             var token = (string)r["data"]["token"];
             Console.WriteLine($"Post4Java api/login: {r["msg"]}, token {token}");

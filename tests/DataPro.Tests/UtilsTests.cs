@@ -61,7 +61,7 @@ namespace DataPro.Tests
         [Fact]
         public void Service_url_comes_from_the_appSettings_override_or_else_the_default_host()
         {
-            var key = StringLib.Language_Info_6ab4cf3f90dc440d802fa6b9b9ffe2b7;
+            var key = StringLib.ServiceHostKey;
             var old = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[key]?.Value;
             try
             {
@@ -168,11 +168,11 @@ namespace DataPro.Tests
             var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
             var lost = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "M0002.csv"); // its folder does not exist
             var results = new List<bool>();
-            var oldJava = WebApiClient._host4Java;
+            var oldJava = WebApiClient.JavaHost;
             using (var java = Serve(HttpStatusCode.NotFound, ""))
                 try
                 {
-                    WebApiClient._host4Java = Host(java);
+                    WebApiClient.JavaHost = Host(java);
                     WebApiClient.JavaUri.Add("api/attach");
                     var api = new WebApiClient(ServerFixture.Host, ServerFixture.Login());
                     api.GetFile<object>(file, "api/attach", Guid.Empty, x => results.Add(x.Success)); // 404 from the Java host
@@ -185,7 +185,7 @@ namespace DataPro.Tests
                 finally
                 {
                     WebApiClient.JavaUri.Remove("api/attach");
-                    WebApiClient._host4Java = oldJava;
+                    WebApiClient.JavaHost = oldJava;
                     File.Delete(file);
                 }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Flurl;
 using Flurl.Http;
-using System.Net.Http;
 using Newtonsoft.Json;
 
 namespace BrabeLia
@@ -10,7 +9,7 @@ namespace BrabeLia
     public class HttpWebResponseUtility
     {
         public static void PostHttpsReq<TResult>(
-            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool isService=false, bool hasHeaher = false)
+            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool isService=false, bool hasHeader = false)
         {
             var task = urlStr.WithTimeout(30).PostUrlEncodedAsync(parameter).ReceiveString();
             task.GetAwaiter().GetResult();
@@ -26,7 +25,7 @@ namespace BrabeLia
         }
 
         public static void GetHttpsReq<TResult>(
-            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool hasHeaher = false)
+            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool hasHeader = false)
         {
             var task = urlStr.SetQueryParams(parameter)
                 .WithTimeout(30).GetAsync().ReceiveString();
@@ -40,9 +39,9 @@ namespace BrabeLia
         }
 
         public static void GetHttpsReqNew<TResult>(
-            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool hasHeaher = false)
+            string urlStr, IDictionary<string, string> parameter, Action<TResult> callback, bool hasHeader = false)
         {
-            GetHttpsReq(urlStr, parameter, callback, hasHeaher);
+            GetHttpsReq(urlStr, parameter, callback, hasHeader);
         }
     }
 }

@@ -25,24 +25,21 @@ namespace BrabeLia
         /// </summary>
         public static string ReadIniData(string Section, string Key, string noText)
         {
-            IniOper oper = new IniOper(AppData);
-            return oper.ReadIniData(Section, Key, noText);
+            return new IniOper(AppData).ReadIniData(Section, Key, noText);
         }
         /// <summary>
         /// addin current version
         /// </summary>
         public static string ReadAddInVer(string Key)
         {
-            IniOper oper = new IniOper("", "addinver.ini");
-            return oper.ReadIniData("Version", Key);
+            return new IniOper("", "addinver.ini").ReadIniData("Version", Key);
         }
         /// <summary>
         /// set section value
         /// </summary>
         public static bool WriteIniData(string Section, string Key, string Value)
         {
-            IniOper oper = new IniOper(AppData);
-            return oper.WriteIniData(Section, Key, Value);
+            return new IniOper(AppData).WriteIniData(Section, Key, Value);
         }
     }
 }

@@ -1,5 +1,3 @@
-using Flurl.Http;
-using GalmeDor;
 using Newtonsoft.Json;
 
 namespace BrabeLia

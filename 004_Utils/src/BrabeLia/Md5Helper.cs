@@ -1,9 +1,7 @@
 using System;
-using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 using System.IO;
-using GalmeDor;
 
 namespace BrabeLia
 {
@@ -45,7 +43,7 @@ namespace BrabeLia
             }
             catch (Exception e)
             {
-                throw new Exception(StringLib._siege_Maher_ + e.Message);
+                throw new Exception(StringLib.Md5ErrorPrefix + e.Message);
             }
         }
     }

@@ -23,12 +23,11 @@ namespace BrabeLia
             msg.Show();
         }
 
-        static public void ShowMessageWith3s(int hwid, double left, double top, double width, string mess)
+        static public void ShowMessageWith3s(int hwnd, double left, double top, double width, string mess)
         {
             EvrivoMessage msg = new EvrivoMessage(1, mess);
             msg.StartPosition = FormStartPosition.Manual;
-            System.Drawing.Point pApp = System.Windows.Forms.Control.MousePosition;
-            msg.Location = pApp;
+            msg.Location = System.Windows.Forms.Control.MousePosition;
             msg.Show();
         }
     }

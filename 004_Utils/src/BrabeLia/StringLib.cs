@@ -6,50 +6,50 @@ namespace BrabeLia
     public static class StringLib
     {
         // 缺省主机（app.config 无设置时使用）
-        public const string _ground = "https://login.datapro.example/";        // 中文登录主机
-        public const string _floor = "https://login-en.datapro.example/";      // 英文登录主机
-        public const string _underfloor = "https://service.datapro.example/";  // 服务主机
+        public const string DefaultLoginHost = "https://login.datapro.example/";        // 中文登录主机
+        public const string DefaultLoginHostEn = "https://login-en.datapro.example/";      // 英文登录主机
+        public const string DefaultServiceHost = "https://service.datapro.example/";  // 服务主机
 
         // app.config appSettings 键名
-        public const string Language_Info_3799f45947fb44449c7dc19b2eceabcd = "DataProLoginHost";
-        public const string Language_Info_6ab4cf3f90dc440d802fa6b9b9ffe2b7 = "DataProServiceHost";
-        public const string Language_Info_e1d0c05154824041b3e5bde513799bd9 = "DataProLoginHostEn";
+        public const string LoginHostKey = "DataProLoginHost";
+        public const string ServiceHostKey = "DataProServiceHost";
+        public const string LoginHostEnKey = "DataProLoginHostEn";
 
         // 登录
-        public const string _captain = "api/login";
-        public const string _major = "api/login/sms";
-        public const string _crops = "api/login/captcha";
-        public const string _intimate = "api/admin/login";
-        public const string _dough = "api/admin/verify";
-        public const string _apart = "api/admin/remail";
+        public const string LoginRoute = "api/login";
+        public const string LoginSmsRoute = "api/login/sms";
+        public const string CaptchaRoute = "api/login/captcha";
+        public const string AdminLoginRoute = "api/admin/login";
+        public const string AdminVerifyRoute = "api/admin/verify";
+        public const string AdminReMailRoute = "api/admin/remail";
         // 插件日志
-        public const string _stage = "api/addin/commitlog";
-        public const string _colonel = "api/addin/checklog";
-        public const string _flag = "api/addin/updatelog";
+        public const string CommitLogRoute = "api/addin/commitlog";
+        public const string CheckLogRoute = "api/addin/checklog";
+        public const string UpdateLogRoute = "api/addin/updatelog";
         // 指标
-        public const string _closeup = "api/quota/mytree";
-        public const string _heap = "api/quota/mylist";
-        public const string _flank = "api/quota/stdlist";
-        public const string _chapel = "api/quota/info";
+        public const string MyQuotaTreeRoute = "api/quota/mytree";
+        public const string MyQuotaListRoute = "api/quota/mylist";
+        public const string StdQuotaListRoute = "api/quota/stdlist";
+        public const string QuotaInfoRoute = "api/quota/info";
         // 分组
-        public const string _canal = "api/group/list";
-        public const string _echo = "api/group/add";
-        public const string _lash = "api/group/update";
-        public const string _plaster = "api/group/update2";
-        public const string _dart = "api/group/delete";
-        public const string _cannon = "api/group/get/";
+        public const string GroupListRoute = "api/group/list";
+        public const string GroupAddRoute = "api/group/add";
+        public const string GroupUpdateRoute = "api/group/update";
+        public const string GroupUpdate2Route = "api/group/update2";
+        public const string GroupDeleteRoute = "api/group/delete";
+        public const string GroupGetRoute = "api/group/get/";
         // 类型
-        public const string _shelf = "api/type/first";
-        public const string _casual = "api/type/children";
+        public const string FirstTypeRoute = "api/type/first";
+        public const string ChildTypeRoute = "api/type/children";
         // 数据
-        public const string _orphan = "api/data/std";
-        public const string _child = "api/data/mtd";
+        public const string StdDataRoute = "api/data/std";
+        public const string MtdDataRoute = "api/data/mtd";
         // 升级与发布
-        public const string _hammer = "api/addin/upgrade";
-        public const string _crossing = "api/addin/release";
-        public const string _lunch = "api/addin/release/undo";
-        public const string _ahead = "api/addin/release/reload";
+        public const string UpgradeRoute = "api/addin/upgrade";
+        public const string ReleaseRoute = "api/addin/release";
+        public const string ReleaseUndoRoute = "api/addin/release/undo";
+        public const string ReleaseReloadRoute = "api/addin/release/reload";
 
-        public const string _siege_Maher_ = "MD5计算出错：";
+        public const string Md5ErrorPrefix = "MD5计算出错：";
     }
 }

@@ -5,9 +5,9 @@ namespace BrabeLia
 {
     public class UrlInfo
     {
-        private string ZH_HOST = StringLib._ground;
-        private string EN_HOST = StringLib._floor;
-        private string TS_HOST = StringLib._underfloor;
+        private string ZH_HOST = StringLib.DefaultLoginHost;
+        private string EN_HOST = StringLib.DefaultLoginHostEn;
+        private string TS_HOST = StringLib.DefaultServiceHost;
         private string EN_TS_HOST = "https://service-en.example/";
 
         LangString hostType;
@@ -21,7 +21,7 @@ namespace BrabeLia
             }
             else
             {
-                this.hostType = default(LangString);
+                this.hostType = LangString.zh_CN;
             }
         }
 
@@ -31,7 +31,7 @@ namespace BrabeLia
 
         public UrlInfo(string host)
         {
-            this.hostType = default(LangString);
+            this.hostType = LangString.zh_CN;
             SetTsHost(host);
             SetZhHost(host);
         }
@@ -41,8 +41,7 @@ namespace BrabeLia
 
         string GetZhHost()
         {
-            string key = StringLib.Language_Info_3799f45947fb44449c7dc19b2eceabcd;
-            string retStr = appSettings[key];
+            string retStr = appSettings[StringLib.LoginHostKey];
             if(!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -52,15 +51,13 @@ namespace BrabeLia
 
         void SetZhHost(string host)
         {
-            string key = StringLib.Language_Info_3799f45947fb44449c7dc19b2eceabcd;
-            appSettings[key] = host;
+            appSettings[StringLib.LoginHostKey] = host;
             ZH_HOST = host;
         }
 
         string GetTsHost()
         {
-            string key = StringLib.Language_Info_6ab4cf3f90dc440d802fa6b9b9ffe2b7;
-            string retStr = appSettings[key];
+            string retStr = appSettings[StringLib.ServiceHostKey];
             if (!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -70,15 +67,13 @@ namespace BrabeLia
 
         void SetTsHost(string host)
         {
-            string key = StringLib.Language_Info_6ab4cf3f90dc440d802fa6b9b9ffe2b7;
-            appSettings[key] = host;
+            appSettings[StringLib.ServiceHostKey] = host;
             TS_HOST = host;
         }
 
         string GetEnHost()
         {
-            string key = StringLib.Language_Info_e1d0c05154824041b3e5bde513799bd9;
-            string retStr = appSettings[key];
+            string retStr = appSettings[StringLib.LoginHostEnKey];
             if (!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -88,15 +83,13 @@ namespace BrabeLia
 
         void SetEnHost(string host)
         {
-            string key = StringLib.Language_Info_e1d0c05154824041b3e5bde513799bd9;
-            appSettings[key] = host;
+            appSettings[StringLib.LoginHostEnKey] = host;
             EN_HOST = host;
         }
 
         string GetEnTsHost()
         {
-            string key = "EnServiceHost";
-            string retStr = appSettings[key];
+            string retStr = appSettings["EnServiceHost"];
             if (!string.IsNullOrEmpty(retStr))
             {
                 return retStr;
@@ -106,8 +99,7 @@ namespace BrabeLia
 
         void SetEnTsHost(string host)
         {
-            string key = "EnServiceHost";
-            appSettings[key] = host;
+            appSettings["EnServiceHost"] = host;
             EN_TS_HOST = host;
         }
 
@@ -143,145 +135,145 @@ namespace BrabeLia
 
         public string GetCommitLogUrl()
         {
-            return (GetHost() + StringLib._stage);
+            return (GetHost() + StringLib.CommitLogRoute);
         }
 
         public string GetAddInCheckLogUrl()
         {
-            return (GetHost() + StringLib._colonel);
+            return (GetHost() + StringLib.CheckLogRoute);
         }
 
         public string GetAddInUpdateLogUrl()
         {
-            return (GetHost() + StringLib._flag);
+            return (GetHost() + StringLib.UpdateLogRoute);
         }
 
         public string GetLoginUrl()
         {
-            return (GetLoginHost() + StringLib._captain);
+            return (GetLoginHost() + StringLib.LoginRoute);
         }
 
         public string GetLoginSMSUrl()
         {
-            return (GetLoginHost() + StringLib._major);
+            return (GetLoginHost() + StringLib.LoginSmsRoute);
         }
 
         public string GetLoginSMSVerfyUrl()
         {
-            return (GetLoginHost() + StringLib._major);
+            return (GetLoginHost() + StringLib.LoginSmsRoute);
         }
 
         public string GetCaptchaUrl()
         {
-            return (GetLoginHost() + StringLib._crops);
+            return (GetLoginHost() + StringLib.CaptchaRoute);
         }
 
         public string GetAdminLoginUrl()
         {
-            return (GetLoginHost() + StringLib._intimate);
+            return (GetLoginHost() + StringLib.AdminLoginRoute);
         }
 
         public string GetAdminVerifyUrl()
         {
-            return (GetLoginHost() + StringLib._dough);
+            return (GetLoginHost() + StringLib.AdminVerifyRoute);
         }
 
         public string GetAdminReMailUrl()
         {
-            return (GetLoginHost() + StringLib._apart);
+            return (GetLoginHost() + StringLib.AdminReMailRoute);
         }
 
 
         public string GetMyQuotaTreeListUrl()
         {
-            return (GetHost() + StringLib._closeup);
+            return (GetHost() + StringLib.MyQuotaTreeRoute);
         }
 
         public string GetMyQuotaListUrl()
         {
-            return (GetHost() + StringLib._heap);
+            return (GetHost() + StringLib.MyQuotaListRoute);
         }
 
         public string GetStdQuotaListUrl()
         {
-            return (GetHost() + StringLib._flank);
+            return (GetHost() + StringLib.StdQuotaListRoute);
         }
 
         public string GetQuotaInfoUrl()
         {
-            return (GetHost() + StringLib._chapel);
+            return (GetHost() + StringLib.QuotaInfoRoute);
         }
 
         public string GetMyCustomGroupUrl()
         {
-            return (GetHost() + StringLib._canal);
+            return (GetHost() + StringLib.GroupListRoute);
         }
 
         public string AddMyCustomGroupUrl()
         {
-            return (GetHost() + StringLib._echo);
+            return (GetHost() + StringLib.GroupAddRoute);
         }
 
         public string UpdateMyCustomGroupUrl()
         {
-            return (GetHost() + StringLib._lash);
+            return (GetHost() + StringLib.GroupUpdateRoute);
         }
 
         public string UpdateMyCustomGroupUrl2()
         {
-            return (GetHost() + StringLib._plaster);
+            return (GetHost() + StringLib.GroupUpdate2Route);
         }
 
         public string DeleteMyCustomGroupUrl()
         {
-            return (GetHost() + StringLib._dart);
+            return (GetHost() + StringLib.GroupDeleteRoute);
         }
 
         public string GetMyCustomGroupUrl(string groupId)
         {
-            return (GetHost() + StringLib._cannon + groupId);
+            return (GetHost() + StringLib.GroupGetRoute + groupId);
         }
 
         public string GetFirstTypeUrl()
         {
-            return (GetHost() + StringLib._shelf);
+            return (GetHost() + StringLib.FirstTypeRoute);
         }
 
         public string GetFirstChildTypeUrl()
         {
-            return (GetHost() + StringLib._casual);
+            return (GetHost() + StringLib.ChildTypeRoute);
         }
 
 
         public string GetStdDataWithCalcUrl()
         {
-            return (GetHost() + StringLib._orphan);
+            return (GetHost() + StringLib.StdDataRoute);
         }
 
 
         public string GetMtdDataUrl()
         {
-            return (GetHost() + StringLib._child);
+            return (GetHost() + StringLib.MtdDataRoute);
         }
 
         public string GetUpgradeCheckUrl()
         {
-            return (GetHost() + StringLib._hammer);
+            return (GetHost() + StringLib.UpgradeRoute);
         }
 
         public string GetAddinReleaseUrl()
         {
-            return (GetHost() + StringLib._crossing);
+            return (GetHost() + StringLib.ReleaseRoute);
         }
 
         public string GetAddinReleaseUndoUrl()
         {
-            return (GetHost() + StringLib._lunch);
+            return (GetHost() + StringLib.ReleaseUndoRoute);
         }
 
         public string GetAddinReleaseReloadUrl()
         {
-            return (GetHost() + StringLib._ahead);
+            return (GetHost() + StringLib.ReleaseReloadRoute);
         }
     }
 }

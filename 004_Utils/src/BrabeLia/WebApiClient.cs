@@ -8,11 +8,9 @@ namespace BrabeLia
     using System.Net;
     using System.Net.Http;
     using System.Net.Http.Headers;
-    using System.Net.Http.Formatting;
     using System.Text;
     using System.Windows.Forms;
     using Newtonsoft.Json;
-    using Flurl.Http;
 
     public class WebApiClient
     {
@@ -21,7 +19,7 @@ namespace BrabeLia
         private string _host;
         private string _token;
 
-        public static string _host4Java
+        public static string JavaHost
         {
             get
             {
@@ -77,7 +75,7 @@ namespace BrabeLia
                     string host = this._host;
                     if (JavaUri.Any(a => a == api))
                     {
-                        host = _host4Java;//仅本次调用
+                        host = JavaHost;//仅本次调用
                     }
                     string url = this.ApiUri(api, host);
                     url = url + frmAttachments.ApiGetAttactDownload + id;
@@ -108,8 +106,7 @@ namespace BrabeLia
             }
             catch (Exception ex)
             {
-                string err = ex.Message;
-                callback(new ActionResult<TResult>() { Success = false, Message = err });
+                callback(new ActionResult<TResult>() { Success = false, Message = ex.Message });
             }
         }
 
@@ -148,8 +145,7 @@ namespace BrabeLia
             }
             catch (Exception ex)
             {
-                string err = ex.Message;
-                callback(new ActionResult<TResult>() { Success = false, Message = err });
+                callback(new ActionResult<TResult>() { Success = false, Message = ex.Message });
             }
         }
 
@@ -169,7 +165,7 @@ namespace BrabeLia
                 string host = this._host;
                 if (JavaUri.Any(a => a == api))
                 {
-                    host = _host4Java;//仅本次调用
+                    host = JavaHost;//仅本次调用
                 }
                 var sb = new StringBuilder();
                 sb.Append(this.ApiUri(api, host));
@@ -393,7 +389,7 @@ namespace BrabeLia
             {
                 using (var httpClient = CreateHttpClient())
                 {
-                    var url = string.Format("{0}/{1}", _host4Java.TrimEnd('/'), api.TrimStart('/'));
+                    var url = string.Format("{0}/{1}", JavaHost.TrimEnd('/'), api.TrimStart('/'));
 
                     var response = httpClient.PostAsJsonAsync(url, data).Result;
                     if (response == null)
