@@ -8,7 +8,7 @@ using System.Text;
 namespace AddinCheckUt
 {
 
-    public class Temp00
+    public class DisabledItemsHelper
     {
         public static string[] MSOOfficeRegistryVersion = new string[] { "12.0", "14.0", "15.0", "16.0", "17.0", "18.0" };
         public static string[] MSOOfficeNames = new string[] { "Excel" };
