@@ -1,5 +1,3 @@
-using Microsoft.Win32;
-using System.Management;
 using System.Collections.Generic;
 
 namespace AddinCheckUt

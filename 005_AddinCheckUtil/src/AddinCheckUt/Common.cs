@@ -62,12 +62,12 @@ namespace AddinCheckUt
             return string.Join(Path.DirectorySeparatorChar.ToString(), keys.Skip(1).ToArray());
         }
 
-        public static bool RegKeyExists(RegistryKey papa,string subkey)
+        public static bool RegKeyExists(RegistryKey parentKey,string subkey)
         {
             bool val = true;
             try
             {
-                using (RegistryKey k = papa.OpenSubKey(subkey))
+                using (RegistryKey k = parentKey.OpenSubKey(subkey))
                 {
                     val = k != null;
                 }
@@ -213,7 +213,7 @@ namespace AddinCheckUt
             string[] keyNames = officekey.GetSubKeyNames();
             string findkey = @"Excel\Resiliency\DisabledItems";
 
-            List<regDisable> fundItems = new List<regDisable>();
+            List<regDisable> foundItems = new List<regDisable>();
             foreach (string officever in keyNames)
             {
                 string excelkey = @officever + @"\" + findkey;
@@ -224,15 +224,15 @@ namespace AddinCheckUt
                     var disablevalnames = excelKey.GetValueNames();
                     for (int i = 0; i < disablevalnames.Count(); i++)
                     {
-                        byte[] bzip = (byte[])excelKey.GetValue(disablevalnames[i]);
-                        string val = Encoding.Unicode.GetString(bzip);
+                        byte[] valueBytes = (byte[])excelKey.GetValue(disablevalnames[i]);
+                        string val = Encoding.Unicode.GetString(valueBytes);
                         val = val.Replace("\0", string.Empty);
                         // 根据提供值判断
                         if (!string.IsNullOrEmpty(comItemName))
                         {
                             if (val.Contains(comItemName))
                             {
-                                fundItems.Add(new regDisable
+                                foundItems.Add(new regDisable
                                 {
                                     regKey = excelKey.Name,
                                     valueName = disablevalnames[i]
@@ -248,7 +248,7 @@ namespace AddinCheckUt
                             {
                                 if (val.Contains(item))
                                 {
-                                    fundItems.Add(new regDisable
+                                    foundItems.Add(new regDisable
                                     {
                                         regKey = excelKey.Name,
                                         valueName = disablevalnames[i]
@@ -265,7 +265,7 @@ namespace AddinCheckUt
 
                 }
             }
-            return fundItems;
+            return foundItems;
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace AddinCheckUt
             try
             {
                 // 判断加载情况
-                List<regLoad> fundLoads = new List<regLoad>();
+                List<regLoad> foundLoads = new List<regLoad>();
                 string regPath = @"Software\Microsoft\Office\Excel\Addins\" + comItemName;
                 RegistryKey key = Registry.CurrentUser.OpenSubKey(regPath, true);
                 if (key != null)
@@ -285,7 +285,7 @@ namespace AddinCheckUt
                     object objLoad = key.GetValue("LoadBehavior");
                     if (objLoad != null && ((int)objLoad) != 3)
                     {
-                        fundLoads.Add(new regLoad
+                        foundLoads.Add(new regLoad
                         {
                             regKey = key.Name,
                             loadState = (int)objLoad
@@ -299,7 +299,7 @@ namespace AddinCheckUt
                     object objLoad = key.GetValue("LoadBehavior");
                     if (objLoad != null && ((int)objLoad) != 3)
                     {
-                        fundLoads.Add(new regLoad
+                        foundLoads.Add(new regLoad
                         {
                             regKey = key.Name,
                             loadState = (int)objLoad
@@ -314,7 +314,7 @@ namespace AddinCheckUt
                     object objLoad = key.GetValue("LoadBehavior");
                     if (objLoad != null && ((int)objLoad) != 3)
                     {
-                        fundLoads.Add(new regLoad
+                        foundLoads.Add(new regLoad
                         {
                             regKey = key.Name,
                             loadState = (int)objLoad
@@ -324,7 +324,7 @@ namespace AddinCheckUt
                 }
 
 
-                return fundLoads;
+                return foundLoads;
 
             }
             catch (Exception ex)
@@ -386,30 +386,30 @@ namespace AddinCheckUt
         /// 获取操作系统名
         /// </summary>
         /// <returns></returns>
-        public static string GetOSNameByUserAgent()
+        public static string GetOSName()
         {
-            var userAgent = Environment.OSVersion.ToString();
+            var osVersion = Environment.OSVersion.ToString();
             string systemOS = "未知";
-            if (userAgent.Contains("NT 10.0")) systemOS = "Windows 10";
-            else if (userAgent.Contains("NT 6.3")) systemOS = "Windows 8.1";
-            else if (userAgent.Contains("NT 6.2")) systemOS = "Windows 8";
-            else if (userAgent.Contains("NT 6.1")) systemOS = "Windows 7";
-            else if (userAgent.Contains("NT 6.0")) systemOS = "Windows Vista/Server 2008";
-            else if (userAgent.Contains("NT 5.2"))
+            if (osVersion.Contains("NT 10.0")) systemOS = "Windows 10";
+            else if (osVersion.Contains("NT 6.3")) systemOS = "Windows 8.1";
+            else if (osVersion.Contains("NT 6.2")) systemOS = "Windows 8";
+            else if (osVersion.Contains("NT 6.1")) systemOS = "Windows 7";
+            else if (osVersion.Contains("NT 6.0")) systemOS = "Windows Vista/Server 2008";
+            else if (osVersion.Contains("NT 5.2"))
             {
-                if (userAgent.Contains("64")) systemOS = "Windows XP";
+                if (osVersion.Contains("64")) systemOS = "Windows XP";
                 else systemOS = "Windows Server 2003";
             }
-            else if (userAgent.Contains("NT 5.1")) systemOS = "Windows XP";
-            else if (userAgent.Contains("NT 5")) systemOS = "Windows 2000";
-            else if (userAgent.Contains("NT 4")) systemOS = "Windows NT4";
-            else if (userAgent.Contains("Me")) systemOS = "Windows Me";
-            else if (userAgent.Contains("98")) systemOS = "Windows 98";
-            else if (userAgent.Contains("95")) systemOS = "Windows 95";
-            else if (userAgent.Contains("Mac")) systemOS = "Mac";
-            else if (userAgent.Contains("Unix")) systemOS = "UNIX";
-            else if (userAgent.Contains("Linux")) systemOS = "Linux";
-            else if (userAgent.Contains("SunOS")) systemOS = "SunOS";
+            else if (osVersion.Contains("NT 5.1")) systemOS = "Windows XP";
+            else if (osVersion.Contains("NT 5")) systemOS = "Windows 2000";
+            else if (osVersion.Contains("NT 4")) systemOS = "Windows NT4";
+            else if (osVersion.Contains("Me")) systemOS = "Windows Me";
+            else if (osVersion.Contains("98")) systemOS = "Windows 98";
+            else if (osVersion.Contains("95")) systemOS = "Windows 95";
+            else if (osVersion.Contains("Mac")) systemOS = "Mac";
+            else if (osVersion.Contains("Unix")) systemOS = "UNIX";
+            else if (osVersion.Contains("Linux")) systemOS = "Linux";
+            else if (osVersion.Contains("SunOS")) systemOS = "SunOS";
 
             systemOS = systemOS + " " + Environment.OSVersion.ServicePack;
 
@@ -511,9 +511,7 @@ namespace AddinCheckUt
         /// <returns></returns>
         public static bool CheckVstoEnvironmentIsNormal()
         {
-            string keyPath = _mainkey;
-
-            RegistryKey mainKey = Registry.LocalMachine.OpenSubKey(keyPath, false);
+            RegistryKey mainKey = Registry.LocalMachine.OpenSubKey(_mainkey, false);
             if (mainKey != null)
             {
                 object value = mainKey.GetValue("Version");
@@ -540,8 +538,7 @@ namespace AddinCheckUt
         public static bool CheckNetEnvironmentIsNormal()
         {
 
-            string keyPath = _netframework;
-            RegistryKey mainKey = Registry.LocalMachine.OpenSubKey(keyPath, false);
+            RegistryKey mainKey = Registry.LocalMachine.OpenSubKey(_netframework, false);
             if (mainKey != null)
             {
                 object value = mainKey.GetValue("Release");
@@ -557,8 +554,7 @@ namespace AddinCheckUt
 
         public static string GetNetVersion()
         {
-            string keyPath = _netframework;
-            RegistryKey mainKey = Registry.LocalMachine.OpenSubKey(keyPath, false);
+            RegistryKey mainKey = Registry.LocalMachine.OpenSubKey(_netframework, false);
             if (mainKey != null)
             {
                 object value = mainKey.GetValue("Version");

@@ -47,12 +47,12 @@ namespace AddinCheckUt
             return string.Join(Path.DirectorySeparatorChar.ToString(), keys.Skip(1).ToArray());
         }
 
-        public static bool RegKeyExists(RegistryKey papa,string subkey)
+        public static bool RegKeyExists(RegistryKey parentKey,string subkey)
         {
             bool val = true;
             try
             {
-                using (RegistryKey k = papa.OpenSubKey(subkey))
+                using (RegistryKey k = parentKey.OpenSubKey(subkey))
                 {
                     val = k != null;
                 }
@@ -146,8 +146,8 @@ namespace AddinCheckUt
 
                         for (int q = 0; q < disablevalnames.Count(); q++)
                         {
-                            byte[] bzip = (byte[])DisabledKey.GetValue(disablevalnames[q]);
-                            if (Encoding.Unicode.GetString(bzip).Replace("\0", string.Empty).Contains(comItemName))
+                            byte[] valueBytes = (byte[])DisabledKey.GetValue(disablevalnames[q]);
+                            if (Encoding.Unicode.GetString(valueBytes).Replace("\0", string.Empty).Contains(comItemName))
                             {
                                 DisabledKey.DeleteValue(disablevalnames[q]);
                             }
@@ -182,9 +182,8 @@ namespace AddinCheckUt
                         List<string> valuenames = key.GetValueNames().ToList();
                         if (valuenames != null && valuenames.Count > 0)
                         {
-                            var ls_Keys = valuenames;
-                            p = p == null ? p = new Predicate<string>((v) => Encoding.ASCII.GetString((byte[])key.GetValue(v)).Replace("\0", "").ToUpper().Contains(deleteStr.ToUpper())) : p;
-                            string ls_value = ls_Keys.Find(p);
+                            p = p == null ? new Predicate<string>((v) => Encoding.ASCII.GetString((byte[])key.GetValue(v)).Replace("\0", "").ToUpper().Contains(deleteStr.ToUpper())) : p;
+                            string ls_value = valuenames.Find(p);
                             if (!string.IsNullOrEmpty(ls_value) && ls_value.Any())
                             {
                                 if (type == EnumDisabledType.Delete)
@@ -223,21 +222,21 @@ namespace AddinCheckUt
         /// <summary>
         /// 查找是否有禁用项
         /// </summary>
-        /// <param name="adinApp"></param>
+        /// <param name="addinName"></param>
         /// <returns></returns>
-        public static bool IsDisabled(string adinApp)
+        public static bool IsDisabled(string addinName)
         {
             bool val = true;
             var subkeys = Registry.Users.GetSubKeyNames();
-            foreach (var _subkey in subkeys)
+            foreach (var userSid in subkeys)
             {
-                if (_subkey.Contains("S-1-5-21-"))
+                if (userSid.Contains("S-1-5-21-"))
                 {
-                    string subkeypath = _subkey + @"\Software\Microsoft\Office";
+                    string subkeypath = userSid + @"\Software\Microsoft\Office";
                     RegistryKey key = Registry.Users.OpenSubKey(subkeypath, true);
                     if (key != null)
                     {
-                        val = FindDisabledSubItems(key, "DisabledItems", adinApp, EnumDisabledType.Find);
+                        val = FindDisabledSubItems(key, "DisabledItems", addinName, EnumDisabledType.Find);
                         if (val)
                             return val;
                     }
@@ -330,7 +329,7 @@ namespace AddinCheckUt
             string[] keyNames = officekey.GetSubKeyNames();
             string findkey = @"Excel\Resiliency\DisabledItems";
 
-            List<regDisable> fundItems = new List<regDisable>();
+            List<regDisable> foundItems = new List<regDisable>();
             foreach (string officever in keyNames)
             {
                 string excelkey = @officever + @"\" + findkey;
@@ -341,10 +340,10 @@ namespace AddinCheckUt
                     var disablevalnames = excelKey.GetValueNames();
                     for (int i = 0; i < disablevalnames.Count(); i++)
                     {
-                        byte[] bzip = (byte[])excelKey.GetValue(disablevalnames[i]);
-                        if (Encoding.Unicode.GetString(bzip).Replace("\0", string.Empty).Contains(comItemName))
+                        byte[] valueBytes = (byte[])excelKey.GetValue(disablevalnames[i]);
+                        if (Encoding.Unicode.GetString(valueBytes).Replace("\0", string.Empty).Contains(comItemName))
                         {
-                            fundItems.Add(new regDisable
+                            foundItems.Add(new regDisable
                             {
                                 regKey = excelKey.Name,
                                 valueName = disablevalnames[i]

@@ -50,13 +50,13 @@ namespace AddinCheckUt
                     Directory.CreateDirectory(_logPath);
                 }
                 string path = _logPath + @"\log" + DateTime.Now.ToString("yyyy-MM-dd") + ".log";
-                string conent = Newtonsoft.Json.JsonConvert.SerializeObject(t);
-                if (!string.IsNullOrEmpty(conent))
+                string content = Newtonsoft.Json.JsonConvert.SerializeObject(t);
+                if (!string.IsNullOrEmpty(content))
                 {
                     using (StreamWriter sw = new StreamWriter(path, true))
                     {
                         sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " [" + type + "] ");
-                        sw.WriteLine(conent);
+                        sw.WriteLine(content);
                         sw.WriteLine("============");
                     }
                 }

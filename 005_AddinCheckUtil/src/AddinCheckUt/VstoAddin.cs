@@ -65,49 +65,43 @@ namespace AddinCheckUt
                 {
                     if(res.checkItem == ConstVar.vstoRuntimeVar)
                     {
-                        var qq = Common.fixVSTORuntime();
-                        if (!qq)
+                        if (!Common.fixVSTORuntime())
                         {
                             retStr += "VSTO运行环境修复不成功\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.netframeworkVar)
                     {
-                        var qq = Common.fixNetframwork();
-                        if (!qq)
+                        if (!Common.fixNetframwork())
                         {
                             retStr += "Netframework 运行环境修复不成功\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.disableVar)
                     {
-                        var ff = Common.DeleteCurrentDisableItems("");
-                        if (!ff)
+                        if (!Common.DeleteCurrentDisableItems(""))
                         {
                             retStr += "插件禁用清除修复不成功(请使用管理员权限进行重试)\n";
                         }
-                        var rr = Common.reLoadAddin(Common.AddInName);
-                        if (!rr)
+                        if (!Common.reLoadAddin(Common.AddInName))
                         {
                             retStr += "插件加载状态修复不成功\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.installVar)
                     {
-                        var qq = downAndInstallProAddin();
+                        downAndInstallProAddin();
                     }
                     else if (res.checkItem == ConstVar.loadVar)
                     {
-                        var qq = Common.reLoadAddin(Common.AddInName);
-                        if (!qq)
+                        if (!Common.reLoadAddin(Common.AddInName))
                         {
                             retStr += "插件加载状态修复不成功\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.wpsVar)
                     {
-                        var qq = Common.AddRegistertToWPS(Common.AddInName);
-                        if (!qq)
+                        if (!Common.AddRegistertToWPS(Common.AddInName))
                         {
                             retStr += "WPS注册修复不成功\n";
                         }
@@ -120,7 +114,7 @@ namespace AddinCheckUt
 
         private checkResult osCheck()
         {
-            string osName = Common.GetOSNameByUserAgent();
+            string osName = Common.GetOSName();
             return new checkResult
             {
                 resState = 0,

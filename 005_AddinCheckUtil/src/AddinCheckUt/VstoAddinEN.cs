@@ -60,49 +60,43 @@ namespace AddinCheckUt
                 {
                     if (res.checkItem == ConstVar.vstoRuntimeVar)
                     {
-                        var qq = Common.fixVSTORuntime();
-                        if (!qq)
+                        if (!Common.fixVSTORuntime())
                         {
                             retStr += "VSTO runtime fix fail\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.netframeworkVar)
                     {
-                        var qq = Common.fixNetframwork();
-                        if (!qq)
+                        if (!Common.fixNetframwork())
                         {
                             retStr += "Netframework fix fail\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.disableVar)
                     {
-                        var ff = Common.DeleteCurrentDisableItems("");
-                        if (!ff)
+                        if (!Common.DeleteCurrentDisableItems(""))
                         {
                             retStr += "fix disabled item fail(try to use adminstrator)\n";
                         }
-                        var rr = Common.reLoadAddin(Common.AddInName);
-                        if (!rr)
+                        if (!Common.reLoadAddin(Common.AddInName))
                         {
                             retStr += "fix load state fail\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.installVar)
                     {
-                        var qq = downAndInstallProAddin();
+                        downAndInstallProAddin();
                     }
                     else if (res.checkItem == ConstVar.loadVar)
                     {
-                        var qq = Common.reLoadAddin(Common.AddInName);
-                        if (!qq)
+                        if (!Common.reLoadAddin(Common.AddInName))
                         {
                             retStr += "fix load state fail(2)\n";
                         }
                     }
                     else if (res.checkItem == ConstVar.wpsVar)
                     {
-                        var qq = Common.AddRegistertToWPS(Common.AddInName);
-                        if (!qq)
+                        if (!Common.AddRegistertToWPS(Common.AddInName))
                         {
                             retStr += "WPS fix fail\n";
                         }
@@ -115,7 +109,7 @@ namespace AddinCheckUt
 
         private checkResult osCheck()
         {
-            string osName = Common.GetOSNameByUserAgent();
+            string osName = Common.GetOSName();
             return new checkResult
             {
                 resState = 0,
