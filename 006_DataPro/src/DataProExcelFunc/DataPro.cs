@@ -9,14 +9,10 @@ using System.Windows.Forms;
 using App.Strings;
 using DataProCommon;
 using DataProCommon.Entities;
-using DevExpress.Utils.Localization;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using FreeSql;
 using Microsoft.Win32;
-using Newtonsoft.Json;
 using NetOffice.ExcelApi;
-using NetOffice.ExcelApi.Enums;
 using NetOffice.OfficeApi;
 using GalmeDor;
 using EvrivoAddinContext;
@@ -56,7 +52,7 @@ namespace DataProExcelFunc
 	    InitConfig();
 	    SetLangString(langobj.GetLangInt());
 	    InitializeRibbonButtonShowSource();
-	    CheckRegeditLoginInfo();
+	    AutoLoginFromIni();
 	    InitializeRibbonButtonAuthState();
 	    Basis.AuthChanged += RefreshAuth;
 	    Localizer.Active = new XtraMsgBoxLocalizer();
@@ -101,20 +97,20 @@ namespace DataProExcelFunc
 	{
 	    try
 	    {
-		if (Basis.IsET) LogUtil.WriteLog(StringTable.LogStartup_1(), StringTable.LogStartup_2());
-		LogUtil.WriteLog(StringTable.LogStartup_3(), StringTable.LogStartup_4());
-		string logReviceInfo = string.Format(StringTable.LogStartup_5(), Basis.ExcelApp.ProductCode,
+		if (Basis.IsET) LogUtil.WriteLog(StringTable.LogWps(), StringTable.LogWpsHost());
+		LogUtil.WriteLog(StringTable.LogStartup(), StringTable.LogStarted());
+		string environmentInfo = string.Format(StringTable.LogEnvironmentFormat(), Basis.ExcelApp.ProductCode,
 		    Environment.Is64BitProcess, Environment.Is64BitOperatingSystem, Environment.OSVersion, Basis.ExcelApp.Version);
-		LogUtil.WriteLog(StringTable.LogStartup_6(), logReviceInfo);
+		LogUtil.WriteLog(StringTable.LogEnvironment(), environmentInfo);
 	    }
 	    catch (Exception ex)
 	    {
-		LogUtil.WriteLog(StringTable.LogStartup_3(), ex);
+		LogUtil.WriteLog(StringTable.LogStartup(), ex);
 	    }
 
 	    try
 	    {
-		LogUtil.WriteLog(StringTable.LogStartup_15(), StringTable.ConstBlank());
+		LogUtil.WriteLog(StringTable.LogLoadOptions(), StringTable.ConstBlank());
 		IFreeSql fsql = ProConfig.EVRIVOCstmConfig;
 		Dictionary<string, string> config = fsql.Select<tb_evrivo_set>().ToDictionary(a => a.item_name, a => a.item_value);
 		config.TryGetValue(StringTable.ConstOptionNullText(), out string nullText);
@@ -153,7 +149,7 @@ namespace DataProExcelFunc
 	    }
 	    catch (Exception ex)
 	    {
-		LogUtil.WriteLog(StringTable.LogStartup_23(), ex.Message + StringTable.LogStartup_24() + Basis.BaseDir);
+		LogUtil.WriteLog(StringTable.LogLoadOptionsFailed(), ex.Message + StringTable.LogBaseDir() + Basis.BaseDir);
 
 		Basis.AddinCfg.OptionNullText = StringTable.NumberTextValueDefault();
 		Basis.AddinCfg.OptionNullType = NullType.DefValue;
@@ -194,7 +190,7 @@ namespace DataProExcelFunc
 		key.Close();
 
 		RegistryKey officekey = Registry.CurrentUser.CreateSubKey(officeSubKey + AddInTitle);
-		officekey.SetValue(StringTable.ExceladdinsKeyLoadBehavior(), Convert.ToInt32(3));
+		officekey.SetValue(StringTable.ExceladdinsKeyLoadBehavior(), 3);
 		officekey.SetValue(StringTable.ExceladdinsKeyDescription(), Description);
 		officekey.SetValue(StringTable.ExceladdinsKeyFriendlyName(), FriendlyName);
 		officekey.Close();
@@ -229,7 +225,7 @@ namespace DataProExcelFunc
 
 	public void AuthChangedEvent(string strErr)
 	{
-	    OnForToken_TimeOut();
+	    LogoutOnTokenRefused();
 	}
 	
 	public void RefreshAuth(string strErr)
@@ -263,7 +259,7 @@ namespace DataProExcelFunc
 	    RibbonControlStates.Add(StringTable.ConstButtonRegInfo(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstGroupHelp(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstGroupSetting(), new RibbonControlInfo());
-	    RibbonControlStates.Add(StringTable.ConstButtonRegMannal(), new RibbonControlInfo());
+	    RibbonControlStates.Add(StringTable.ConstButtonRegManual(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegClearFormula(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegClearData(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegOption(), new RibbonControlInfo());
@@ -271,7 +267,7 @@ namespace DataProExcelFunc
 	    RibbonControlStates.Add(StringTable.ConstGroupAbout(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegVersion(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegCopyToken(), new RibbonControlInfo());
-	    RibbonControlStates.Add(StringTable.ConstButtonRegLocolChcek(), new RibbonControlInfo());
+	    RibbonControlStates.Add(StringTable.ConstButtonRegLocalCheck(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegError(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegLogin(), new RibbonControlInfo());
 	    RibbonControlStates.Add(StringTable.ConstButtonRegAccountMenu(), new RibbonControlInfo());
@@ -329,8 +325,8 @@ namespace DataProExcelFunc
 	    if (controlId == StringTable.ConstButtonRegEdit()) return XlQuotaRes.QuotaEdit;
 	    if (controlId == StringTable.ConstButtonRegSingle()) return XlQuotaRes.QuotaSingle;
 	    if (controlId == StringTable.ConstButtonRegRefresh()) return XlQuotaRes.update_24px;
-	    if (controlId == StringTable.ConstButtonRegLocolChcek()) return XlQuotaRes.exception_24px;
-	    if (controlId == StringTable.ConstButtonRegMannal()) return XlQuotaRes.mannal_24px;
+	    if (controlId == StringTable.ConstButtonRegLocalCheck()) return XlQuotaRes.exception_24px;
+	    if (controlId == StringTable.ConstButtonRegManual()) return XlQuotaRes.mannal_24px;
 	    if (controlId == StringTable.ConstButtonRegLg())
 	    {
 		if (Basis.LangSource.GetLang() != LangString.chs) return XlQuotaRes.LanguageENG;
@@ -371,9 +367,9 @@ namespace DataProExcelFunc
 
 	public void EVRIVOBtnEnglishClick(IRibbonControl ribbonControl)
 	{
-	    if (ExistLangFile(StringTable.ConstLangEng()))
+	    if (DiffersFromIniLang(StringTable.ConstLangEng()))
 	    {
-		OnForToken();
+		Logout();
 	    }
 
 	    this.SetLangString(StringTable.ConstLangEng(), true);
@@ -381,9 +377,9 @@ namespace DataProExcelFunc
 
 	public void EVRIVOBtnChineseClick(IRibbonControl ribbonControl)
 	{
-	    if (ExistLangFile(StringTable.ConstLangChs()))
+	    if (DiffersFromIniLang(StringTable.ConstLangChs()))
 	    {
-		OnForToken();
+		Logout();
 	    }
 
 	    this.SetLangString(StringTable.ConstLangChs(), true);
@@ -400,7 +396,7 @@ namespace DataProExcelFunc
 
 	    if (ribbonControl.Id == StringTable.ConstButtonRegLogin())
 	    {
-		EvrivoLogined();
+		ShowLogin();
 		return;
 	    }
 
@@ -413,7 +409,7 @@ namespace DataProExcelFunc
 		return;
 	    }
 
-	    if (UserIsBusy())
+	    if (ExcelIsBusy())
 	    {
 		NativeWindow win = new NativeWindow();
 		win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
@@ -433,13 +429,13 @@ namespace DataProExcelFunc
 	    }
 	    else if (controlId == StringTable.ConstButtonRegSingle())
 	    {
-		SelectDaBaRangeQuery();
+		QuerySingleCell();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegRefresh() || controlId == StringTable.ConstButtonRegSheet())
 	    {
 		Basis.IsOnceErr = false;
 		Basis.IsOnceMsgShowing = false;
-		RefreshCurrentWorkbookQuota();
+		RefreshActiveSheetQuota();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegAll())
 	    {
@@ -451,7 +447,7 @@ namespace DataProExcelFunc
 	    {
 		Basis.IsOnceErr = false;
 		Basis.IsOnceMsgShowing = false;
-		RefreshSheetsFormulasExceptionOnActionFilter();
+		RefreshSelectedSheetsQuota();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegOption())
 	    {
@@ -459,19 +455,19 @@ namespace DataProExcelFunc
 	    }
 	    else if (controlId == StringTable.ConstButtonRegUpgradePrompt())
 	    {
-		LoginOutOrIntoUpgradeActionServerProMgr();
+		StartUpgrade();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegLogout())
 	    {
-		OnForToken();
+		Logout();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegClearFormula())
 	    {
-		TableIsCalculateOff();
+		ClearDefinitionFormulas();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegClearData())
 	    {
-		TableIsCalculateOffByClearData();
+		FixDefinitionComments();
 	    }
 	    else if (controlId == StringTable.ConstButtonRegReminder())
 	    {
@@ -522,7 +518,7 @@ namespace DataProExcelFunc
 	/// <summary>
 	/// 从配置读取用户信息并自动登录
 	/// </summary>
-	private void CheckRegeditLoginInfo()
+	private void AutoLoginFromIni()
 	{
 	    try
 	    {
@@ -612,12 +608,12 @@ namespace DataProExcelFunc
 	    RibbonControlStates[StringTable.ConstButtonRegReminder()].Label = GetLang(StringTable.ButtonReminderOnCapital());
 	    RibbonControlStates[StringTable.ConstGroupHelp()].Label = GetLang(StringTable.InstructCapital());
 	    RibbonControlStates[StringTable.ConstGroupSetting()].Label = GetLang(StringTable.IfGroupSets());
-	    RibbonControlStates[StringTable.ConstButtonRegMannal()].Label = GetLang(StringTable.InstructCapital());
+	    RibbonControlStates[StringTable.ConstButtonRegManual()].Label = GetLang(StringTable.InstructCapital());
 	    RibbonControlStates[StringTable.ConstButtonRegClearFormula()].Label = GetLang(StringTable.ButtonClearFormula());
 	    RibbonControlStates[StringTable.ConstButtonRegClearData()].Label = GetLang(StringTable.ButtonClearData());
 	    RibbonControlStates[StringTable.ConstButtonRegOption()].Label = GetLang(StringTable.ButtonOption());
 	    RibbonControlStates[StringTable.ConstGroupAbout()].Label = GetLang(StringTable.ConstSetInfo());
-	    RibbonControlStates[StringTable.ConstButtonRegLocolChcek()].Label = GetLang(StringTable.ConstMenuHelpLocalCheck());
+	    RibbonControlStates[StringTable.ConstButtonRegLocalCheck()].Label = GetLang(StringTable.ConstMenuHelpLocalCheck());
 	    RibbonControlStates[StringTable.ConstButtonRegAccountMenu()].Label = GetLang(StringTable.EVRIVOLoginState());
 	    RibbonControlStates[StringTable.ConstButtonRegUserNm()].Label = GetLang(StringTable.EVRIVOLoginStateLogin());
 	    RibbonControlStates[StringTable.ConstButtonRegAccount()].Label = GetLang(StringTable.Account());
@@ -625,7 +621,7 @@ namespace DataProExcelFunc
 	    RibbonControlStates[StringTable.ConstGroupQuota()].Label = GetLang(StringTable.ConstGroupQuotaLabel());
 	    RibbonControlStates[StringTable.ConstButtonRegVersion()].Label = GetLang(StringTable.ConstVersionLabel()) + StringTable.ConstColonChr() + XlQuotaRes.AddInVersion;
 	    RibbonControlStates[StringTable.ConstButtonRegHelpMenu()].Visible = GetManual(false);
-	    RibbonControlStates[StringTable.ConstButtonRegMannal()].Visible = GetManual(false);
+	    RibbonControlStates[StringTable.ConstButtonRegManual()].Visible = GetManual(false);
 	}
 
 	private void RefreshLanguage()
@@ -641,18 +637,17 @@ namespace DataProExcelFunc
 	/// <returns></returns>
 	private bool GetManual(bool isOpen = false)
 	{
-	    string basePro命令行目录 = Basis.AddInDir;
-	    string langName = langobj?.GetLangName() ?? StringTable.ConstGetLnagDefault();
-	    string keyManual = basePro命令行目录 +
-		StringTable.ConstStrLanguageQuestionMark() + string.Format(StringTable.ConstStrHelpManual(), langName);
+	    string langName = langobj?.GetLangName() ?? StringTable.ConstLangNameDefault();
+	    string manualPath = Basis.AddInDir +
+		StringTable.ConstHelpFolder() + string.Format(StringTable.ConstStrHelpManual(), langName);
 
-	    if (isOpen) Process.Start(keyManual);
-	    return File.Exists(keyManual);
+	    if (isOpen) Process.Start(manualPath);
+	    return File.Exists(manualPath);
 	}
 
-	private void SetLangString(int xn)
+	private void SetLangString(int langInt)
 	{
-	    if (xn == 1)
+	    if (langInt == 1)
 	    {
 		RibbonControlStates[StringTable.ConstButtonRegEng()].Label = StringTable.ConstLanguageEngActive();
 		RibbonControlStates[StringTable.ConstButtonRegEng()].Enabled = false;
@@ -671,14 +666,14 @@ namespace DataProExcelFunc
 	    return XlQuotaRes.CustomUI;
 	}
 
-	private void SetLangString(string str, bool ref_ribbon)
+	private void SetLangString(string str, bool interactive)
 	{
 	    if (str == StringTable.ConstLangChs())
 	    {
 		if (!IniHelper.WriteIniData(StringTable.ConstLanguage(),
 		    StringTable.ConstLanguage(), StringTable.ConstLangChs()))
 		{
-		    if (ref_ribbon) MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
+		    if (interactive) MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		    return;
 		}
 		RibbonControlStates[StringTable.ConstButtonRegEng()].Label =
@@ -690,7 +685,7 @@ namespace DataProExcelFunc
 		RibbonControlStates[StringTable.ConstButtonRegChs()].Enabled =
 		false;
 
-		if (ref_ribbon)
+		if (interactive)
 		{
 		    NativeWindow win = new NativeWindow();
 		    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
@@ -706,7 +701,7 @@ namespace DataProExcelFunc
 		if (!IniHelper.WriteIniData(StringTable.ConstLanguage(),
 		    StringTable.ConstLanguage(), StringTable.ConstLangEng()))
 		{
-		    if (ref_ribbon) MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
+		    if (interactive) MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()), MessageBoxButtons.OK, MessageBoxIcon.Error);
 		    return;
 		}
 		RibbonControlStates[StringTable.ConstButtonRegEng()].Label =
@@ -717,7 +712,7 @@ namespace DataProExcelFunc
 		StringTable.ConstLanguageChs();
 		RibbonControlStates[StringTable.ConstButtonRegChs()].Enabled =
 		true;
-		if (ref_ribbon)
+		if (interactive)
 		{
 		    NativeWindow win = new NativeWindow();
 		    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
@@ -728,7 +723,7 @@ namespace DataProExcelFunc
 		this.RefreshLanguage();
 		_ribbon.Invalidate();
 	    }
-	    else if (ref_ribbon)
+	    else if (interactive)
 	    {
 		MsgBox.Show(Basis.ExcelApp.Hwnd, GetLang(StringTable.ConstLanguageWriteFail()), GetLang(StringTable.ConstTitleError()),
 		    MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -741,7 +736,7 @@ namespace DataProExcelFunc
 	/// </summary>
 	/// <param name="langName"></param>
 	/// <returns></returns>
-	private bool ExistLangFile(string langName)
+	private bool DiffersFromIniLang(string langName)
 	{
 	    string nowLang = ProUtils.GetNowIniLangValue();
 	    if (langName != nowLang) return true;
@@ -754,19 +749,16 @@ namespace DataProExcelFunc
 	/// </summary>
 	private void CleanCache()
 	{
-	    ProCacheJs proClear = new ProCacheJs(StringTable.ConstApiCleanData());
-	    proClear.ClearCache();
-	    ProCacheJs proClearMb = new ProCacheJs(StringTable.ConstApiCleanTable());
-	    proClearMb.ClearCache();
-	    ProCacheCommJs dic = new ProCacheCommJs(StringTable.ConstApiDictionarInfo());
-	    dic.ClearCache();
+	    new ProCacheJs(StringTable.ConstQuotaCacheName()).ClearCache();
+	    new ProCacheJs(StringTable.ConstMtdQuotaCacheName()).ClearCache();
+	    new ProCacheCommJs(StringTable.ConstDictionaryCacheName()).ClearCache();
 	}
 
 	/// <summary>
 	/// 判断Excel是否正忙
 	/// </summary>
 	/// <returns></returns>
-	private bool UserIsBusy()
+	private bool ExcelIsBusy()
 	{
 	    if (Basis.ExcelApp.Ready == false) return true;
 
@@ -852,34 +844,33 @@ namespace DataProExcelFunc
 	/// <summary>
 	/// 按当前选择区域限定计算（数据计算-选择区域）
 	/// </summary>
-	private void SelectDaBaRangeQuery()
+	private void QuerySingleCell()
 	{
-	    var evrivo = Basis.ExcelApp as NetOffice.ExcelApi.Application;
-	    var xRg3 = evrivo.Selection as NetOffice.ExcelApi.Range;
-	    var xSh3 = evrivo.ActiveSheet as NetOffice.ExcelApi.Worksheet;
+	    var excel = Basis.ExcelApp;
+	    var selection = excel.Selection as NetOffice.ExcelApi.Range;
+	    var activeSheet = excel.ActiveSheet as NetOffice.ExcelApi.Worksheet;
 	    try
 	    {
-		if (xRg3.Cells.CountLarge == 1 && xRg3.Comment != null)
+		if (selection.Cells.CountLarge == 1 && selection.Comment != null)
 		{
-		    var (datas, error) = ProXlUtils.ReadProBaseInfo(xRg3);
-		    var data = datas;
+		    var (data, error) = ProXlUtils.ReadProBaseInfo(selection);
 		    if (string.IsNullOrEmpty(error) && data.SrcType == DataSrcType.Excel)
 		    {
 			NetOffice.ExcelApi.Range itmSelRg;
 			if (data.rowcol != null && !string.IsNullOrEmpty(data.rowcol))
 			{
-			    itmSelRg = xSh3.Range(Basis.ExcelApp.ActiveCell, data.rowcol);
+			    itmSelRg = activeSheet.Range(Basis.ExcelApp.ActiveCell, data.rowcol);
 			    itmSelRg.Select();
 			}
 			else
 			{
-			    itmSelRg = xRg3;
+			    itmSelRg = selection;
 			}
-			EvrivoQuotaData fmr4 = new EvrivoQuotaData (langobj, logininfo.token, data, itmSelRg, true);
-			fmr4.DataTransferEvent += AuthChangedEvent;
-			fmr4.ShowDialog();
-			fmr4.Dispose();
-			xRg3.Select();
+			EvrivoQuotaData quotaForm = new EvrivoQuotaData (langobj, logininfo.token, data, itmSelRg, true);
+			quotaForm.DataTransferEvent += AuthChangedEvent;
+			quotaForm.ShowDialog();
+			quotaForm.Dispose();
+			selection.Select();
 		    }
 		    else
 		    {
@@ -906,11 +897,11 @@ namespace DataProExcelFunc
 	/// <summary>
 	/// 刷新当前工作表
 	/// </summary>
-	private void RefreshCurrentWorkbookQuota()
+	private void RefreshActiveSheetQuota()
 	{
-	    var evrivo = (NetOffice.ExcelApi.Application)Basis.ExcelApp;
-	    var itSh = evrivo.ActiveSheet as NetOffice.ExcelApi.Worksheet;
-	    var range = evrivo.ActiveCell;
+	    var excel = Basis.ExcelApp;
+	    var itSh = excel.ActiveSheet as NetOffice.ExcelApi.Worksheet;
+	    var range = excel.ActiveCell;
 	    if (itSh != null)
 	    {
 		ProcessTaskHelper.RunMyWork(new ProSheetUpdate(new List<NetOffice.ExcelApi.Worksheet>() { itSh
@@ -923,21 +914,21 @@ namespace DataProExcelFunc
 	/// </summary>
 	private void RefreshAllSheetQuota()
 	{
-	    var evrivo = (NetOffice.ExcelApi.Application)Basis.ExcelApp;
-	    var shts2 = ((NetOffice.ExcelApi.Workbook)evrivo.ActiveWorkbook).Worksheets;
-	    var range = evrivo.ActiveCell;
-	    if (shts2 != null)
+	    var excel = Basis.ExcelApp;
+	    var worksheets = excel.ActiveWorkbook.Worksheets;
+	    var range = excel.ActiveCell;
+	    if (worksheets != null)
 	    {
 		List<NetOffice.ExcelApi.Worksheet> lstsh = new List<NetOffice.ExcelApi.Worksheet>();
-		foreach (NetOffice.ExcelApi.Worksheet shet2 in shts2) lstsh.Add(shet2);
+		foreach (NetOffice.ExcelApi.Worksheet sheet in worksheets) lstsh.Add(sheet);
 
 		ProcessTaskHelper.RunMyWork(new ProSheetUpdate(lstsh.ToArray(), langobj, logininfo.token), langobj.GetLang());
 	    }
 	}
 
-	private void RefreshSheetsFormulasExceptionOnActionFilter()
+	private void RefreshSelectedSheetsQuota()
 	{
-	    Sheets sheets = ((NetOffice.ExcelApi.Workbook)Basis.ExcelApp.ActiveWorkbook).Worksheets;
+	    Sheets sheets = Basis.ExcelApp.ActiveWorkbook.Worksheets;
 	    if (sheets != null)
 	    {
 		List<SheetInfo> lstsh = new List<SheetInfo>();
@@ -970,20 +961,20 @@ namespace DataProExcelFunc
 	/// <summary>
 	/// 手动升级
 	/// </summary>
-	private void LoginOutOrIntoUpgradeActionServerProMgr()
+	private void StartUpgrade()
 	{
 	    try
 	    {
 		LogUtil.WriteLog(StringTable.ConstOpenUpgradeServer(), StringTable.ConstAdminStart());
-		Process adminserver = new Process();
-		adminserver.StartInfo.FileName = ProUtils.UpgradeFileFullName;
-		adminserver.StartInfo.Arguments = StringTable.ConstOpenUpgradeAdmin();
+		Process upgrader = new Process();
+		upgrader.StartInfo.FileName = ProUtils.UpgradeFileFullName;
+		upgrader.StartInfo.Arguments = StringTable.ConstOpenUpgradeAdmin();
 
 		if (langobj != null && langobj.GetLang() == LangString.eng)
 		{
-		    adminserver.StartInfo.Arguments = StringTable.ConstOpenUpgradeAdminEng();
+		    upgrader.StartInfo.Arguments = StringTable.ConstOpenUpgradeAdminEng();
 		}
-		adminserver.Start();
+		upgrader.Start();
 	    }
 	    catch (Exception ex)
 	    {
@@ -991,16 +982,16 @@ namespace DataProExcelFunc
 	    }
 	}
 
-	private void TableIsCalculateOff()
+	private void ClearDefinitionFormulas()
 	{
-	    Sheets wsheets = ((NetOffice.ExcelApi.Workbook)Basis.ExcelApp.ActiveWorkbook).Worksheets;
+	    Sheets wsheets = Basis.ExcelApp.ActiveWorkbook.Worksheets;
 	    foreach (NetOffice.ExcelApi.Worksheet sheet in wsheets)
 	    {
 		sheet.EnableCalculation = false;
 	    }
 	    foreach (NetOffice.ExcelApi.Worksheet sheet in wsheets)
 	    {
-		AllFormulasTextDataAction(sheet);
+		ClearSheetDefinitionFormulas(sheet);
 	    }
 	    foreach (NetOffice.ExcelApi.Worksheet sheet in wsheets)
 	    {
@@ -1008,7 +999,7 @@ namespace DataProExcelFunc
 	    }
 	}
 
-	private void TableIsCalculateOffByClearData()
+	private void FixDefinitionComments()
 	{
 	    NativeWindow win = new NativeWindow();
 	    win.AssignHandle(new IntPtr(Basis.ExcelApp.Hwnd));
@@ -1016,14 +1007,14 @@ namespace DataProExcelFunc
 	    win.ReleaseHandle();
 	    if (ret != DialogResult.Yes) return;
 
-	    Sheets wsheets = ((NetOffice.ExcelApi.Workbook)Basis.ExcelApp.ActiveWorkbook).Worksheets;
+	    Sheets wsheets = Basis.ExcelApp.ActiveWorkbook.Worksheets;
 	    foreach (NetOffice.ExcelApi.Worksheet sheet in wsheets)
 	    {
 		sheet.EnableCalculation = false;
 	    }
 	    foreach (NetOffice.ExcelApi.Worksheet sheet in wsheets)
 	    {
-		TextFormatSheet(sheet);
+		FixSheetDefinitionComments(sheet);
 	    }
 	    foreach (NetOffice.ExcelApi.Worksheet sheet in wsheets)
 	    {
@@ -1039,12 +1030,12 @@ namespace DataProExcelFunc
 	/// 处理公式错误和日期文本
 	/// </summary>
 	/// <param name="sht"></param>
-	private static void AllFormulasTextDataAction(Worksheet sht)
+	private static void ClearSheetDefinitionFormulas(Worksheet sht)
 	{
 	    int nCount = sht.Comments.Count;
-	    string rkey = StringTable.ErKeyRegion();
-	    string dkey = StringTable.ErKeyData();
-	    string celkey = StringTable.ErColString();
+	    string rkey = StringTable.CommentKeyRowCol();
+	    string dkey = StringTable.CommentKeyProBase();
+	    string celkey = StringTable.CommentWpsPrefix();
 	    if (nCount > 0)
 	    {
 		int n = 2; NetOffice.ExcelApi.Range xrg = null;
@@ -1102,12 +1093,12 @@ namespace DataProExcelFunc
 	/// 修正文本格式
 	/// </summary>
 	/// <param name="shtsh"></param>
-	private static void TextFormatSheet(Worksheet shtsh)
+	private static void FixSheetDefinitionComments(Worksheet shtsh)
 	{
 	    int nCount = shtsh.Comments.Count;
-	    string rkey = StringTable.ErKeyRegion();
-	    string dkey = StringTable.ErKeyData();
-	    string celkey = StringTable.ErColString();
+	    string rkey = StringTable.CommentKeyRowCol();
+	    string dkey = StringTable.CommentKeyProBase();
+	    string celkey = StringTable.CommentWpsPrefix();
 
 	    if (nCount < 1) return;
 
@@ -1149,7 +1140,7 @@ namespace DataProExcelFunc
 	/// <summary>
 	/// 清空令牌
 	/// </summary>
-	private void OnForToken()
+	private void Logout()
 	{
 	    CleanCache();
 	    LogUtil.WriteLog(StringTable.ConstAuthority(), StringTable.ConstAuthorityLogoutInfo());
@@ -1163,7 +1154,7 @@ namespace DataProExcelFunc
 	    _ribbon.Invalidate();
 	}
 
-	private void OnForToken_TimeOut()
+	private void LogoutOnTokenRefused()
 	{
 	    CleanCache();
 	    LogUtil.WriteLog(StringTable.ConstAuthority(), StringTable.ConstAuthorityLogoutInfo());
@@ -1193,7 +1184,7 @@ namespace DataProExcelFunc
 	/// <summary>
 	/// 登录
 	/// </summary>
-	private void EvrivoLogined()
+	private void ShowLogin()
 	{
 	    EvrivoLogin frmLogin = new EvrivoLogin(langobj);
 	    if (frmLogin.ShowDialog() == DialogResult.OK)
@@ -1209,11 +1200,11 @@ namespace DataProExcelFunc
 	    }
 	}
 
-	public void SetShowBack(string ribbonId, bool isvisible)
+	public void SetControlEnabled(string ribbonId, bool enabled)
 	{
-	    if (RibbonControlStates[ribbonId].Enabled == isvisible) return;
+	    if (RibbonControlStates[ribbonId].Enabled == enabled) return;
 
-	    RibbonControlStates[ribbonId].Enabled = isvisible;
+	    RibbonControlStates[ribbonId].Enabled = enabled;
 	    _ribbon.InvalidateControl(ribbonId);
 	}
     }

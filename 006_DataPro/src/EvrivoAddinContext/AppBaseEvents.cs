@@ -21,9 +21,9 @@ namespace EvrivoAddinContext
 
         private static void Application_SheetSelectionChange(object Sh, Range Target)
         {
-            string cmt = Target.Cells.CountLarge == 1 ? Target.Comment?.Text()?.Replace(StringTable.ErColString(), StringTable.ConstBlank()) : null;
-            bool isDefine = cmt != null && cmt.Length >= 13 && (cmt.StartsWith(StringTable.ErKeyRegion()) || cmt.StartsWith(StringTable.ErKeyData()));
-            addin.SetShowBack(StringTable.ConstButtonRegSingle(), isDefine);
+            string cmt = Target.Cells.CountLarge == 1 ? Target.Comment?.Text()?.Replace(StringTable.CommentWpsPrefix(), StringTable.ConstBlank()) : null;
+            bool isDefine = cmt != null && cmt.Length >= 13 && (cmt.StartsWith(StringTable.CommentKeyRowCol()) || cmt.StartsWith(StringTable.CommentKeyProBase()));
+            addin.SetControlEnabled(StringTable.ConstButtonRegSingle(), isDefine);
         }
     }
 }

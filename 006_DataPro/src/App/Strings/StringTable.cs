@@ -46,7 +46,7 @@ namespace App.Strings
         public static string ConstButtonRegInfo() => "EVRIVOBtnInfo";
         public static string ConstGroupHelp() => "EVRIVOGroupHelp";
         public static string ConstGroupSetting() => "EVRIVOGroupSetting";
-        public static string ConstButtonRegMannal() => "EVRIVOBtnMannal";
+        public static string ConstButtonRegManual() => "EVRIVOBtnMannal";
         public static string ConstButtonRegClearFormula() => "EVRIVOBtnClearFormula";
         public static string ConstButtonRegClearData() => "EVRIVOBtnClearData";
         public static string ConstButtonRegOption() => "EVRIVOBtnOption";
@@ -54,7 +54,7 @@ namespace App.Strings
         public static string ConstGroupAbout() => "EVRIVOGroupAbout";
         public static string ConstButtonRegVersion() => "EVRIVOBtnVersion";
         public static string ConstButtonRegCopyToken() => "EVRIVOBtnCopyToken";
-        public static string ConstButtonRegLocolChcek() => "EVRIVOBtnLocalCheck";
+        public static string ConstButtonRegLocalCheck() => "EVRIVOBtnLocalCheck";
         public static string ConstButtonRegError() => "EVRIVOBtnError";
         public static string ConstButtonRegLogin() => "EVRIVOBtnLogin";
         public static string ConstButtonRegAccountMenu() => "EVRIVOMenuAccount";
@@ -139,15 +139,15 @@ namespace App.Strings
         public static string NumberTextValueDefault() => "";
 
         // 日志
-        public static string LogStartup_1() => "WPS";
-        public static string LogStartup_2() => "运行于 WPS 表格";
-        public static string LogStartup_3() => "Startup";
-        public static string LogStartup_4() => "加载项已启动";
-        public static string LogStartup_5() => "ProductCode={0}; Is64BitProcess={1}; Is64BitOperatingSystem={2}; OSVersion={3}; Version={4}";
-        public static string LogStartup_6() => "Environment";
-        public static string LogStartup_15() => "LoadOptions";
-        public static string LogStartup_23() => "LoadOptionsFailed";
-        public static string LogStartup_24() => " BaseDir: ";
+        public static string LogWps() => "WPS";
+        public static string LogWpsHost() => "运行于 WPS 表格";
+        public static string LogStartup() => "Startup";
+        public static string LogStarted() => "加载项已启动";
+        public static string LogEnvironmentFormat() => "ProductCode={0}; Is64BitProcess={1}; Is64BitOperatingSystem={2}; OSVersion={3}; Version={4}";
+        public static string LogEnvironment() => "Environment";
+        public static string LogLoadOptions() => "LoadOptions";
+        public static string LogLoadOptionsFailed() => "LoadOptionsFailed";
+        public static string LogBaseDir() => " BaseDir: ";
         public static string KeyLanguage() => "Language";
         public static string LogInitKey() => "InitConfig";
         public static string InitLoginInfo() => "InitLoginInfo";
@@ -161,19 +161,19 @@ namespace App.Strings
         public static string ConstAdminStart() => "start upgrade program";
 
         // 路径、进程参数、缓存名
-        public static string ConstGetLnagDefault() => GalmeDor.LangTexts.Chinese;
-        public static string ConstStrLanguageQuestionMark() => Path.DirectorySeparatorChar + "Help" + Path.DirectorySeparatorChar;
+        public static string ConstLangNameDefault() => GalmeDor.LangTexts.Chinese;
+        public static string ConstHelpFolder() => Path.DirectorySeparatorChar + "Help" + Path.DirectorySeparatorChar;
         public static string ConstStrHelpManual() => "DataPro_Manual_{0}.pdf";
         public static string ConstOpenUpgradeAdmin() => "/upgrade /lang=0";
         public static string ConstOpenUpgradeAdminEng() => "/upgrade /lang=1";
-        public static string ConstApiCleanData() => DataProCommon.ConstCommon.LocalQuotaCacheJsName;
-        public static string ConstApiCleanTable() => DataProCommon.ConstCommon.LocalQuotaMtdCacheJsName;
-        public static string ConstApiDictionarInfo() => "dictionary";
+        public static string ConstQuotaCacheName() => DataProCommon.ConstCommon.LocalQuotaCacheJsName;
+        public static string ConstMtdQuotaCacheName() => DataProCommon.ConstCommon.LocalQuotaMtdCacheJsName;
+        public static string ConstDictionaryCacheName() => "dictionary";
 
         // 单元格批注标志（13 位键）
-        public static string ErKeyRegion() => "ROWCOL_SIGN";
-        public static string ErKeyData() => "PROBASE_";
-        public static string ErColString() => "WPS ";
+        public static string CommentKeyRowCol() => "ROWCOL_SIGN";
+        public static string CommentKeyProBase() => "PROBASE_";
+        public static string CommentWpsPrefix() => "WPS ";
         public static string ErrDefDateKey() => "D";
         public static string ErrGenDateKey() => "G";
         public static string ErrMainErrorKey() => "#ERROR";
