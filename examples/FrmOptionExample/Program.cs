@@ -12,7 +12,7 @@ static class Program
     static void Main()
     {
         Basis.AddInDir = AppDomain.CurrentDomain.BaseDirectory; // as the add-in does: its log goes next to it
-        IniHelper.WriteIniData(Config.fMainSetFile, Config.MainSecAll, "显示,数据");
+        IniHelper.WriteIniData(Config.MainSection, Config.SectionsKey, "显示,数据");
         IniHelper.WriteIniData("显示", Config.KeyList, "空值显示,自定义内容");
         IniHelper.WriteIniData("显示", "空值显示", "1");
         IniHelper.WriteIniData("显示", "自定义内容", "--");

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Newtonsoft.Json;
@@ -15,9 +14,9 @@ namespace EvrivoBaseHelper
 
 
         public LangString? lang { get; set; }
-        private string DK = "_SETDATA_";
-        private string PK = "_SETDATA_PROP_";
-        List<SettingGroup> mSetMain = new List<SettingGroup>();
+        private string KeyTagPrefix = "_SETDATA_";
+        private string SectionTagPrefix = "_SETDATA_PROP_";
+        List<SettingGroup> sections = new List<SettingGroup>();
 
         #endregion
 
@@ -37,7 +36,7 @@ namespace EvrivoBaseHelper
         /// </summary>
         private void ReadInitMain()
         {
-            string stData = IniHelper.ReadIniData(Config.fMainSetFile, Config.MainSecAll);
+            string stData = IniHelper.ReadIniData(Config.MainSection, Config.SectionsKey);
 
             if (!string.IsNullOrEmpty(stData))
             {
@@ -53,7 +52,7 @@ namespace EvrivoBaseHelper
                     TreeNode node = new TreeNode
                     {
                         Text = this.GetTransText(st),
-                        Tag = this.PK + st
+                        Tag = this.SectionTagPrefix + st
 
                     };
                     tvwMain.Nodes.Add(node);
@@ -81,7 +80,7 @@ namespace EvrivoBaseHelper
                             TreeNode node2 = new TreeNode
                             {
                                 Text = this.GetTransText(key),
-                                Tag = this.DK + key
+                                Tag = this.KeyTagPrefix + key
 
                             };
                             node.Nodes.Add(node2);
@@ -92,7 +91,7 @@ namespace EvrivoBaseHelper
                     }
 
                     //모델에 하나씩 저장
-                    this.mSetMain.Add(mSet);
+                    this.sections.Add(mSet);
                 }
             }
         }
@@ -137,40 +136,40 @@ namespace EvrivoBaseHelper
 
             if (!string.IsNullOrEmpty(s))
             {
-                string sSection = "";
-                string GroupKey = "";
+                string keyName = "";
+                string sectionName = "";
 
                 this.panControls.Controls.Clear();
 
-                if (!s.StartsWith(this.DK) || s.StartsWith(this.PK))
+                if (!s.StartsWith(this.KeyTagPrefix) || s.StartsWith(this.SectionTagPrefix))
                 {
                     return;
                 }
 
                 string sParentTag = (string)node.Parent.Tag;
 
-                sSection = s.Replace(this.DK, Config.NotStr);
-                GroupKey = sParentTag.Replace(this.PK, Config.NotStr);
+                keyName = s.Replace(this.KeyTagPrefix, Config.NotStr);
+                sectionName = sParentTag.Replace(this.SectionTagPrefix, Config.NotStr);
 
-                SettingGroup modelSetMain = mSetMain.FirstOrDefault<SettingGroup>(new Func<SettingGroup, bool>(x => x.SecName == GroupKey));
+                SettingGroup section = sections.FirstOrDefault(x => x.SecName == sectionName);
 
-                if (modelSetMain == null)
+                if (section == null)
                 {
                     return;
                 }
 
-                ModelSetKey modelSetKey1 = modelSetMain.KeyList.FirstOrDefault<ModelSetKey>(new Func<ModelSetKey, bool>(x => x.Name == sSection));
+                ModelSetKey settingKey = section.KeyList.FirstOrDefault(x => x.Name == keyName);
 
-                if (modelSetKey1 == null)
+                if (settingKey == null)
                 {
                     return;
                 }
 
-                string sDataSections = IniHelper.ReadIniData(sSection, Config.Observer);
+                string choicesJson = IniHelper.ReadIniData(keyName, Config.Observer);
 
-                if (!string.IsNullOrEmpty(sDataSections)) //콤보박스로
+                if (!string.IsNullOrEmpty(choicesJson)) //콤보박스로
                 {
-                    List<ChoiceItem> modelSets = JsonConvert.DeserializeObject<List<ChoiceItem>>(sDataSections);
+                    List<ChoiceItem> modelSets = JsonConvert.DeserializeObject<List<ChoiceItem>>(choicesJson);
 
                     ComboBox comboBox = new ComboBox();
                                         
@@ -180,11 +179,11 @@ namespace EvrivoBaseHelper
                     comboBox.Location = new System.Drawing.Point(10, 10);
                     comboBox.Name = "ComboBoxOption";
 
-                    comboBox.SelectedValueChanged += new EventHandler(this.CombolistName_SelectedIndexChanged);
+                    comboBox.SelectedValueChanged += new EventHandler(this.comboBox_SelectedValueChanged);
                     comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 
                     comboBox.BindingContext = this.BindingContext;
-                    comboBox.SelectedValue = modelSetKey1.Data;
+                    comboBox.SelectedValue = settingKey.Data;
                     
                     this.panControls.Controls.Add(comboBox);
                 }
@@ -192,7 +191,7 @@ namespace EvrivoBaseHelper
                 {
                     TextBox textBox = new TextBox();
 
-                    textBox.Text = IniHelper.ReadIniData(GroupKey, sSection);
+                    textBox.Text = IniHelper.ReadIniData(sectionName, keyName);
                     textBox.Location = new System.Drawing.Point(10, 10);
                     textBox.TextChanged += new EventHandler(this.textBox_TextChanged);
 
@@ -206,7 +205,7 @@ namespace EvrivoBaseHelper
         {
         }
 
-        private void CombolistName_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboBox_SelectedValueChanged(object sender, EventArgs e)
         {
 
         }

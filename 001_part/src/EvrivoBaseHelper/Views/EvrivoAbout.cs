@@ -107,9 +107,9 @@ namespace EvrivoBaseHelper.Views
                 MessageBox.Show(Translate(StringTable.LoginRequiredMessage()), Translate(StringTable.ErrorCaption()), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
-            var f2 = new EvrivoCommitLog();
-            f2.Logininfo = Logininfo;
-            f2.ShowDialog();
+            var commitLog = new EvrivoCommitLog();
+            commitLog.Logininfo = Logininfo;
+            commitLog.ShowDialog();
         }
 
         private void lnkHomepage_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -7,6 +7,7 @@ using DevExpress.XtraEditors;
 using NetOffice.ExcelApi;
 using GalmeDor;
 using DataProCommon;
+using DataProRespCommon;
 using Localization;
 
 namespace EvrivoBaseHelper.Views
@@ -95,7 +96,7 @@ namespace EvrivoBaseHelper.Views
         /// <summary>服务器拒绝令牌时通知插件注销</summary>
         private bool Refused(int code, string msg)
         {
-            if (code != 10003 && code != 10066) return false;
+            if (code != (int)ResponseCode.RefreshDefTokenTimeOut && code != (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere) return false;
             DataTransferEvent?.Invoke(msg);
             Close();
             return true;
@@ -183,7 +184,7 @@ namespace EvrivoBaseHelper.Views
                 {
                     ProRespEntQuotaData m;
                     (m, msg, code) = op.RefreshMtdData(ids.Select(q => q.quotaId).FirstOrDefault() ?? "", d.startDate, d.endDate);
-                    if (code == 200)
+                    if (code == (int)ResponseCode.Successful)
                     {
                         if (!d.titles.Any(t => m.Heads.Any(h => h.columnName == t.titleId))) d.titles = m.Heads.Select(h => new TitleInfo { titleId = h.columnName, titleName = h.columnShow, checkState = true, showOrder = h.listOrder }).ToList();
                         xl.VWriteToXlMmd(d, m, r, c, false);
@@ -194,15 +195,15 @@ namespace EvrivoBaseHelper.Views
                     d.requestParam = ids.Select(q => new proReqQuotaIdMore { quotaId = q.quotaId, quotaName = q.quotaName, dataType = q.ReferType, referInfo = q.referInfo, precision = q.precision }).ToList();
                     proRespQuotaData s;
                     (s, msg, code) = op.GetStdData(d.requestParam, d.startDate, d.endDate, d.dataSort, d.lang);
-                    if (code == 200) xl.VWriteToXlStd(d, s, Basis.AddinCfg, r, c, false);
+                    if (code == (int)ResponseCode.Successful) xl.VWriteToXlStd(d, s, Basis.AddinCfg, r, c, false);
                 }
             }
             catch (Exception e)
             {
-                if (e is UnAuthException) refused(10003, e.Message);
+                if (e is UnAuthException) refused((int)ResponseCode.RefreshDefTokenTimeOut, e.Message);
                 return e.Message;
             }
-            if (code == 200) return "";
+            if (code == (int)ResponseCode.Successful) return "";
             refused(code, msg);
             return string.IsNullOrEmpty(msg) ? lang.TransText(StringTable.FetchFailed()) : msg;
         }

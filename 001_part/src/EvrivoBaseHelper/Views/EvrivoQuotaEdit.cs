@@ -6,6 +6,7 @@ using DevExpress.XtraEditors;
 using NetOffice.ExcelApi;
 using GalmeDor;
 using DataProCommon;
+using DataProRespCommon;
 using Localization;
 
 namespace EvrivoBaseHelper.Views
@@ -63,7 +64,7 @@ namespace EvrivoBaseHelper.Views
             Cond.Keep(d);
             var msg = EvrivoQuotaData.Write(accessToken, sh, d, d.startPos.startRow, d.startPos.startCol, (code, text) =>
             {
-                if (code != 10003 && code != 10066) return false;
+                if (code != (int)ResponseCode.RefreshDefTokenTimeOut && code != (int)ResponseCode.RefreshDefTokenTimeOutOrLogonElseWhere) return false;
                 DataTransferEvent?.Invoke(text);
                 Close();
                 return true;
